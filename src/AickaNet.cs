@@ -597,8 +597,8 @@ public class AickaNet : Photon.MonoBehaviour {
                     Vector3 AvoidedTarget = Random.insideUnitSphere * 1.5f*200f;
                     new_point2 = new Vector3 (transform.position.x + AvoidedTarget.x, transform.position.y + AvoidedTarget.y, transform.position.z + AvoidedTarget.z);
                     Quaternion rotat = Quaternion.LookRotation (new_point2 - transform.position);
-                    Quaternion newrot = Quaternion.Slerp (transform.rotation, rotat,1.0f);
-                    Vector3 direct = newrot * Vector3.forward;
+                    Quaternion newrot2 = Quaternion.Slerp (transform.rotation, rotat,1.0f);
+                    Vector3 direct = newrot2 * Vector3.forward;
 
                     Debug.Log(direct);
                     if (Physics.Raycast (transform.position, direct, out hit,40.0f, _blokmask)) {

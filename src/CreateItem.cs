@@ -12,7 +12,7 @@ public class CreateItem : MonoBehaviour {
 	/// item_typ is 1-based into itemobjekt. itemID 0 makes an empty item with blank text and no
 	/// data.
 	/// </summary>
-	public void CreateObject(int item_typ, int itemID,bool duplic,Transform parentpanel, int inSlot, bool nomove, bool loot ){
+	public void CreateObject(int item_typ, int itemID,bool duplic,Transform parentpanel, int inSlot, bool nomove = false, bool loot = false ){
 		
 		atacheditem = null;
 		

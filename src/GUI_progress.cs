@@ -188,7 +188,7 @@ public class GUI_progress : MonoBehaviour {
                 {
                     shieldclock = false;
                     // Each tick adds the shield item's damage_max, capped at 100.
-                    Main.gui_shield += (int)Main_menu.item[shieldid].damage_max;
+                    Main.gui_shield += (short)Main_menu.item[shieldid].damage_max;
                     if (Main.gui_shield >100) Main.gui_shield = 100;
                 }
 

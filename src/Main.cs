@@ -5,6 +5,8 @@ using UnityEngine.UI;
 
 public class Main : MonoBehaviour
 {
+    public enum Typ { Dotyk, Mys }
+    public enum keync { Lazer, rocket1, rocket2, energy, speedUp, speedDown, outsidePadle, insidePadle, brzda, max_speed, joystick }
     public LayerMask layermask_ray;
     public byte set_spacetype = 1;
     public static byte speed_zone = 1;

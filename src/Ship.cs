@@ -1030,7 +1030,7 @@ public class Ship : Photon.MonoBehaviour
                         int intdam = (int)(amount / 100f * vypur);
                         amount = (short)(amount - intdam);
 
-                        Main.gui_shield = Main.gui_shield - 10;
+                        Main.gui_shield = (short)(Main.gui_shield - 10);
                         if (Main.gui_shield < 0)
                         {
                             Main.gui_shield = 0;

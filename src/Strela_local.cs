@@ -32,7 +32,7 @@ public class Strela_local : MonoBehaviour
 	void Start(){
 		
 		Component[] recs = GetComponents<AudioSource>();
-		audioshot = recs[0]; 
+		audioshot = (AudioSource)recs[0]; 
 		if(Main_menu.Setting_sounds){audioshot.Play();}
 		}
 	
