@@ -310,13 +310,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Object Clone (Object original, Transform parent)
+		internal static Object Clone (Object original, Transform parent, Action<Transform> place = null)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object> (ReferenceEqualityComparer.Instance);
 			GameObject copy = CloneTree (source, map);
 			copy.name = source.name + "(Clone)";
 			copy.transform.SetParentSilently (parent);
+			place?.Invoke (copy.transform);
 			foreach (var pair in map.ToList ())
 				if (pair.Key is Component c && !(c is Transform)) CopyFields (c, pair.Value, map);
 			if (copy.activeInHierarchy && copy.inScene)

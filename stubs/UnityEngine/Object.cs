@@ -58,11 +58,7 @@ namespace UnityEngine
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
 		{
-			Object copy = Engine.Clone (original, null);
-			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
-			t.position = position;
-			t.rotation = rotation;
-			return copy;
+			return Engine.Clone (original, null, t => { t.position = position; t.rotation = rotation; });
 		}
 
 		public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation) where T : Object

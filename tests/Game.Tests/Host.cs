@@ -1,0 +1,83 @@
+// The tests' host: starts each run as a new start of the player would (objects, statics, clock and
+// PlayerPrefs read anew), and runs the web server stand-in for the tests that need it.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public static class Host
+{
+	// The game's static fields as a new start of the player has them (arrays copied, they are filled in place).
+	static Dictionary<FieldInfo, object> initial;
+
+	static object Copy (object value) { return value is Array a ? a.Clone () : value; }
+
+	/// <summary>A new run of the game on the PlayerPrefs file <paramref name="prefs"/> (a fresh one when null).</summary>
+	public static string NewRun (string prefs = null)
+	{
+		prefs = prefs ?? Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid ().ToString ("N") + ".txt");
+		Environment.SetEnvironmentVariable ("PLAYERPREFS_FILE", prefs);
+		Engine.Reset ();
+		PhotonNetwork.Reset ();
+		PlayerPrefs.Reload ();
+		UnityEngine.Debug.Exceptions.Clear ();
+		if (initial == null) {
+			initial = new Dictionary<FieldInfo, object> ();
+			foreach (Type t in typeof (Main_menu).Assembly.GetTypes ().Where (t => !t.ContainsGenericParameters)) {
+				RuntimeHelpers.RunClassConstructor (t.TypeHandle);
+				foreach (FieldInfo f in t.GetFields (BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+					if (!f.IsLiteral && !f.IsInitOnly) initial [f] = Copy (f.GetValue (null));
+			}
+		}
+		foreach (var field in initial) field.Key.SetValue (null, Copy (field.Value));
+		return prefs;
+	}
+
+	/// <summary>Ticks until <paramref name="done"/> holds; fails the test if it never does.</summary>
+	public static void Until (Func<bool> done, float seconds = 15f)
+	{
+		Assert.True (Engine.RunUntil (done, seconds), "timed out");
+	}
+}
+
+/// <summary>The web server stand-in, started once as its own process on a free port of 127.0.0.1.</summary>
+public sealed class WebServerFixture : IDisposable
+{
+	readonly Process server;
+
+	public WebServerFixture ()
+	{
+		string dir = Path.GetDirectoryName (typeof (WebServerFixture).Assembly.Location);
+		string config = dir.Contains ("Release") ? "Release" : "Debug";
+		string root = dir.Substring (0, dir.IndexOf (Path.Combine ("tests", "Game.Tests")));
+		string dll = Path.Combine (root, "stubs", "WebServer", "bin", config, "net10.0", "WebServer.dll");
+		var listener = new System.Net.Sockets.TcpListener (IPAddress.Loopback, 0);
+		listener.Start ();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop ();
+		server = Process.Start (new ProcessStartInfo ("dotnet", "\"" + dll + "\" --urls http://127.0.0.1:" + port) {
+			RedirectStandardOutput = true, UseShellExecute = false
+		});
+		string line;
+		while ((line = server.StandardOutput.ReadLine ()) != null && !line.Contains ("Now listening")) { }
+		server.OutputDataReceived += (s, e) => { };
+		server.BeginOutputReadLine ();
+		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:" + port);
+	}
+
+	public void Dispose ()
+	{
+		HttpClient.DefaultProxy = new WebProxy ();
+		server.Kill ();
+		server.WaitForExit ();
+	}
+}
