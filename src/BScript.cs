@@ -43,7 +43,7 @@ IEnumerator StartProgress(){
 		if(cena != 0){
 		// The cost is passed on as a negative amount and is charged whether the attempt succeeds
 		// or fails.
-		Main_menu.zalmoney = -cena;
+		Main_menu.zalmoney -= cena;
 		}
 		// The upper bound is exclusive, so ran is 1..99 and a buffer of 99 or more always
 		// succeeds.

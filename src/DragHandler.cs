@@ -80,7 +80,7 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
             // This turns loc/sd into shop bounds, with loc as the top-left corner. Example: loc
             // (200, 600) and size (400, 300) give x 200..600 and y 300..600.
             sd.x += loc.x;
-            sd.y -= loc.y;                   
+            sd.y = loc.y - sd.y;                   
         }
 
         Debug.Log("begin drag");

@@ -22,9 +22,8 @@ public class HiResScreenShots : MonoBehaviour {
 
 	void Update () {		
 		if (Input.GetKeyDown(KeyCode.S)) {
-			// Only this built-in capture is used. It saves at screen resolution, although the name
-			// carries resWidth and resHeight.
-			Application.CaptureScreenshot(ScreenShotName(resWidth, resHeight));
+			// Only this built-in capture is used. It saves at screen resolution.
+			Application.CaptureScreenshot(ScreenShotName(Screen.width, Screen.height));
 		}
 	}
     

@@ -482,9 +482,8 @@ public class JaltetoDialogues
                         }
                         else
                         {
-                            // Conditions are numeric: && becomes multiplication and || becomes
-                            // addition, so a true condition must come out as exactly 1. An OR
-                            // where both sides are true gives 2, which counts as false.
+                            // && and || become XPath "and"/"or", so a true condition comes out
+                            // as exactly 1.
                             if (x == 1)
                             {
                                 ShowInfo("TRUE");
@@ -899,9 +898,8 @@ public class JaltetoDialogues
     /// </summary>
     string FormatExpression(string expr)
     {
-        // Single & and | come from the doubled forms, then become * and +, giving AND as a product
-        // and OR as a sum.
-        return expr.Replace("&&", "&").Replace("||", "|").Replace("==", "=").Replace("&", "*").Replace("|", "+");
+        // Single & and | come from the doubled forms, then become XPath's and/or.
+        return expr.Replace("&&", "&").Replace("||", "|").Replace("==", "=").Replace("&", " and ").Replace("|", " or ");
 
     }
 
@@ -1061,6 +1059,7 @@ public class JaltetoDialogues
                                 else
                                 {
                                     stockChange += Inventory[2, slot];
+                                    Inventory[2, slot] = 0;
                                 }
                                 if (Inventory[2, slot] <= 0)
                                 {

@@ -298,7 +298,7 @@ public class MenuScript : MonoBehaviour,IPointerDownHandler, IPointerEnterHandle
 
 			menuObjects.SetActive(true);
 			menuObjects.transform.SetAsLastSibling();
-			Main_menu.WinOpen [23] = false;
+			Main_menu.WinOpen [23] = true;
 			GameObject.Find("GameController").GetComponent<AddContent>().ReadContentAchiev();;
 		}
 

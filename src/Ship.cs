@@ -1661,8 +1661,8 @@ public class Ship : Photon.MonoBehaviour
         {
             if (Main_menu.TeamBattle)
             {
-                Main_menu.myTeam = team;
                 team = (byte)PhotonNetwork.player.customProperties["Team"];
+                Main_menu.myTeam = team;
                 GetComponent<PhotonView>().RPC("SetTeam", PhotonTargets.Others, team);
 
                 if (team == 1)

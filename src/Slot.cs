@@ -137,6 +137,7 @@ public class Slot:MonoBehaviour , IDropHandler
 												Main_menu.PD.SetInventory (1, SlotNum, direl.durab);
 												Main_menu.PD.SetInventory (2, SlotNum, direl.pocet);
 												Main_menu.PD.SetInventory (3, SlotNum, direl.lvl);
+												Main_menu.SaveAllLocall ();
 												return;
 										}
 								}
@@ -158,6 +159,7 @@ public class Slot:MonoBehaviour , IDropHandler
 								Main_menu.PD.SetInventory (2, SlotNum, Main_menu.PD.Inventory [2, SlotNum] + direl.pocet);
 								item.transform.Find ("Text").GetComponent<Text> ().text = "" + Main_menu.PD.Inventory [2, SlotNum];
 								dohl.pocet = Main_menu.PD.Inventory [2, SlotNum];
+								direl.inSlot = 0;
 								DestroyObject (DragHandler.ItemBeginDragged);
 								return;
 						} else { 

@@ -57,6 +57,8 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Input.Clear ();
 			SceneManager.sceneLoaded = null;
+			Physics.touching.Clear ();
+			EventSystems.EventSystem.current = null;
 		}
 
 		internal static IEnumerable<GameObject> SceneObjects () { return objects.Where (g => g.inScene).ToList (); }
@@ -259,12 +261,13 @@ namespace UnityEngine
 		static bool Waiting (Coroutine co, Type phase)
 		{
 			object w = co.waitingOn;
+			if (w is WaitForEndOfFrame) return phase != typeof (WaitForEndOfFrame);
+			if (w is WaitForFixedUpdate) return phase != typeof (WaitForFixedUpdate);
+			if (phase != null) return true;
 			if (w is WaitForSeconds s) return Time.time < s.seconds;
 			if (w is WWW www) return !www.isDone;
 			if (w is Coroutine other) return !other.done;
-			if (w is WaitForEndOfFrame) return phase != typeof (WaitForEndOfFrame);
-			if (w is WaitForFixedUpdate) return phase != typeof (WaitForFixedUpdate);
-			return phase != null;
+			return false;
 		}
 
 		static void RunCoroutines (Type phase)

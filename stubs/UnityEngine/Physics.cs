@@ -116,7 +116,7 @@ namespace UnityEngine
 		/// <summary>Host: the names of layers 0..n, for LayerMask.NameToLayer.</summary>
 		public static List<string> LayerNames = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
 
-		static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
+		internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
 
 		static IEnumerable<Collider> All (int mask)
 		{

@@ -69,8 +69,7 @@ public sealed class WebServerFixture : IDisposable
 		});
 		string line;
 		while ((line = server.StandardOutput.ReadLine ()) != null && !line.Contains ("Now listening")) { }
-		server.OutputDataReceived += (s, e) => { };
-		server.BeginOutputReadLine ();
+		System.Threading.Tasks.Task.Run (() => server.StandardOutput.ReadToEnd ());
 		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:" + port);
 	}
 

@@ -1,0 +1,368 @@
+// The host's part for the match jobs: the hangar (scene 1) objects the battle buttons and the
+// network manager read, the map scenes 2-4 (SpaceType + 2) with their spawn points, timers and
+// panels, and the "Main_Ship<n>" prefabs with the children Ship.Start reads. Scenes are engine
+// assets and are not rebuilt whole: only what the match flow looks up is here.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
+
+public static class MatchScene
+{
+	/// <summary>Layers of the player's own ship and of the others (bots, other players' ships).</summary>
+	public const int ShipLayer = 9, FriendlyLayer = 8;
+
+	static readonly GameObject[] hangarShips = new GameObject[4];
+	static GameObject tablepanelTB, marker;
+
+	static GameObject Obj (string name, GameObject parent = null)
+	{
+		GameObject g = new GameObject (name, typeof (RectTransform));
+		if (parent != null) g.transform.SetParent (parent.transform, false);
+		return g;
+	}
+
+	static T Ui<T> (string name, GameObject parent = null) where T : Component { return Obj (name, parent).AddComponent<T> (); }
+
+	static GameObject Inactive (string name, GameObject parent = null)
+	{
+		GameObject g = Obj (name, parent);
+		g.SetActive (false);
+		return g;
+	}
+
+	/// <summary>A button whose click calls <paramref name="action"/>, as the scene's button is wired.</summary>
+	public static Button ButtonTo (string name, UnityEngine.Events.UnityAction action, GameObject parent = null)
+	{
+		Button b = Ui<Button> (name, parent);
+		b.onClick.AddListener (action);
+		return b;
+	}
+
+	public static void Click (string name)
+	{
+		GameObject.Find (name).GetComponent<Button> ().OnPointerClick (new PointerEventData (EventSystem.current));
+	}
+
+	static void Camera ()
+	{
+		new GameObject ("EventSystem").AddComponent<EventSystem> ();
+		GameObject cam = new GameObject ("Main Camera") { tag = "MainCamera" };
+		cam.AddComponent<Camera> ();
+		cam.AddComponent<Grayscale> ();
+	}
+
+	/// <summary>Registers the hangar, the three maps and the ship prefabs.</summary>
+	public static void Register ()
+	{
+		Engine.RegisterScene (1, Hangar);
+		for (int i = 2; i <= 4; i++) Engine.RegisterScene (i, Map);
+		while (Physics.LayerNames.Count <= ShipLayer) Physics.LayerNames.Add ("");
+		Physics.LayerNames [FriendlyLayer] = "Friendly";
+		Physics.LayerNames [ShipLayer] = "MainShip";
+		marker = Engine.NewPrefab ("ShipMarker");
+		marker.AddComponent<RectTransform> ();
+		marker.AddComponent<Image> ();
+		foreach (string t in new[] { "Text1", "Text2", "Text3" }) Ui<Text> (t, marker);
+		foreach (string i in new[] { "Podklad", "Image", "Lives", "Image2", "Shield" }) Ui<Image> (i, marker);
+		marker.AddComponent<GUI_ShipNames> ().topspr = Ui<Image> ("Top", marker);
+		Bot ();
+		GameObject laser = Engine.NewPrefab ("Laser");
+		laser.AddComponent<LineRenderer> ();
+		ParticleSystem iskry = Engine.NewPrefab ("Iskry").AddComponent<ParticleSystem> ();
+		tablepanelTB = Engine.NewPrefab ("TablePanelTB");
+		Obj ("Name", tablepanelTB).AddComponent<Text> ();
+		Obj ("Rank", tablepanelTB).AddComponent<Text> ();
+		tablepanelTB.AddComponent<ParentScript> ().ParentWindow = 14;
+		for (int n = 0; n < 4; n++) {
+			hangarShips [n] = Engine.NewPrefab ("HangarShip" + n);
+			Ship (n, laser, iskry);
+		}
+	}
+
+	/// <summary>A projectile prefab: Strela_local with its shot sound, hitting the given layers.</summary>
+	static GameObject Shot (string name, int mask, bool torpedo = false)
+	{
+		GameObject g = Engine.NewPrefab (name);
+		g.AddComponent<AudioSource> ();
+		Strela_local s = g.AddComponent<Strela_local> ();
+		s._layermask = mask;
+		s.torpedo = torpedo;
+		return g;
+	}
+
+	/// <summary>The training bot "Bot_Ship0": AickaNet (a fighter, ship_type 2, looking with two eyes) and NetScriptBot.</summary>
+	static void Bot ()
+	{
+		GameObject bot = Engine.NewPrefab ("Bot_Ship0");
+		bot.tag = "MainShip";
+		foreach (string c in new[] { "jets", "Signs", "L", "R" }) new GameObject (c).transform.SetParent (bot.transform, false);
+		bot.transform.Find ("L").localPosition = new Vector3 (-3f, 0f, 6f);
+		bot.transform.Find ("R").localPosition = new Vector3 (3f, 0f, 6f);
+		bot.AddComponent<SphereCollider> ().radius = 5f;
+		bot.AddComponent<MeshRenderer> ();
+		bot.AddComponent<PhotonView> ();
+		AickaNet a = bot.AddComponent<AickaNet> ();
+		a.marker = marker;
+		a.ship_type = 2;
+		a.life = 100;
+		a.NetName = "Bot";
+		a.useEyes = true;
+		a.numEyes = 2;
+		a._layermask = 1 << ShipLayer;
+		a._L = bot.transform.Find ("L");
+		a._R = bot.transform.Find ("R");
+		a.jets = bot.transform.Find ("jets").gameObject;
+		a.Signs = bot.transform.Find ("Signs").gameObject;
+		a.strelaPrefab = Shot ("BotShot", 1 << ShipLayer);
+		a.torpedoPrefab = Shot ("BotTorpedo", 1 << ShipLayer, true);
+		a.vybuchPrefab = new[] { Engine.NewPrefab ("BotVybuch") };
+		bot.AddComponent<NetScriptBot> ();
+	}
+
+	static void Ship (int n, GameObject laser, ParticleSystem iskry)
+	{
+		GameObject root = Engine.NewPrefab ("Main_Ship" + n);
+		root.tag = "MainShip";
+		root.layer = ShipLayer;
+		root.AddComponent<SphereCollider> ().radius = 5f;
+		root.AddComponent<MeshRenderer> ();
+		foreach (string c in new[] { "LP1_", "LP2_", "RP1_", "RP2_", "Laser_stred", "jets", "Shield", "Signs" })
+			new GameObject (c).transform.SetParent (root.transform, false);
+		for (int i = 1; i <= 6; i++) new GameObject ("diza" + i).transform.SetParent (root.transform, false);
+		for (int i = 1; i <= 3; i++) new GameObject ("sign" + i).transform.SetParent (root.transform.Find ("Signs"), false);
+		root.AddComponent<PhotonView> ();
+		for (int i = 0; i < 4; i++) root.AddComponent<AudioSource> ();
+		root.transform.Find ("LP1_").gameObject.AddComponent<LineRenderer> ();
+		root.transform.Find ("RP1_").gameObject.AddComponent<LineRenderer> ();
+		for (int i = 1; i <= 6; i++) root.transform.Find ("diza" + i).gameObject.AddComponent<diza> ();
+		for (int i = 1; i <= 3; i++) {
+			GameObject sign = root.transform.Find ("Signs/sign" + i).gameObject;
+			sign.AddComponent<MeshRenderer> ();
+			sign.AddComponent<AutoChangeSign> ();
+		}
+		Ship ship = root.AddComponent<Ship> ();
+		ship.laser = laser;
+		ship.iskryPrefab = iskry;
+		ship.jets = root.transform.Find ("jets").gameObject;
+		ship.ShieldObject = root.transform.Find ("Shield").gameObject;
+		ship.Signs = root.transform.Find ("Signs").gameObject;
+		ship.marker = marker;
+		root.transform.Find ("RP1_").localPosition = new Vector3 (3f, 0f, 6f);
+		root.transform.Find ("LP1_").localPosition = new Vector3 (-3f, 0f, 6f);
+		GameObject strela = Shot ("Strela", 1 << FriendlyLayer);
+		ship.strelaPrefab1 = new GameObject[10];
+		for (int i = 0; i < 10; i++) ship.strelaPrefab1 [i] = strela;
+		ship.torpedoPrefab = Shot ("Torpedo", 1 << FriendlyLayer, true);
+		ship.vybuchPrefab = new[] { Engine.NewPrefab ("Vybuch") };
+	}
+
+	/// <summary>Scene 1: the manager, the ship picker, the doors and the battle button.</summary>
+	public static void Hangar ()
+	{
+		Camera ();
+		new GameObject ("cam_ph_start");
+		new GameObject ("CubeRotate");
+		Ui<Text> ("ShipName");
+		Ui<Text> ("Shiphull");
+		Obj ("MultakShipContainer");
+		GameObject doors = new GameObject ("SciFiDoorsSep");
+		new GameObject ("DoorL").transform.SetParent (doors.transform, false);
+		new GameObject ("DoorR").transform.SetParent (doors.transform, false);
+		doors.transform.Find ("DoorL").localPosition = Vector3.left;
+		doors.transform.Find ("DoorR").localPosition = Vector3.right;
+		doors.AddComponent<OpenDoors> ();
+
+		GameObject gc = new GameObject ("GameController");
+		gc.SetActive (false);
+		Menu_selectship select = gc.AddComponent<Menu_selectship> ();
+		for (int n = 0; n < 4; n++) select.lode [n] = hangarShips [n];
+		select.lockship = Inactive ("Lockship");
+		Ui<Text> ("ShipLock", select.lockship);
+		select.ban = Inactive ("Ban");
+		select.btns = new[] { Inactive ("Battle"), Inactive ("TeamBattle"), Inactive ("PrivateBattle") };
+		AddShipInventory inv = gc.AddComponent<AddShipInventory> ();
+		inv.sloty = new GameObject[7];
+		inv.selecty = new GameObject[7];
+		for (int i = 0; i < 7; i++) {
+			inv.sloty [i] = Obj ("SlotFrame" + i);
+			inv.selecty [i] = Obj ("SlotSelect" + i);
+		}
+		gc.SetActive (true);
+
+		MenuScript menu = select.btns [0].AddComponent<MenuScript> ();
+		menu.loadlevelobject = Inactive ("LoadLevel");
+		select.btns [0].AddComponent<Button> ().onClick.AddListener (menu.BattleButton);
+		select.btns [1].AddComponent<Button> ().onClick.AddListener (menu.TeamBattleButton);
+		ButtonTo ("Training", menu.TrainingBatleButton);
+		GameObject panel = Inactive ("PrivatePanel");
+		select.btns [2].AddComponent<Button> ().onClick.AddListener (() => menu.PrivateButton (panel));
+		Ui<InputField> ("PrivateRoomName", panel).gameObject.AddComponent<PlayerName> ().its_privateroom = true;
+		panel.transform.Find ("PrivateRoomName").GetComponent<PlayerName> ().its_playername = false;
+		ButtonTo ("PrivateStartButton", () => menu.PrivateBatleButton (panel), panel);
+		new GameObject ("_Manager").AddComponent<NetworkManagerScript> ();
+	}
+
+	/// <summary>Scenes 2-4: spawn points, the HUD objects Ship reads, the wait timers and the match manager.</summary>
+	public static void Map ()
+	{
+		Camera ();
+		GameObject canvas = Obj ("Canvas");
+		canvas.AddComponent<Canvas> ();
+		foreach (string n in new[] { "Gui", "KZacieleny", "Zacieleny", "KITarget", "ITarget" }) Obj (n, canvas);
+		Ui<Image> ("ITarget3", Obj ("ITarget2", canvas));
+		Fader (canvas, "Respawn", "RespawnText", "Resptext2");
+		Fader (canvas, "Hack", "HackText", "HackText2");
+		Pooler ("AudioPooler", Engine.NewPrefab ("Blast"));
+		Pooler ("EndBlastPooler", Engine.NewPrefab ("EndBlast"));
+		Pooler ("ObjectPooler2", Engine.NewPrefab ("Strela3"));
+		GameObject pop = Engine.NewPrefab ("TextPop");
+		pop.AddComponent<RectTransform> ();
+		pop.AddComponent<Text> ();
+		pop.AddComponent<SuccesScript2> ();
+		Pooler ("TextPooler", pop);
+		Pooler ("LootPooler", Engine.NewPrefab ("LootBox"));
+		for (int i = 1; i <= 2; i++) new GameObject ("Eye" + i).AddComponent<BotEye> ().transform.position = new Vector3 (0f, 300f * i, 0f);
+		Main (canvas);
+
+		Spawns spawns = new GameObject ("LocalSpawns").AddComponent<Spawns> ();
+		spawns.spawnPoint = Points (spawns, "Spawn", 8, new Vector3 (0f, 0f, 0f));
+		spawns.Team1spawnPoint = Points (spawns, "Team1Spawn", 8, new Vector3 (0f, 0f, -500f));
+		spawns.Team2spawnPoint = Points (spawns, "Team2Spawn", 8, new Vector3 (0f, 0f, 500f));
+		spawns.spawnBonus = Points (spawns, "Bonus", 8, new Vector3 (0f, 200f, 0f));
+		spawns.spawnFlags = Points (spawns, "Flag", 2, new Vector3 (0f, -200f, 0f));
+
+		GameObject gc = new GameObject ("GameController");
+		gc.SetActive (false);
+		for (int i = 0; i < 3; i++) gc.AddComponent<AudioSource> ();
+		AchievementController achiev = gc.AddComponent<AchievementController> ();
+		achiev.daily = true;
+		achiev.dailyexp = Inactive ("DailyExp");
+		achiev.dailytext = Ui<Text> ("DailyText", achiev.dailyexp);
+		achiev.fireworks = Inactive ("Fireworks");
+		gc.AddComponent<AddContent> ().tablepanelTB = tablepanelTB;
+		gc.SetActive (true);
+
+		GameObject wait = new GameObject ("WaitForPlayers");
+		wait.SetActive (false);
+		wait.AddComponent<PhotonView> ();
+		for (int i = 0; i < 7; i++) wait.AddComponent<AudioSource> ();
+		WaitForPlayersScript timers = wait.AddComponent<WaitForPlayersScript> ();
+		timers.progressGame = Ui<Image> ("ProgressGame").gameObject;
+		timers.progress = Ui<Image> ("Progress").gameObject;
+		timers.gametimer = Ui<Text> ("GameTimer");
+		timers.waitttimer = Ui<Text> ("WaitTimer");
+		timers.selecttimer = Ui<Text> ("SelectTimer");
+		timers.maps = new GameObject[4];
+		for (int i = 0; i < 4; i++) timers.maps [i] = Obj ("MapVote" + i);
+		timers.loadingmap = Inactive ("LoadingMap");
+		wait.SetActive (true);
+
+		GameObject manager = new GameObject ("_Manager");
+		manager.SetActive (false);
+		NetworkManagerScript2 net = manager.AddComponent<NetworkManagerScript2> ();
+		net.fadewin = new GameObject[3];
+		for (int i = 0; i < 3; i++) net.fadewin [i] = Inactive ("WaitFade" + i);
+		net.exitpanel = Inactive ("ExitPanel");
+		net.players_table = Obj ("PlayersTable");
+		Obj ("PlayersContainerTB", net.players_table);
+		net.score_table = Obj ("ScoreTable");
+		Ui<Text> ("ScoreB", net.score_table);
+		Ui<Text> ("ScoreR", net.score_table);
+		net.tbc = Obj ("TBC");
+		net.tbc.AddComponent<Image> ();
+		net.tbc2 = Obj ("TBC2");
+		manager.SetActive (true);
+		ButtonTo ("ExitButton", net.ExitMultak);
+		ButtonTo ("RealExit", net.RealExitMultak, net.exitpanel);
+		ButtonTo ("ResumeButton", net.ResumeExitMultak, net.exitpanel);
+	}
+
+	/// <summary>The death/hack fader: its image with the timer texts, top and progress images.</summary>
+	static void Fader (GameObject canvas, string name, string text, string text2)
+	{
+		GameObject f = Obj (name + "Fader", canvas);
+		f.AddComponent<Image> ();
+		Ui<Text> (text2, Ui<Text> (text, f).gameObject);
+		foreach (string i in new[] { "Top", "prog_down", "prog" }) Ui<Image> (name + i, f);
+	}
+
+	static void Pooler (string name, GameObject pooled)
+	{
+		NewObjectPoolerScript p = new GameObject (name).AddComponent<NewObjectPoolerScript> ();
+		p.pooledObject = pooled;
+		p.pooledAmount = 5;
+	}
+
+	/// <summary>Main on the main camera (its 35 sounds by index) with the HUD pieces it drives in a match.</summary>
+	static void Main (GameObject canvas)
+	{
+		GameObject cam = UnityEngine.Camera.main.gameObject;
+		cam.SetActive (false);
+		for (int i = 0; i < 35; i++) cam.AddComponent<AudioSource> ();
+		Main main = cam.AddComponent<Main> ();
+		main.txt1 = Ui<Text> ("txt1", canvas); main.txt2 = Ui<Text> ("txt2", canvas); main.txt3 = Ui<Text> ("txt3", canvas);
+		main.txt4 = Ui<Text> ("txt4", canvas); main.txt5 = Ui<Text> ("txt5", canvas); main.txt6 = Ui<Text> ("txt6", canvas);
+		main.questprogress = Ui<Text> ("QuestProgress", canvas).gameObject;
+		main.SpawnImmunity = Inactive ("SpawnImmunity", canvas);
+		Ui<Image> ("Spawnprog", main.SpawnImmunity);
+		main.SI_text = Ui<Text> ("SIText", main.SpawnImmunity);
+		main.DoubleKill = Inactive ("DoubleKill", canvas);
+		Ui<Image> ("Doubleprog", main.DoubleKill);
+		main.DK_text = Ui<Text> ("DKText", main.DoubleKill);
+		main.DoubleActive = Inactive ("DoubleActive", canvas);
+		main.DA_text = Ui<Text> ("DAText", main.DoubleActive);
+		main.DoublePlaceholder = Obj ("DoublePlaceholder", canvas);
+		main.MNPoint = Inactive ("MNPoint", canvas);
+		Ui<Image> ("Minprog", main.MNPoint);
+		main.MN_text = Ui<Text> ("MNText", main.MNPoint);
+		main.pars = new GameObject ("MiningParticles").AddComponent<ParticleSystem> ();
+		main.lr = new GameObject ("lr").AddComponent<LineRenderer> ();
+		main.lr2 = new GameObject ("lr2").AddComponent<LineRenderer> ();
+		main.lr3 = new GameObject ("lr3").AddComponent<LineRenderer> ();
+		main.lr4 = new GameObject ("lr4").AddComponent<LineRenderer> ();
+		main.lr5 = new GameObject ("lr5").AddComponent<LineRenderer> ();
+		main.lr6 = new GameObject ("lr6").AddComponent<LineRenderer> ();
+		GameObject lockMarker = Engine.NewPrefab ("LockMarker");
+		lockMarker.AddComponent<RectTransform> ();
+		lockMarker.AddComponent<Image> ();
+		lockMarker.AddComponent<AudioSource> ();
+		lockMarker.AddComponent<LockCursor> ();
+		main.Marker_target = lockMarker;
+		GameObject text = Engine.NewPrefab ("Vyskakovaci_text");
+		text.AddComponent<RectTransform> ();
+		text.AddComponent<Text> ();
+		main.Vyskakovaci_text = text;
+		main.Weapon = new GameObject[20];
+		for (int i = 1; i < 20; i++) main.Weapon [i] = Obj ("Weapon" + i, canvas);
+		cam.SetActive (true);
+	}
+
+	static Transform[] Points (Spawns spawns, string name, int count, Vector3 start)
+	{
+		Transform[] points = new Transform[count];
+		for (int i = 0; i < count; i++) {
+			points [i] = new GameObject (name + i).transform;
+			points [i].SetParent (spawns.transform, false);
+			points [i].position = start + new Vector3 (100f * i, 0f, 0f);
+		}
+		return points;
+	}
+
+	/// <summary>From a new start in the menu: skips the intro with a click and presses Multiplayer, which loads the hangar.</summary>
+	public static void ToHangar ()
+	{
+		Register ();
+		MenuScene.Build ();
+		MenuScript multiplayer = new GameObject ("Multiplayer").AddComponent<MenuScript> ();
+		Engine.Tick ();
+		Input.Set ("mouse 0", true);
+		Engine.Tick ();
+		Input.Set ("mouse 0", false);
+		Engine.Run (0.2f);
+		multiplayer.MultiplayerButton ();
+		Host.Until (() => SceneManager.GetActiveScene ().buildIndex == 1 && GameObject.Find ("_Manager") != null);
+		Engine.Tick ();
+	}
+}

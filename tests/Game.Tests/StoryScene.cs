@@ -1,0 +1,235 @@
+// The host's part for the story scene (scene 6): the objects Main, the player's Ship, Aicka enemies
+// and the HUD scripts look up, built as the scene would hold them. Scenes are engine assets and are
+// not rebuilt whole; art, sound and layout are plain stand-ins.
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class StoryScene
+{
+	public const int EnemyLayer = 8, ShipLayer = 9;
+
+	public static Main main;
+	public static Ship ship;
+
+	static GameObject Ui (GameObject parent, string name)
+	{
+		GameObject g = new GameObject (name, typeof (RectTransform));
+		if (parent != null) g.transform.SetParent (parent.transform, false);
+		return g;
+	}
+
+	static NewObjectPoolerScript Pooler (string name, GameObject pooled)
+	{
+		NewObjectPoolerScript p = new GameObject (name).AddComponent<NewObjectPoolerScript> ();
+		p.pooledObject = pooled;
+		p.pooledAmount = 5;
+		return p;
+	}
+
+	/// <summary>A projectile prefab: Strela_local with its shot sound, hitting the given layers.</summary>
+	static GameObject Shot (string name, int mask)
+	{
+		GameObject g = Engine.NewPrefab (name);
+		g.AddComponent<AudioSource> ();
+		g.AddComponent<Strela_local> ()._layermask = mask;
+		return g;
+	}
+
+	/// <summary>Story start as the menu leaves it: a new game (MyNewGame) and the story button, loading scene 6.</summary>
+	public static void Start ()
+	{
+		Engine.RegisterScene (6, Build);
+		Main_menu menu = MenuScene.Build ();
+		Engine.Run (1f);
+		menu.MyNewGame (1);
+		GameObject m = new GameObject ("MenuScript");
+		m.SetActive (false);
+		m.AddComponent<MenuScript> ().Singlplayer_NewStory (0);
+		Engine.Tick ();
+	}
+
+	public static void Build ()
+	{
+		new GameObject ("EventSystem").AddComponent<EventSystem> ();
+		GameObject canvas = Ui (null, "Canvas");
+		Ui (canvas, "Gui");
+		Ui (canvas, "KZacieleny");
+		Ui (canvas, "Zacieleny");
+		Ui (canvas, "PreProgress");
+		Vector3 centre = new Vector3 (Screen.width / 2f, Screen.height / 2f, 0f);
+		Ui (canvas, "KITarget").transform.position = centre;
+		Ui (canvas, "ITarget").transform.position = centre;
+		GameObject it2 = Ui (canvas, "ITarget2");
+		it2.transform.position = centre;
+		Ui (it2, "ITarget3").AddComponent<Image> ();
+		foreach (string fader in new[] { "RespawnFader", "HackFader" }) Ui (canvas, fader).AddComponent<Image> ();
+		GameObject loot = Ui (canvas, "LootContainer");
+		for (int i = 1; i <= 6; i++) Ui (loot, "Slot" + i);
+
+		GameObject controller = new GameObject ("GameController");
+		for (int i = 0; i < 3; i++) controller.AddComponent<AudioSource> ();
+		controller.SetActive (false);
+		AchievementController achievements = controller.AddComponent<AchievementController> ();
+		achievements.daily = true;
+		achievements.dailyexp = Ui (canvas, "DailyExp");
+		achievements.dailytext = achievements.dailyexp.AddComponent<Text> ();
+		achievements.fireworks = Ui (canvas, "Fireworks");
+		achievements.parent = Ui (canvas, "Achievements");
+		GameObject achiv = Engine.NewPrefab ("Achievement");
+		achiv.AddComponent<RectTransform> ();
+		foreach (string t in new[] { "Name", "Description", "Value" }) Ui (achiv, t).AddComponent<Text> ();
+		achievements.achiv = achiv;
+		controller.SetActive (true);
+
+		GameObject text = Engine.NewPrefab ("TextPop");
+		text.AddComponent<RectTransform> ();
+		text.AddComponent<Text> ();
+		text.AddComponent<SuccesScript2> ();
+		GameObject lootbox = Engine.NewPrefab ("LootBox");
+		lootbox.AddComponent<AudioSource> ();
+		lootbox.AddComponent<Autoloot> ();
+		Pooler ("AudioPooler", Engine.NewPrefab ("Blast"));
+		Pooler ("EndBlastPooler", Engine.NewPrefab ("EndBlast"));
+		Pooler ("TextPooler", text);
+		Pooler ("LootPooler", lootbox);
+		Pooler ("ObjectPooler2", Shot ("EnemyShot", 1 << ShipLayer));
+		new GameObject ("LocalSpawns").AddComponent<Spawns> ().spawnPoint = new[] { new GameObject ("Spawn0").transform };
+
+		// Main on the main camera, with the 35 sounds its Start takes by index.
+		GameObject cam = new GameObject ("Main Camera") { tag = "MainCamera" };
+		cam.AddComponent<Camera> ();
+		for (int i = 0; i < 35; i++) cam.AddComponent<AudioSource> ();
+		cam.SetActive (false);
+		main = cam.AddComponent<Main> ();
+		Text[] log = new Text[6];
+		for (int i = 0; i < 6; i++) log [i] = Ui (canvas, "txt" + (i + 1)).AddComponent<Text> ();
+		main.txt1 = log [0]; main.txt2 = log [1]; main.txt3 = log [2]; main.txt4 = log [3]; main.txt5 = log [4]; main.txt6 = log [5];
+		main.questprogress = Ui (canvas, "QuestProgress");
+		main.questprogress.AddComponent<Text> ();
+		main.DoubleActive = Ui (canvas, "DoubleActive");
+		main.DoublePlaceholder = Ui (canvas, "DoublePlaceholder");
+		main.pars = new GameObject ("MiningParticles").AddComponent<ParticleSystem> ();
+		main.lr = new GameObject ("lr").AddComponent<LineRenderer> ();
+		main.lr2 = new GameObject ("lr2").AddComponent<LineRenderer> ();
+		main.lr3 = new GameObject ("lr3").AddComponent<LineRenderer> ();
+		main.lr4 = new GameObject ("lr4").AddComponent<LineRenderer> ();
+		main.lr5 = new GameObject ("lr5").AddComponent<LineRenderer> ();
+		main.lr6 = new GameObject ("lr6").AddComponent<LineRenderer> ();
+		GameObject marker = Engine.NewPrefab ("LockMarker");
+		marker.AddComponent<RectTransform> ();
+		marker.AddComponent<Image> ();
+		marker.AddComponent<AudioSource> ();
+		marker.AddComponent<LockCursor> ();
+		main.Marker_target = marker;
+		GameObject pop = Engine.NewPrefab ("Vyskakovaci_text");
+		pop.AddComponent<RectTransform> ();
+		pop.AddComponent<Text> ();
+		main.Vyskakovaci_text = pop;
+		main.Weapon = new GameObject[20];
+		for (int i = 1; i < 20; i++) main.Weapon [i] = Ui (canvas, "Weapon" + i);
+		cam.SetActive (true);
+
+		// The weapon gauges: GUI_progress on each slot's charge image, under "Weaponx<n>".
+		for (int n = 1; n <= 2; n++) {
+			GameObject slot = Ui (canvas, "Weaponx" + n);
+			slot.AddComponent<Image> ();
+			Ui (slot, "Image" + n).AddComponent<Image> ();
+			GameObject gauge = Ui (slot, "progres" + n);
+			gauge.AddComponent<Image> ();
+			gauge.AddComponent<GUI_progress> ().progress_num = n;
+		}
+
+		ship = BuildShip ();
+	}
+
+	static GameObject Child (GameObject parent, string name)
+	{
+		GameObject g = new GameObject (name);
+		g.transform.SetParent (parent.transform, false);
+		return g;
+	}
+
+	/// <summary>The player's ship as Ship and Camera_move find it: guns, diza jets, camera point, signs.</summary>
+	static Ship BuildShip ()
+	{
+		GameObject s = new GameObject ("Main_Ship0") { tag = "MainShip", layer = ShipLayer };
+		s.SetActive (false);
+		s.AddComponent<SphereCollider> ().radius = 5f;
+		s.AddComponent<MeshRenderer> ();
+		for (int i = 0; i < 4; i++) s.AddComponent<AudioSource> ();
+		foreach (string gun in new[] { "LP1_", "LP2_", "RP1_", "RP2_" }) {
+			GameObject g = Child (s, gun);
+			g.transform.localPosition = new Vector3 (gun.StartsWith ("L") ? -3f : 3f, 0f, 4f);
+			if (gun.Contains ("1")) g.AddComponent<LineRenderer> ();
+		}
+		Child (s, "Laser_stred").transform.localPosition = new Vector3 (0f, 0f, 5f);
+		for (int i = 1; i <= 6; i++) Child (s, "diza" + i).AddComponent<diza> ();
+		Child (s, "Campos").transform.localPosition = new Vector3 (0f, 3f, -10f);
+		s.AddComponent<PhotonView> ();
+		Ship ship = s.AddComponent<Ship> ();
+		s.AddComponent<Camera_move> ();
+		ship.Signs = Child (s, "Signs");
+		for (int i = 1; i <= 3; i++) {
+			GameObject sign = Child (ship.Signs, "sign" + i);
+			sign.AddComponent<MeshRenderer> ();
+			sign.AddComponent<AutoChangeSign> ();
+		}
+		ship.ShieldObject = Child (s, "Shield");
+		ship.jets = Child (s, "jets");
+		GameObject laser = Engine.NewPrefab ("Laser");
+		laser.AddComponent<LineRenderer> ();
+		ship.laser = laser;
+		ship.iskryPrefab = Engine.NewPrefab ("Iskry").AddComponent<ParticleSystem> ();
+		ship.strelaPrefab1 = new[] { Shot ("Strela0", 1 << EnemyLayer), Shot ("Strela1", 1 << EnemyLayer) };
+		ship.torpedoPrefab = Shot ("Torpedo", 1 << EnemyLayer);
+		ship.vybuchPrefab = new[] { Engine.NewPrefab ("Vybuch0") };
+		s.SetActive (true);
+		return ship;
+	}
+
+	/// <summary>
+	/// The flight state. Nothing in the story's own code takes scene 6 from game_state 0 (as the
+	/// story menu leaves it) to 2, nor gives the player the "Team" property Ship.Update reads: the
+	/// match start does both (NetworkManagerScript*, WaitForPlayersScript). The host stands in here.
+	/// </summary>
+	public static void Fly ()
+	{
+		PhotonNetwork.player.SetCustomProperties (new ExitGames.Client.Photon.Hashtable { { "Team", (byte)0 } });
+		Main_menu.game_state = 2;
+	}
+
+	/// <summary>An Aicka fighter (ship_type 2) in combat state, with its marker, guns, shield and loot.</summary>
+	public static Aicka Enemy (Vector3 position, int life, params AAAProcessing.Drop[] drops)
+	{
+		GameObject marker = Engine.NewPrefab ("EnemyMarker");
+		marker.AddComponent<RectTransform> ();
+		marker.AddComponent<Image> ();
+		foreach (string t in new[] { "Text1", "Text2", "Text3" }) Ui (marker, t).AddComponent<Text> ();
+		foreach (string i in new[] { "Podklad", "Image", "Lives", "Image2", "Shield" }) Ui (marker, i).AddComponent<Image> ();
+		GUI_ShipNames names = marker.AddComponent<GUI_ShipNames> ();
+		names.topspr = Ui (marker, "Top").AddComponent<Image> ();
+
+		GameObject e = new GameObject ("Aicka") { tag = "Enemak", layer = EnemyLayer };
+		e.transform.position = position;
+		e.SetActive (false);
+		e.AddComponent<SphereCollider> ().radius = 10f;
+		Aicka a = e.AddComponent<Aicka> ();
+		a.marker = marker;
+		a.ship_type = 2;
+		a.detected = true;
+		a.life = life;
+		a.state = 10;
+		a.speed = 0f;
+		a._layermask = 1 << ShipLayer;
+		a._L = Child (e, "L").transform;
+		a._R = Child (e, "R").transform;
+		a.ShieldObject = Child (e, "Shield");
+		a.ShieldObject.AddComponent<MeshRenderer> ();
+		a.ShieldObject.AddComponent<AnimShield> ();
+		a.vybuchPrefab = new[] { Engine.NewPrefab ("AickaVybuch") };
+		e.AddComponent<AAAProcessing> ().drop = drops;
+		e.SetActive (true);
+		return a;
+	}
+}
