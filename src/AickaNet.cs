@@ -321,6 +321,7 @@ public class AickaNet : Photon.MonoBehaviour {
                     script.strelec = 2;
                     script.speed_metersec = 60f;
                     script.colorx = farba;
+                    script.idecko=photonView.viewID;
 
                     byte lock1 = 1;
                     script.damage = (short)(average_damage2 + Random.Range(0, 5));

@@ -224,7 +224,7 @@ public static class MatchScene
 		Pooler ("TextPooler", pop);
 		Pooler ("LootPooler", Engine.NewPrefab ("LootBox"));
 		for (int i = 1; i <= 2; i++) new GameObject ("Eye" + i).AddComponent<BotEye> ().transform.position = new Vector3 (0f, 300f * i, 0f);
-		Main (canvas);
+		MainHud (canvas);
 
 		Spawns spawns = new GameObject ("LocalSpawns").AddComponent<Spawns> ();
 		spawns.spawnPoint = Points (spawns, "Spawn", 8, new Vector3 (0f, 0f, 0f));
@@ -296,7 +296,7 @@ public static class MatchScene
 	}
 
 	/// <summary>Main on the main camera (its 35 sounds by index) with the HUD pieces it drives in a match.</summary>
-	static void Main (GameObject canvas)
+	static void MainHud (GameObject canvas)
 	{
 		GameObject cam = UnityEngine.Camera.main.gameObject;
 		cam.SetActive (false);

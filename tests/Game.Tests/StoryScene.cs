@@ -140,6 +140,28 @@ public static class StoryScene
 			gauge.AddComponent<GUI_progress> ().progress_num = n;
 		}
 
+		// The areas (space types 0..11) and the long-jump button's Change_space that switches them.
+		GameObject jump = new GameObject ("button_long_jump");
+		jump.AddComponent<AudioSource> ();
+		jump.SetActive (false);
+		Change_space change = jump.AddComponent<Change_space> ();
+		change.obj = new GameObject[12];
+		change.efekty = new GameObject[12];
+		change.colx = new Color[12];
+		change.mat = new Material[12];
+		change.sname = new int[12];
+		for (int i = 0; i < 12; i++) {
+			change.obj [i] = new GameObject ("Space" + i);
+			change.sname [i] = 91;
+		}
+		change.flashobject = Ui (canvas, "Flash");
+		change.flashobject.AddComponent<RawImage> ();
+		change.namefade = Ui (canvas, "SpaceName");
+		change.namefade.SetActive (false);
+		change.namefade.AddComponent<Text> ();
+		change.namefade.AddComponent<SpaceNameFade> ();
+		jump.SetActive (true);
+
 		ship = BuildShip ();
 	}
 
