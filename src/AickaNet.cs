@@ -282,7 +282,7 @@ public class AickaNet : Photon.MonoBehaviour {
             }
         }
         if (this.powershield==0){gui_sn.shields_view=false;}else{gui_sn.shields_view=true;}
-        gui_sn.lives=1f/ life * zallife;
+        gui_sn.lives=1f/ maxlife * zallife;
         gui_sn.namex = zalnamex+" ("+zallife+"/"+maxlife+")";
     }
     void OnDestroy(){
@@ -414,7 +414,7 @@ public class AickaNet : Photon.MonoBehaviour {
                             float actual_distance = Vector3.Distance (transform.position, Main.main_ship.transform.position); 
                             if (atacheditem) {
                                 if (life != zallife) {
-                                    gui_sn.lives = 1f / life * zallife;
+                                    gui_sn.lives = 1f / maxlife * zallife;
                                 }
                                 if (actual_distance < 1500) {
                                     if (!lview) {
@@ -429,7 +429,7 @@ public class AickaNet : Photon.MonoBehaviour {
                                     newcalc -= Time.deltaTime;
                                     if (newcalc <= 0.0f || !SelectedTarget) {
                                         newcalc = 15.0f;
-                                        Target = transform;
+                                        Target = transform; TargetType = 0;
                                         SelectedTarget = false;
                                         FindTargets ();
                                         DetermineTargets ();

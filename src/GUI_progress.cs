@@ -402,9 +402,9 @@ public class GUI_progress : MonoBehaviour {
 
             if (progress_num == 5 && Main_menu.PD.Inventory[0,105] != 0)
             {
-                // A charged slot 5 with an item id above 10 triggers its action automatically and
-                // starts charging again.
-                if(_loaded == 1 && Main_menu.PD.Inventory[0, 105]>10)
+                // A charged slot 5 with an AI consumable (colortype above 10) triggers its action
+                // automatically and starts charging again.
+                if(_loaded == 1 && Main_menu.item[Main_menu.PD.Inventory[0, 105]].colortype>10)
                 {
                     _loaded = 0;
                     nabijac = 0f;

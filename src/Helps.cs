@@ -120,6 +120,12 @@ public class Helps : MonoBehaviour {
                     GetComponent<Renderer>().enabled = true;
                     transform.GetComponent<Collider>().enabled = true;
             }
+            // Step 4 ends when the tutorial enemy is shot down, paying what is left of the 200.
+            if (poradie == -2 && !enemak.activeSelf){
+                Main.Help_status = 5;
+                Main_menu.zalmoney = Main_menu.help_money;
+                Main_menu.help_money = 0;
+            }
         }
          if (Main.Help_status == 5){
               if (zalstatus != Main.Help_status && poradie == -2){

@@ -1144,7 +1144,7 @@ public class Main : MonoBehaviour
                 // scanning stops, so the next target is measured again.
                 if (asteroid_size == 0)
                 {
-                    midleweapon.position = main_ship.transform.Find("Laser_stred").transform.position;
+                    midleweapon = main_ship.transform.Find("Laser_stred").transform;
                     // Center-to-min distance is half the bounds diagonal. It is used as the size
                     // of the scanned body.
                     asteroid_size = Vector3.Distance(zamerany_obj.GetComponent<Renderer>().bounds.center, zamerany_obj.GetComponent<Renderer>().bounds.min);
@@ -1205,6 +1205,7 @@ public class Main : MonoBehaviour
             }
             if (minning == true)
             {
+                midleweapon = main_ship.transform.Find("Laser_stred").transform;
                 pars.transform.position = midleweapon.position;
                 pars.transform.LookAt(zamerany_obj.transform.position);
                 // The particles sit 100 units from the beam start towards the target and face back

@@ -40,10 +40,11 @@ public class OverMenu : MonoBehaviour {
 		}
 
 		// WinOpen[15] is set when the start dialogue begins; once it has finished, play starts
-		// with ship 1.
+		// with ship 1 and the intro.
 		if(Main_menu.WinOpen[15] && Main_menu.PD.loadedDialogue==null){
 			Main_menu.WinOpen[15]=false;
 			Main_menu.p_ship=1;
+			Demo.Demo_start=1;
 		}
 	}
 

@@ -9,8 +9,9 @@ using UnityEngine.UI;
 
 public static class HangarScene
 {
-	public static GameObject Controller, ShipSlots, BagSlots, Shop, Camera, LockShip, LootBox, RanksGo, MenuObjects;
-	public static GameObject[] ShipButtons, Tabs, RewardButtons, StationRows;
+	public static GameObject Controller, ShipSlots, BagSlots, Shop, Camera, LockShip, LootBox, RanksGo, MenuObjects, Station;
+	public static GameObject[] ShipButtons, Tabs, RewardButtons, StationRows, StationTabs;
+	public static Button StationButton;
 	public static Transform CamLeft;
 	public static ViewHelperButton Sell, Buy, Unequip;
 	public static Text Money;
@@ -196,7 +197,18 @@ public static class HangarScene
 		Child (MenuObjects, "AchievContainer");
 		MenuObjects.SetActive (false);
 		Window (canvas, MenuObjects, 23);
-		Child (canvas, "RepairContainer");
+		Station = Child (canvas, "RepairRecycleUpgrade");
+		Child (Station, "RepairContainer");
+		GameObject stationZone = Child (Station, "SelectZone");
+		ToggleGroup stationGroup = stationZone.AddComponent<ToggleGroup> ();
+		StationTabs = new GameObject[4];
+		for (int i = 1; i <= 3; i++) {
+			StationTabs [i] = Child (stationZone, "Toggle2" + i);
+			Image look = StationTabs [i].AddComponent<Image> ();
+			Inactive (StationTabs [i], "ToggleButton", t => { Toggle toggle = (Toggle)t; toggle.targetGraphic = look; toggle.group = stationGroup; });
+		}
+		Station.SetActive (false);
+		StationButton = ButtonObject (canvas, "StationButton").GetComponent<Button> ();
 
 		Sell = Helper (canvas, "SellButton", 100);
 		Buy = Helper (canvas, "BuyButton", 101);
@@ -246,6 +258,13 @@ public static class HangarScene
 			action.typ_progress = typ;
 			action.ProgressAction = bar;
 		}
+		// Window 6's tabs (repair, upgrade, recycle) choose the list as the scene's toggles do; its button opens it.
+		System.Action<GameObject>[] lists = { null, content.RepairContent, content.UpgradeContent, content.RecycleContent };
+		ShopToggleChange stationToggles = stationZone.AddComponent<ShopToggleChange> ();
+		for (int typ = 1; typ <= 3; typ++) {
+			int tab = typ;
+			StationTabs [typ].GetComponent<Toggle> ().onValueChanged.AddListener (on => { if (on) { stationToggles.ChangeButtonRepair (tab); lists [tab] (StationRows [tab]); } });
+		}
 
 		GameObject popup = Engine.NewPrefab ("AchievPopup");
 		popup.AddComponent<RectTransform> ();
@@ -275,6 +294,7 @@ public static class HangarScene
 		GameObject fade = Child (canvas, "Fade");
 		fade.SetActive (false);
 		Inactive<TogglePanelButton> (LootBox, t => { t.reward_text = rewardText; t.number_text = numberText; t.imgslot = imgslot; t.RewardWin = rewardWin; t.fade = fade; });
+		StationButton.onClick.AddListener (() => LootBox.GetComponent<TogglePanelButton> ().TogglePanel (Station));
 
 		RanksGo = Child (canvas, "Rank");
 		RanksGo.AddComponent<Image> ();

@@ -292,7 +292,7 @@ public class HangarTests
 	}
 
 	[Fact]
-	public void UpgradeToolRaisesTheLevelAndStationRowsChargeTheirCost ()
+	public void UpgradeToolRaisesTheLevelAndStationRowsChargeTheirCostAndChance ()
 	{
 		HangarScene.Enter ();
 		Put (1, 3, 1);
@@ -315,15 +315,14 @@ public class HangarTests
 		Assert.Equal (0, Main_menu.PD.Inventory [0, 2]);
 		Assert.Null (HangarScene.ItemIn (2));
 
-		// station: two damaged items repaired at once are both charged
+		// station window 6: its button opens the repair tab; two damaged items repaired at once are both charged
 		Put (4, 5, 1);
 		Main_menu.PD.SetInventory (1, 1, 5000);
 		Main_menu.PD.SetInventory (1, 4, 10000);
 		Main_menu.PD.SetInventory (3, 4, 2);
 		Main_menu.moneym = Main_menu.money = 10000;
-		Main_menu.WinOpen [6] = true;
-		HangarScene.Shop.transform.parent.GetComponentInChildren<ShopToggleChange> (true).ChangeButtonRepair (1);
-		HangarScene.Controller.GetComponent<AddContent> ().RepairContent (HangarScene.StationRows [1]);
+		HangarScene.StationButton.onClick.Invoke ();
+		Assert.True (HangarScene.Station.activeSelf && Main_menu.WinOpen [6]);
 		BScript[] rows = GameObject.FindObjectsOfType<BScript> ();
 		Assert.Equal (2, rows.Length);
 		int cost = rows.Sum (r => r.cena);
@@ -334,6 +333,54 @@ public class HangarTests
 		Engine.Run (1.5f);
 		Host.Until (() => Main_menu.zalmoney == 0);
 		Assert.Equal (10000 - cost, Main_menu.moneym);
+
+		// upgrade tab: half the price per try; a failed try raises the pity buffer (46, 69, 92, 115: the
+		// fourth try at the latest succeeds), success drops the row
+		Put (5, 4, 1);
+		Main_menu.moneym = Main_menu.money = 100000;
+		HangarScene.StationTabs [2].GetComponent<Toggle> ().isOn = true;
+		BScript up = Action (2, 5);
+		Assert.Equal (10000 / 2, up.cena);
+		Assert.Equal (45 + (int)Main.AIValue (4), up.Chance);
+		int tries = Try (up);
+		Assert.Equal (100000 - tries * 5000, Main_menu.moneym);
+
+		// recycle tab: 10 per level; a chance of 0 or less never succeeds, the row stays
+		Put (6, 4, 1);
+		Main_menu.PD.SetInventory (3, 6, 12);
+		Main_menu.moneym = Main_menu.money = 1000;
+		HangarScene.StationTabs [3].GetComponent<Toggle> ().isOn = true;
+		BScript lost = Action (3, 6), re = Action (3, 5);
+		Assert.Equal (120, lost.cena);
+		Assert.True (lost.Chance <= 0);
+		lost.OnPointerClick (HangarScene.Pointer ());
+		Engine.Run (1.5f);
+		Settle ();
+		Assert.True (lost);
+		Assert.Equal (Main_menu.PD.GetText (179), Main.success);
+		Assert.Equal (880, Main_menu.moneym);
+		Assert.Equal (10 * Main_menu.PD.Inventory [3, 5], re.cena);
+		tries = Try (re);
+		Assert.Equal (880 - tries * re.cena, Main_menu.moneym);
 		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
+	static BScript Action (int typ, int slot)
+	{
+		return GameObject.FindObjectsOfType<BScript> ().FirstOrDefault (b => b.typ_progress == typ && b.ActionSlotButton == slot);
+	}
+
+	/// <summary>Clicks the row's action until it succeeds (its row is gone); returns the number of tries.</summary>
+	static int Try (BScript action)
+	{
+		int tries = 0;
+		while (action && tries < 4) {
+			action.OnPointerClick (HangarScene.Pointer ());
+			Engine.Run (1.2f);
+			Settle ();
+			tries++;
+		}
+		Assert.False (action);
+		return tries;
 	}
 }

@@ -56,4 +56,125 @@ public class MatchJobsTests
 		Assert.Equal ((byte)1, PhotonNetwork.player.customProperties ["Death"]);
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
+
+	/// <summary>J17 (first part): hits take the shield down 10 a hit before the hull; death shows the respawn fader, counts Death, and the ship respawns whole.</summary>
+	[Fact]
+	public void HitsLowerShieldThenHullAndDeathRespawns ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		Main_menu.PD.SetInventory (0, 109, 30); // a shield generator
+		MatchScene.Click ("Training");
+		Host.Until (() => Object.FindObjectsOfType<AickaNet> ().Length > 0 && Object.FindObjectsOfType<Ship> ().Length > 0);
+		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
+		Ship ship = Object.FindObjectsOfType<Ship> ().Single ();
+		Engine.Tick ();
+		Assert.Equal (100, Main.gui_shield);
+
+		RunUntil (() => Main.gui_shield < 100, 40f);
+		Assert.Equal (90, Main.gui_shield);
+		Assert.True (ship.p_hull_min < ship.p_hull_max);
+		RunUntil (() => !ship.isalive, 30f);
+		Assert.True (ship.p_hull_min <= 0);
+		Assert.Equal ((byte)1, PhotonNetwork.player.customProperties ["Death"]);
+		Image fader = GameObject.Find ("RespawnFader").GetComponent<Image> ();
+		Assert.True (fader.enabled);
+		Assert.False (ship.GetComponent<Collider> ().enabled);
+
+		RunUntil (() => ship.isalive, 11f);
+		Assert.Equal (ship.p_hull_max, ship.p_hull_min);
+		Assert.True (ship.GetComponent<Collider> ().enabled);
+		Engine.Run (0.1f);
+		Assert.False (fader.enabled);
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
+
+	/// <summary>J19: Enter opens the chat in play; the line typed goes by the Chat RPC to every player and shows in the message log.</summary>
+	[Fact]
+	public void EnterOpensChatAndTheLineIsShown ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		Main_menu.p_levelm = Main_menu.chat_level_available;
+		MatchScene.Click ("Training");
+		RunUntil (() => Main_menu.game_state == 2, 30f);
+		GameObject input = GameObject.Find ("DownTextWin").transform.Find ("ChatInput").gameObject;
+		Assert.False (input.activeSelf);
+
+		Input.Set (KeyCode.Return, true);
+		Engine.Tick ();
+		Input.Set (KeyCode.Return, false);
+		Engine.Tick ();
+		Assert.True (Main_menu.chatopen);
+		Assert.True (input.activeSelf);
+
+		InputField field = input.GetComponent<InputField> ();
+		field.text = "hello pilots";
+		field.onEndEdit.Invoke (field.text);
+		Assert.Equal (string.Empty, field.text);
+		Engine.Tick ();
+		Assert.Contains (Object.FindObjectsOfType<Text> (), t => t.text.Contains ("You: hello pilots"));
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
+
+	/// <summary>J18: the round ends (state 7) with the result table of players and bots and the best player award; the next round follows.</summary>
+	[Fact]
+	public void RoundEndShowsTableAwardsBestPlayerAndStartsNextRound ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		Main_menu.staticmin = 1; // a one-minute round
+		MatchScene.Click ("Training");
+		RunUntil (() => Main_menu.game_state == 2, 30f);
+		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
+		Ship ship = Object.FindObjectsOfType<Ship> ().Single ();
+		RunUntil (() => {
+			if (bot.GetComponent<Collider> ().enabled && !Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 1)) ship.SpawnStrela (1, bot.transform.position);
+			return (byte)PhotonNetwork.player.customProperties ["Kills"] == 2;
+		}, 50f);
+		int loot = Main_menu.p_lootpoints;
+
+		RunUntil (() => Main_menu.game_state == 7, 70f);
+		Engine.Run (0.1f);
+		Assert.True (GameObject.Find ("EndGameFader").GetComponent<Image> ().enabled);
+		Transform table = GameObject.Find ("PlayersContainer").transform;
+		Assert.Equal (2, table.childCount);
+		Assert.Equal (PhotonNetwork.player.name, table.GetChild (0).Find ("Name").GetComponent<Text> ().text);
+		Assert.Equal ("2", table.GetChild (0).Find ("Kills").GetComponent<Text> ().text);
+		Assert.Equal ("Bot", table.GetChild (1).Find ("Name").GetComponent<Text> ().text);
+		Assert.Equal ("2", table.GetChild (1).Find ("Deaths").GetComponent<Text> ().text);
+		Assert.Null (GameObject.Find ("MapSelect")); // no vote in training
+
+		Engine.Run (1.1f);
+		Assert.NotNull (GameObject.Find ("Reward"));
+		Assert.Equal (loot + 1, Main_menu.p_lootpoints);
+
+		RunUntil (() => Main_menu.game_state == 2, Main_menu.staticNsec + 2f);
+		Engine.Tick ();
+		Assert.Equal ((byte)0, PhotonNetwork.player.customProperties ["Kills"]);
+		Assert.False (GameObject.Find ("EndGameFader").GetComponent<Image> ().enabled);
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
+
+	/// <summary>J17: a bonus (Bonus1-4) appears in play; the ship that flies into it picks it up and it is gone.</summary>
+	[Fact]
+	public void BonusAppearsAndIsPickedUp ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		MatchScene.Click ("Training");
+		RunUntil (() => Main_menu.game_state == 2, 30f);
+		Ship ship = Object.FindObjectsOfType<Ship> ().Single ();
+		RunUntil (() => Object.FindObjectsOfType<AddMarker> ().Any (), 12f);
+		AddMarker bonus = Object.FindObjectsOfType<AddMarker> ().Single ();
+		Assert.StartsWith ("Bonus", bonus.name);
+		Assert.Equal (1, Main_menu.numofbonus);
+
+		ship.transform.position = bonus.transform.position; // the ship flies into it
+		Engine.Run (0.1f);
+		Assert.True (bonus == null);
+		Assert.Equal (0, Main_menu.numofbonus);
+		Assert.Equal (1, Main_menu.STAT_BonusGrab);
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
 }

@@ -68,6 +68,18 @@ public static class MatchScene
 		foreach (string i in new[] { "Podklad", "Image", "Lives", "Image2", "Shield" }) Ui<Image> (i, marker);
 		marker.AddComponent<GUI_ShipNames> ().topspr = Ui<Image> ("Top", marker);
 		Bot ();
+		for (int i = 1; i <= 4; i++) {
+			GameObject bonus = Engine.NewPrefab ("Bonus" + i);
+			bonus.AddComponent<SphereCollider> ().radius = 10f;
+			bonus.AddComponent<Rigidbody> ();
+			bonus.AddComponent<MeshRenderer> ();
+			bonus.AddComponent<PhotonView> ();
+			bonus.AddComponent<RpcCallsScript> ();
+			AddMarker pickup = bonus.AddComponent<AddMarker> ();
+			pickup.marker = marker;
+			pickup.ship_type = 6;
+			pickup.bonusnum = 10;
+		}
 		GameObject laser = Engine.NewPrefab ("Laser");
 		laser.AddComponent<LineRenderer> ();
 		ParticleSystem iskry = Engine.NewPrefab ("Iskry").AddComponent<ParticleSystem> ();
@@ -241,10 +253,50 @@ public static class MatchScene
 		achiev.dailyexp = Inactive ("DailyExp");
 		achiev.dailytext = Ui<Text> ("DailyText", achiev.dailyexp);
 		achiev.fireworks = Inactive ("Fireworks");
-		gc.AddComponent<AddContent> ().tablepanelTB = tablepanelTB;
+		AddContent content = gc.AddComponent<AddContent> ();
+		content.tablepanelTB = tablepanelTB;
+		content.tablepanel = TableRow ("TablePanel", 11);
+		content.tablepanelBlue = TableRow ("TablePanelBlue", 12);
+		content.tablepanelRed = TableRow ("TablePanelRed", 13);
 		gc.SetActive (true);
 
-		GameObject wait = new GameObject ("WaitForPlayers");
+		// The end of round overlay (FadeScript EndGameFader): the result tables, the awards, the map vote.
+		GameObject end = Obj ("EndGameFader", canvas);
+		end.SetActive (false);
+		end.AddComponent<Image> ().enabled = false;
+		end.AddComponent<AudioSource> ();
+		FadeScript fade = end.AddComponent<FadeScript> ();
+		fade.EndGameFader = true;
+		fade.PlayerTable = Inactive ("PlayerTable", end);
+		Obj ("PlayersContainer", fade.PlayerTable);
+		fade.PlayerTableTeam = Inactive ("PlayerTableTeam", end);
+		Obj ("PlayersContainerBlue", fade.PlayerTableTeam);
+		Obj ("PlayersContainerRed", fade.PlayerTableTeam);
+		content.tablepanelscore = Obj ("TableScore", fade.PlayerTableTeam);
+		foreach (string t in new[] { "ScoreB", "ScoreR", "BlueWin", "RedWin" }) Ui<Text> (t, content.tablepanelscore);
+		fade.waittext = Inactive ("WaitText", end);
+		fade.waitpasik = Inactive ("WaitPasik", end);
+		fade.selectpasik = Inactive ("SelectPasik", end);
+		fade.selecttext = Inactive ("SelectText", end);
+		fade.focuslost = Inactive ("FocusLost", end);
+		fade.mapselect = Inactive ("MapSelect", end);
+		SelectMap vote = fade.mapselect.AddComponent<SelectMap> ();
+		vote.mapstext = new Text[3];
+		for (int i = 0; i < 4; i++) {
+			Image tile = Ui<Image> ("zelena" + i, fade.mapselect);
+			int map = i;
+			ButtonTo ("Map" + i, () => vote.ClickToMap (map), tile.gameObject);
+			if (i < 3) vote.mapstext [i] = Ui<Text> ("Votes" + i, tile.gameObject);
+		}
+		fade.reward = Reward (end, "Reward");
+		fade.reward2 = Reward (end, "Reward2");
+		fade.reward3 = Reward (end, "Reward3");
+		fade.fireworks = Inactive ("Fireworks1", end);
+		fade.fireworks2 = Inactive ("Fireworks2", end);
+		fade.fireworks3 = Inactive ("Fireworks3", end);
+		end.SetActive (true);
+
+		GameObject wait = new GameObject ("Text_sender_reciever");
 		wait.SetActive (false);
 		wait.AddComponent<PhotonView> ();
 		for (int i = 0; i < 7; i++) wait.AddComponent<AudioSource> ();
@@ -258,6 +310,19 @@ public static class MatchScene
 		for (int i = 0; i < 4; i++) timers.maps [i] = Obj ("MapVote" + i);
 		timers.loadingmap = Inactive ("LoadingMap");
 		wait.SetActive (true);
+
+		// The chat: Windows_controller opens DownTextWin on Enter; its input field sends the line on end of edit.
+		new GameObject ("WindowsController").AddComponent<Windows_controller> ();
+		GameObject down = Obj ("DownTextWin", canvas);
+		Ui<Text> ("Text4", down);
+		Ui<Text> ("Text5", down);
+		DownTextWinScript chat = down.AddComponent<DownTextWinScript> ();
+		chat.go1 = Obj ("ChatInput", down);
+		InputField line = chat.go1.AddComponent<InputField> ();
+		PlayerName sender = chat.go1.AddComponent<PlayerName> ();
+		sender.its_playername = false;
+		sender.its_chat = true;
+		line.onEndEdit.AddListener (s => sender.ChangeChat ());
 
 		GameObject manager = new GameObject ("_Manager");
 		manager.SetActive (false);
@@ -286,6 +351,27 @@ public static class MatchScene
 		f.AddComponent<Image> ();
 		Ui<Text> (text2, Ui<Text> (text, f).gameObject);
 		foreach (string i in new[] { "Top", "prog_down", "prog" }) Ui<Image> (name + i, f);
+	}
+
+	/// <summary>A result table row prefab, moved into its container by ParentScript (window 11, 12 or 13).</summary>
+	static GameObject TableRow (string name, int window)
+	{
+		GameObject row = Engine.NewPrefab (name);
+		row.AddComponent<RectTransform> ();
+		foreach (string t in new[] { "Num", "Name", "Kills", "Deaths", "Asists" }) Ui<Text> (t, row);
+		Ranks rank = Ui<Image> ("Image", row).gameObject.AddComponent<Ranks> ();
+		rank.rannk_only = true;
+		rank.rank = new Sprite[30];
+		row.AddComponent<ParentScript> ().ParentWindow = window;
+		return row;
+	}
+
+	static GameObject Reward (GameObject parent, string name)
+	{
+		GameObject r = Inactive (name, parent);
+		Ui<Text> ("Text", r);
+		Ui<Text> ("TextReward", r);
+		return r;
 	}
 
 	static void Pooler (string name, GameObject pooled)

@@ -11,6 +11,7 @@ public static class StoryScene
 
 	public static Main main;
 	public static Ship ship;
+	public static GameObject Controller, Shop;
 
 	static GameObject Ui (GameObject parent, string name)
 	{
@@ -67,9 +68,25 @@ public static class StoryScene
 		GameObject loot = Ui (canvas, "LootContainer");
 		for (int i = 1; i <= 6; i++) Ui (loot, "Slot" + i);
 
-		GameObject controller = new GameObject ("GameController");
-		for (int i = 0; i < 3; i++) controller.AddComponent<AudioSource> ();
+		GameObject controller = Controller = new GameObject ("GameController");
+		for (int i = 0; i < 4; i++) controller.AddComponent<AudioSource> ();
 		controller.SetActive (false);
+		// The loot window, the station shop window and the item icons CreateItem makes for them.
+		Ui (canvas, "Bod");
+		GameObject icon = Engine.NewPrefab ("Item");
+		icon.AddComponent<RectTransform> ();
+		foreach (string t in new[] { "Cena", "Text" }) Ui (icon, t).AddComponent<Text> ();
+		icon.AddComponent<Image> ();
+		icon.AddComponent<CanvasGroup> ();
+		icon.AddComponent<DragHandler> ();
+		controller.AddComponent<CreateItem> ().itemobjekt = System.Linq.Enumerable.ToArray (System.Linq.Enumerable.Repeat (icon, 120));
+		AddContent content = controller.AddComponent<AddContent> ();
+		content.lootpanel = Ui (canvas, "Loot");
+		content.lootpanel.SetActive (false);
+		controller.AddComponent<TogglePanelButton> ();
+		Shop = Ui (canvas, "Shop");
+		Ui (Shop, "ShopContainer");
+		Shop.SetActive (false);
 		AchievementController achievements = controller.AddComponent<AchievementController> ();
 		achievements.daily = true;
 		achievements.dailyexp = Ui (canvas, "DailyExp");
@@ -128,6 +145,21 @@ public static class StoryScene
 		main.Vyskakovaci_text = pop;
 		main.Weapon = new GameObject[20];
 		for (int i = 1; i < 20; i++) main.Weapon [i] = Ui (canvas, "Weapon" + i);
+		// The action slots 5 (scanner, hack, jump, AI consumables) and 6 (mining): BScript with its progress bar.
+		GameObject bar = Engine.NewPrefab ("ProgressBar");
+		bar.AddComponent<RectTransform> ();
+		Ui (bar, "Text_name").AddComponent<Text> ();
+		Ui (bar, "prog").AddComponent<Image> ();
+		for (int n = 5; n <= 6; n++) {
+			BScript action = main.Weapon [n].AddComponent<BScript> ();
+			action.ProgressAction = bar;
+			action.typ_progress = n == 6 ? 5 : 0;
+			action.AINumber = (byte)(n == 6 ? 10 : 0); // the mining skill, as the mining lasers' consumable names it (Main sets slot 5's from its item)
+			Ui (canvas, "WeapImage" + n).AddComponent<Image> ();
+			GameObject gauge = Ui (main.Weapon [n], "progres" + n);
+			gauge.AddComponent<Image> ();
+			gauge.AddComponent<GUI_progress> ().progress_num = n;
+		}
 		cam.SetActive (true);
 
 		// The weapon gauges: GUI_progress on each slot's charge image, under "Weaponx<n>".
@@ -222,7 +254,34 @@ public static class StoryScene
 	}
 
 	/// <summary>An Aicka fighter (ship_type 2) in combat state, with its marker, guns, shield and loot.</summary>
-	public static Aicka Enemy (Vector3 position, int life, params AAAProcessing.Drop[] drops)
+	/// <summary>The scripted intro (Demo): its canvas with the black flash and two captions, the spawn points it jumps to.</summary>
+	public static Demo Intro ()
+	{
+		GameObject canvas = GameObject.Find ("Canvas");
+		GameObject d = new GameObject ("Demo");
+		d.SetActive (false);
+		Demo demo = d.AddComponent<Demo> ();
+		demo.Democanvas = Ui (canvas, "Democanvas");
+		demo.Democanvas.SetActive (false);
+		demo.FlashBlack = Ui (demo.Democanvas, "FlashBlack");
+		demo.FlashBlack.AddComponent<RawImage> ().color = new Color (0f, 0f, 0f, 0f);
+		demo.napis = Ui (demo.Democanvas, "Napis").AddComponent<Text> ();
+		demo.napis2 = Ui (demo.Democanvas, "Napis2").AddComponent<Text> ();
+		demo.start1 = new GameObject ("Start1");
+		demo.start5 = new GameObject ("Start5");
+		for (int i = 1; i <= 7; i++) new GameObject ("Demo_spawn" + i).transform.position = new Vector3 (1000f * i, 0f, 0f);
+		d.SetActive (true);
+		foreach (int num in new[] { 1, 11, 12, 13 }) {
+			GameObject g = new GameObject ("Over" + num);
+			g.AddComponent<BoxCollider> ();
+			g.AddComponent<MeshRenderer> ();
+			g.AddComponent<OverMenu> ().num = num;
+		}
+		return demo;
+	}
+
+	/// <summary>The HUD label prefab (GUI_ShipNames) that Aicka and AddMarker put on the canvas.</summary>
+	static GameObject Marker ()
 	{
 		GameObject marker = Engine.NewPrefab ("EnemyMarker");
 		marker.AddComponent<RectTransform> ();
@@ -231,6 +290,27 @@ public static class StoryScene
 		foreach (string i in new[] { "Podklad", "Image", "Lives", "Image2", "Shield" }) Ui (marker, i).AddComponent<Image> ();
 		GUI_ShipNames names = marker.AddComponent<GUI_ShipNames> ();
 		names.topspr = Ui (marker, "Top").AddComponent<Image> ();
+		return marker;
+	}
+
+	/// <summary>An asteroid as the action slots scan and mine it: tagged "Asteroid", with its drops and HUD label.</summary>
+	public static AAAProcessing Asteroid (Vector3 position, params AAAProcessing.Drop[] drops)
+	{
+		GameObject a = new GameObject ("Asteroid") { tag = "Asteroid" };
+		a.transform.position = position;
+		a.SetActive (false);
+		a.AddComponent<SphereCollider> ().radius = 20f;
+		a.AddComponent<MeshRenderer> ();
+		a.AddComponent<AddMarker> ().marker = Marker ();
+		AAAProcessing ap = a.AddComponent<AAAProcessing> ();
+		ap.drop = drops;
+		a.SetActive (true);
+		return ap;
+	}
+
+	public static Aicka Enemy (Vector3 position, int life, params AAAProcessing.Drop[] drops)
+	{
+		GameObject marker = Marker ();
 
 		GameObject e = new GameObject ("Aicka") { tag = "Enemak", layer = EnemyLayer };
 		e.transform.position = position;

@@ -90,4 +90,156 @@ public class StoryTests
 		Assert.Equal (Main_menu.PD.GetText (91), name.text);
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
+
+	/// <summary>
+	/// J21: the action slots on a locked asteroid: the scanner (slot 5, BScript 4) charges, runs its
+	/// progress bar and, once its chance comes up, marks the asteroid scanned with its drops on the
+	/// label; the mining laser (slot 6, BScript 5) then mines its drop into the loot window.
+	/// </summary>
+	[Fact]
+	public void ScannerAndMiningSlotsScanAndMineALockedAsteroid ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		Main_menu.PD.SetInventory (0, 105, 90);
+		Main_menu.PD.SetInventory (1, 105, Main_menu.item [90].durability);
+		Main_menu.PD.SetInventory (0, 106, 91);
+		Main_menu.PD.SetInventory (1, 106, Main_menu.item [91].durability);
+		StoryScene.Fly ();
+		Engine.Run (0.5f);
+		Transform cam = Camera.main.transform;
+		AAAProcessing rock = StoryScene.Asteroid (cam.position + cam.forward * 200f, new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 });
+		Main.zamerany_obj = rock.gameObject; // the lock: in touch controls Main locks no asteroid (its asteroid raycast is under typ_ovladania 10)
+		GameObject bar = null;
+		BScript scanner = StoryScene.main.Weapon [5].GetComponent<BScript> ();
+		Until (() => {
+			bar = bar ?? GameObject.Find ("ProgressBar(Clone)");
+			if (!Main.scanning) scanner.OnPointerClick (null);
+			return rock.isActive;
+		}, 60f);
+		Assert.NotNull (bar);
+		GUI_ShipNames label = System.Linq.Enumerable.Single (Object.FindObjectsOfType<GUI_ShipNames> ());
+		Assert.Equal ("100% " + Main_menu.DSC.GetText (Main_menu.item [100].name), label.desc1);
+
+		BScript miner = StoryScene.main.Weapon [6].GetComponent<BScript> ();
+		Until (() => {
+			if (!Main.minning) miner.OnPointerClick (null);
+			return Main_menu.Loot_size > 0;
+		}, 60f);
+		Assert.Equal (100, Main_menu.Loot [0, 0]);
+		Engine.Run (0.1f);
+		Assert.True (StoryScene.Controller.GetComponent<AddContent> ().lootpanel.activeSelf);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
+	/// <summary>
+	/// J26: the flight tutorial (Helps) from its start through steps 0..8: the "terc1" hit, the
+	/// weapons armed, the tutorial enemy shot down, the weapons off, the "terc_10" target reached,
+	/// each paid from help_money's countdown.
+	/// </summary>
+	[Fact]
+	public void TutorialRunsItsStepsWithRewards ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		StoryScene.Fly ();
+		Transform cam = Camera.main.transform;
+		GameObject help = new GameObject ("Help");
+		for (int i = 0; i < 4; i++) help.AddComponent<AudioSource> ();
+		Helps controller = help.AddComponent<Helps> ();
+		controller.poradie = -2;
+		controller.enemak = StoryScene.Enemy (cam.position + cam.forward * 300f, 30).gameObject;
+		foreach (string t in new[] { "terc1", "terc2" }) new GameObject (t).AddComponent<MeshRenderer> ();
+		GameObject rotor = new GameObject ("Rotor");
+		rotor.AddComponent<NewRotateAroundPointScript> ().tercrotate = true;
+		rotor.GetComponent<NewRotateAroundPointScript> ().stred = rotor.transform;
+		GameObject kolider = new GameObject ("Cube_kolider");
+		GameObject terc = new GameObject ("terc_10");
+		terc.transform.position = new Vector3 (0f, 0f, 500f);
+		terc.AddComponent<MeshRenderer> ();
+		terc.AddComponent<BoxCollider> ();
+		terc.AddComponent<Helps> ().poradie = 6;
+
+		Until (() => Main.Help_status == 2, 30f);
+		Assert.True (Main_menu.zalmoney > 90);
+		Until (() => Main.Help_status == 3);
+		Main_menu.PD.SetInventory (0, 101, 1);
+		Main.isWeaponEnabled [3] = true; // slot 3's gauge with a target locked
+		Until (() => Main.Help_status == 4);
+		Engine.Run (2f);
+		controller.enemak.GetComponent<Aicka> ().life = 0;
+		Until (() => Main.Help_status == 5);
+		Assert.InRange (Main_menu.zalmoney, 190, 199);
+		Main_menu.PD.SetInventory (0, 101, 0);
+		Main.isWeaponEnabled [3] = false;
+		Until (() => Main.Help_status == 6);
+		kolider.transform.position = terc.transform.position;
+		Until (() => Main.Help_status == 7);
+		Assert.True (Main_menu.zalmoney > 490);
+		Until (() => Main.Help_status == 8, 30f);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
+	/// <summary>J27: the start dialogue of a new story ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption.</summary>
+	[Fact]
+	public void IntroFollowsTheStartDialogue ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		StoryScene.Fly ();
+		Demo demo = StoryScene.Intro ();
+		Engine.Tick ();
+		foreach (string button in new[] { "Over1", "Over12", "Over11" }) {
+			Engine.Call (GameObject.Find (button).GetComponent<OverMenu> (), "OnMouseDown");
+			Engine.Tick ();
+		}
+		Assert.Equal (1, Main_menu.p_ship);
+		Until (() => Main_menu.space_type == 5);
+		Assert.True (demo.Democanvas.activeSelf);
+		Assert.StartsWith ("V roku 2287", demo.napis.text);
+		Assert.Equal (GameObject.Find ("Demo_spawn1").transform.position, StoryScene.ship.transform.position);
+		Until (() => demo.FlashBlack.GetComponent<RawImage> ().color.a == 0f);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
+	/// <summary>J23: flying into a station's docking point (Apoint) opens its shop and recharges the energy slot 107 for money; the dock's Open_shop opens the shop window; leaving closes it.</summary>
+	[Fact]
+	public void DockingPointOpensItsShopAndRechargesEnergyForMoney ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		Main_menu.PD.SetInventory (0, 107, 58);
+		Main_menu.PD.SetInventory (1, 107, 0);
+		Main_menu.PD.SetInventory (3, 107, 1);
+		StoryScene.Fly ();
+		Engine.Run (3f);
+		int money = Main_menu.zalmoney;
+		GameObject dock = new GameObject ("Dock");
+		dock.transform.position = StoryScene.ship.transform.position + new Vector3 (0f, 0f, 30f);
+		Open_shop button = new GameObject ("ShopButton").AddComponent<Open_shop> ();
+		button.panel = StoryScene.Shop;
+		button.panelshop = Engine.NewPrefab ("ShopRow");
+		GameObject door = new GameObject ("Door");
+		door.SetActive (false);
+		Apoint point = dock.AddComponent<Apoint> ();
+		point.num = 2;
+		point.energylamp = true;
+		point.shopopen = button.gameObject;
+		point.vysuvac = door;
+		Engine.Tick ();
+		Assert.False (button.gameObject.activeSelf);
+
+		Until (() => Main_menu.PD.Inventory [1, 107] == 1500);
+		Assert.Equal (money - 30, Main_menu.zalmoney);
+		Assert.True (button.gameObject.activeSelf);
+		Assert.Equal (2, Main_menu.cisloshopu);
+		Assert.True (door.activeSelf);
+		Engine.Call (button, "OnMouseDown");
+		Assert.True (StoryScene.Shop.activeSelf && Main_menu.WinOpen [1]);
+
+		dock.transform.position += new Vector3 (0f, 0f, 400f);
+		Until (() => !button.gameObject.activeSelf);
+		Until (() => !door.activeSelf);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
 }
