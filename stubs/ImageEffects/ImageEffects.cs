@@ -11,10 +11,7 @@ namespace UnityStandardAssets.ImageEffects
 		public float strengthY = 0.05f;
 	}
 
-	public class Grayscale : MonoBehaviour
-	{
-		public float rampOffset;
-	}
+	public class Grayscale : MonoBehaviour { }
 
 	public class SunShafts : MonoBehaviour { }
 }

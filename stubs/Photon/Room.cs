@@ -34,13 +34,11 @@ public class RoomInfo
 {
 	internal readonly string roomName;
 	internal readonly Hashtable properties = new Hashtable ();
-	readonly byte maxPlayersValue;
 	readonly bool openValue, visibleValue;
 
 	internal RoomInfo (string name, RoomOptions options)
 	{
 		roomName = name;
-		maxPlayersValue = options.MaxPlayers;
 		openValue = options.IsOpen;
 		visibleValue = options.IsVisible;
 		if (options.CustomRoomProperties != null)
@@ -53,8 +51,6 @@ public class RoomInfo
 
 	/// <summary>Players in the room: the local player only.</summary>
 	public int playerCount { get { return 1; } }
-
-	public byte maxPlayers { get { return maxPlayersValue; } }
 
 	public bool open { get { return openValue; } }
 

@@ -64,7 +64,6 @@ namespace UnityEngine
 		public Color GetColor (string property) { return properties.TryGetValue (property, out object v) ? (Color)v : color; }
 		public void SetFloat (string property, float value) { properties [property] = value; }
 		public float GetFloat (string property) { return properties.TryGetValue (property, out object v) ? (float)v : 0f; }
-		public void SetTexture (string property, Texture value) { properties [property] = value; if (property == "_MainTex") mainTexture = value; }
 		public void SetTextureOffset (string property, Vector2 offset) { if (property == "_MainTex") mainTextureOffset = offset; }
 		public void SetTextureScale (string property, Vector2 scale) { if (property == "_MainTex") mainTextureScale = scale; }
 	}
@@ -82,8 +81,6 @@ namespace UnityEngine
 
 		public Material sharedMaterial { get { return material; } set { material = value; } }
 
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-
 		public Bounds bounds { get { return new Bounds (transform.position, transform.lossyScale); } }
 	}
 
@@ -92,17 +89,12 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		public Vector3[] positions = new Vector3[2];
-		public bool useWorldSpace = true;
 		public Color startColor = Color.white, endColor = Color.white;
 		public float startWidth = 1f, endWidth = 1f;
 
 		public int positionCount { get { return positions.Length; } set { Array.Resize (ref positions, value); } }
 
 		public void SetPosition (int index, Vector3 position) { positions [index] = position; }
-
-		public void SetVertexCount (int count) { positionCount = count; }
-
-		public void SetColors (Color start, Color end) { startColor = start; endColor = end; }
 
 		public void SetWidth (float start, float end) { startWidth = start; endWidth = end; }
 	}
@@ -119,13 +111,10 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices = new Vector3[0];
 		public Vector3[] normals = new Vector3[0];
-		public Vector2[] uv = new Vector2[0];
 		public int[] triangles = new int[0];
 
 		public int[] GetTriangles (int submesh) { return triangles; }
 		public void SetTriangles (int[] t, int submesh) { triangles = t; }
-		public void RecalculateNormals () { }
-		public void RecalculateBounds () { }
 		public void CombineMeshes (CombineInstance[] combine)
 		{
 			List<Vector3> v = new List<Vector3> ();
@@ -175,10 +164,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-		public int cullingMask = -1;
 		public float depth;
-		public Color backgroundColor = Color.black;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public RenderTexture targetTexture;
 		float? aspectValue;
@@ -230,8 +216,6 @@ namespace UnityEngine
 		public float volume = 1f;
 		public float pitch = 1f;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		float playEnd = -1f;
 
 		public bool isPlaying {
@@ -243,8 +227,6 @@ namespace UnityEngine
 		public void PlayDelayed (float delay) { playEnd = Time.time + delay + (clip != null ? clip.length : 0f); }
 
 		public void Stop () { playEnd = -1f; }
-
-		public void Pause () { playEnd = -1f; }
 
 		public void PlayOneShot (AudioClip c) { }
 
@@ -265,8 +247,6 @@ namespace UnityEngine
 
 		public void SetParticles (Particle[] set, int size) { particles = set.Take (size).ToArray (); }
 
-		public int particleCount { get { return particles.Length; } }
-
 		public float startSize = 1f, startSpeed = 5f, startLifetime = 5f, emissionRate = 10f;
 		public Color startColor = Color.white;
 		public bool loop = true;
@@ -279,14 +259,6 @@ namespace UnityEngine
 		public void Stop () { playing = false; }
 
 		public void Clear () { }
-
-		public void Emit (int count) { }
-	}
-
-	public class Animation : Behaviour
-	{
-		public void Play () { }
-		public void Play (string name) { }
 	}
 
 	public static class RenderSettings

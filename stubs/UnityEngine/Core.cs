@@ -13,8 +13,6 @@ namespace UnityEngine
 		public static float deltaTime { get; internal set; } = 0.02f;
 		public static float time { get; internal set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static int frameCount { get; internal set; }
-		public static float timeScale { get; set; } = 1f;
 	}
 
 	public enum KeyCode
@@ -75,7 +73,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown (int button) { return down.Contains ("mouse " + button); }
 		public static float GetAxis (string name) { return axes.TryGetValue (name, out float v) ? v : 0f; }
 		public static string[] GetJoystickNames () { return new string[0]; }
-		public static int touchCount { get { return 0; } }
 	}
 
 	public static class PlayerPrefs
@@ -119,12 +116,6 @@ namespace UnityEngine
 		{
 			return Values.TryGetValue (key, out string v) && float.TryParse (v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
 		}
-
-		public static bool HasKey (string key) { return Values.ContainsKey (key); }
-
-		public static void DeleteKey (string key) { Values.Remove (key); }
-
-		public static void DeleteAll () { Values.Clear (); }
 
 		public static void Save ()
 		{
@@ -180,13 +171,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static bool runInBackground { get; set; }
 		public static string dataPath { get; set; } = Directory.GetCurrentDirectory ();
-		public static bool isQuitting { get; private set; }
 
-		public static void Quit () { isQuitting = true; }
+		public static void Quit () { }
 
 		public static void ExternalEval (string script) { }
-
-		public static void OpenURL (string url) { }
 
 		/// <summary>Writes a blank PNG of the screen's size: rendering is not rebuilt.</summary>
 		public static void CaptureScreenshot (string filename)

@@ -54,7 +54,6 @@ namespace UnityEngine
 			pendingScene = null;
 			activeScene = 0;
 			Time.time = 0f;
-			Time.frameCount = 0;
 			Input.Clear ();
 			SceneManager.sceneLoaded = null;
 			Physics.touching.Clear ();
@@ -73,7 +72,6 @@ namespace UnityEngine
 		{
 			Time.deltaTime = dt;
 			Time.time += dt;
-			Time.frameCount++;
 			foreach (MonoBehaviour m in Live ())
 				if (!m.started && m.enabled && Alive (m)) {
 					m.started = true;
@@ -82,7 +80,6 @@ namespace UnityEngine
 			Time.deltaTime = Time.fixedDeltaTime;
 			foreach (MonoBehaviour m in Live ()) if (m.started && m.enabled && Alive (m)) Call (m, "FixedUpdate");
 			Physics.Step ();
-			RunCoroutines (typeof (WaitForFixedUpdate));
 			Time.deltaTime = dt;
 			foreach (MonoBehaviour m in Live ()) if (m.started && m.enabled && Alive (m)) Call (m, "Update");
 			RunInvokes ();
@@ -129,7 +126,7 @@ namespace UnityEngine
 			if (pendingScene.HasValue) {
 				int index = pendingScene.Value;
 				pendingScene = null;
-				foreach (GameObject g in SceneObjects ().Where (g => g.transform.parent == null && !g.dontDestroy))
+				foreach (GameObject g in SceneObjects ().Where (g => g.transform.parent == null))
 					DestroyNow (g);
 				activeScene = index;
 				if (scenes.TryGetValue (index, out Action build)) build ();
@@ -233,9 +230,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>True when <paramref name="target"/>'s class defines a message of that name.</summary>
-		public static bool Has (object target, string name) { return Methods (target.GetType (), name).Length > 0; }
-
 		internal static void SendMessage (GameObject g, string name, object[] args)
 		{
 			foreach (MonoBehaviour m in g.components.OfType<MonoBehaviour> ().ToList ())
@@ -262,7 +256,6 @@ namespace UnityEngine
 		{
 			object w = co.waitingOn;
 			if (w is WaitForEndOfFrame) return phase != typeof (WaitForEndOfFrame);
-			if (w is WaitForFixedUpdate) return phase != typeof (WaitForFixedUpdate);
 			if (phase != null) return true;
 			if (w is WaitForSeconds s) return Time.time < s.seconds;
 			if (w is WWW www) return !www.isDone;

@@ -108,13 +108,6 @@ namespace UnityEngine
 		public override string ToString () { return "(" + x.ToString ("F1") + ", " + y.ToString ("F1") + ")"; }
 	}
 
-	public struct Vector4
-	{
-		public float x, y, z, w;
-
-		public Vector4 (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-	}
-
 	public struct Quaternion
 	{
 		public float x, y, z, w;
@@ -306,19 +299,16 @@ namespace UnityEngine
 		public const float PI = (float)Math.PI;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
-		public const float Infinity = float.PositiveInfinity;
 
 		public static float Abs (float f) { return Math.Abs (f); }
 		public static int Abs (int i) { return Math.Abs (i); }
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Cos (float f) { return (float)Math.Cos (f); }
-		public static float Atan (float f) { return (float)Math.Atan (f); }
 		public static float Atan2 (float y, float x) { return (float)Math.Atan2 (y, x); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
 		public static float Round (float f) { return (float)Math.Round (f, MidpointRounding.ToEven); }
 		public static int RoundToInt (float f) { return (int)Math.Round (f, MidpointRounding.ToEven); }
 		public static int FloorToInt (float f) { return (int)Math.Floor (f); }
-		public static int CeilToInt (float f) { return (int)Math.Ceiling (f); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
@@ -333,8 +323,6 @@ namespace UnityEngine
 	public static class Random
 	{
 		static System.Random rng = new System.Random ();
-
-		public static int seed { set { rng = new System.Random (value); } }
 
 		public static float value { get { return (float)rng.NextDouble (); } }
 
@@ -367,12 +355,5 @@ namespace UnityEngine
 		public static implicit operator LayerMask (int v) { return new LayerMask { value = v }; }
 
 		public static int NameToLayer (string name) { return Physics.LayerNames.IndexOf (name); }
-
-		public static int GetMask (params string[] names)
-		{
-			int m = 0;
-			foreach (string n in names) { int l = NameToLayer (n); if (l >= 0) m |= 1 << l; }
-			return m;
-		}
 	}
 }

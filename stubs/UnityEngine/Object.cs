@@ -36,19 +36,9 @@ namespace UnityEngine
 
 		public override string ToString () { return name + " (" + GetType ().Name + ")"; }
 
-		public int GetInstanceID () { return GetHashCode (); }
-
 		public static void Destroy (Object obj, float t = 0f) { Engine.Destroy (obj, t); }
 
 		public static void DestroyObject (Object obj, float t = 0f) { Engine.Destroy (obj, t); }
-
-		public static void DestroyImmediate (Object obj) { Engine.DestroyNow (obj); }
-
-		public static void DontDestroyOnLoad (Object obj)
-		{
-			GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-			if (go != null) go.transform.root.gameObject.dontDestroy = true;
-		}
 
 		public static T Instantiate<T> (T original) where T : Object { return (T)Engine.Clone (original, null); }
 
@@ -87,7 +77,6 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal List<Component> components = new List<Component> ();
 		[NonSerialized] internal bool activeSelfValue = true;
-		[NonSerialized] internal bool dontDestroy;
 		[NonSerialized] internal bool asset;
 		public string tag = "Untagged";
 		public int layer;
@@ -129,8 +118,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) Engine.ActiveChanged (this, !was);
 		}
 
-		public bool CompareTag (string t) { return tag == t; }
-
 		public T AddComponent<T> () where T : Component { return (T)AddComponent (typeof (T)); }
 
 		public Component AddComponent (Type type)
@@ -164,15 +151,9 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T> () { return transform.GetComponentInParent<T> (); }
 
-		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage (string methodName, object value = null)
 		{
 			Engine.SendMessage (this, methodName, value == null ? new object[0] : new[] { value });
-		}
-
-		public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (Transform t in transform.GetComponentsInChildren<Transform> (false))
-				t.gameObject.SendMessage (methodName, value, options);
 		}
 
 		public static GameObject Find (string name)
@@ -198,8 +179,6 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
 	public class Component : Object
 	{
 		[NonSerialized] internal GameObject owner;
@@ -211,8 +190,6 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
-
-		public bool CompareTag (string t) { return owner.tag == t; }
 
 		public T GetComponent<T> () { return owner.GetComponent<T> (); }
 
@@ -229,16 +206,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return owner.GetComponentsInChildren<T> (includeInactive); }
 
 		public T GetComponentInParent<T> () { return owner.GetComponentInParent<T> (); }
-
-		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			owner.SendMessage (methodName, value, options);
-		}
-
-		public void BroadcastMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			owner.BroadcastMessage (methodName, value, options);
-		}
 	}
 
 	public class Behaviour : Component
@@ -276,20 +243,12 @@ namespace UnityEngine
 
 		public void StopCoroutine (string methodName) { foreach (Coroutine c in coroutines) if (c.method == methodName) c.done = true; }
 
-		public void StopAllCoroutines () { foreach (Coroutine c in coroutines) c.done = true; }
-
 		public void Invoke (string methodName, float time) { invokes.Add (new Engine.Invocation { method = methodName, at = Time.time + time, rate = -1f }); }
-
-		public void InvokeRepeating (string methodName, float time, float repeatRate)
-		{
-			invokes.Add (new Engine.Invocation { method = methodName, at = Time.time + time, rate = repeatRate });
-		}
 
 		public void CancelInvoke () { invokes.Clear (); }
 
 		public void CancelInvoke (string methodName) { invokes.RemoveAll (i => i.method == methodName); }
 
-		public bool IsInvoking (string methodName) { return invokes.Exists (i => i.method == methodName); }
 	}
 
 	public sealed class Coroutine : YieldInstruction
@@ -312,8 +271,6 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
@@ -322,7 +279,4 @@ namespace UnityEngine
 
 	[AttributeUsage (AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
-
-	[AttributeUsage (AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 }

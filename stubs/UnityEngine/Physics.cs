@@ -53,27 +53,9 @@ namespace UnityEngine
 		public Mesh sharedMesh;
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public Vector3 angularVelocity;
-		public bool isKinematic;
-		public bool useGravity = true;
-		public float mass = 1f;
-		public float drag;
-
-		public void AddForce (Vector3 force) { AddForce (force, ForceMode.Force); }
-
-		public void AddForce (Vector3 force, ForceMode mode)
-		{
-			velocity += mode == ForceMode.VelocityChange ? force : mode == ForceMode.Impulse ? force / mass : force / mass * Time.fixedDeltaTime;
-		}
-
-		public void AddRelativeForce (Vector3 force) { AddForce (transform.rotation * force); }
-
-		public void MovePosition (Vector3 position) { transform.position = position; }
 	}
 
 	public struct ContactPoint
@@ -89,7 +71,6 @@ namespace UnityEngine
 		public ContactPoint[] contacts;
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public struct Ray
@@ -108,7 +89,6 @@ namespace UnityEngine
 		public Vector3 normal;
 		public float distance;
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -157,7 +137,7 @@ namespace UnityEngine
 		internal static void Step ()
 		{
 			foreach (Rigidbody b in Engine.SceneObjects ().Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<Rigidbody> ()).ToList ())
-				if (!b.isKinematic) b.transform.position += b.velocity * Time.fixedDeltaTime;
+				b.transform.position += b.velocity * Time.fixedDeltaTime;
 			List<Collider> all = All (-1).ToList ();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)> ();
 			for (int i = 0; i < all.Count; i++)

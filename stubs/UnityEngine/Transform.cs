@@ -65,13 +65,6 @@ namespace UnityEngine
 
 		static float Div (float a, float b) { return b == 0f ? a : a / b; }
 
-		public bool IsChildOf (Transform p)
-		{
-			for (Transform t = this; t != null; t = t.parentValue)
-				if (t == p) return true;
-			return false;
-		}
-
 		public Transform Find (string path)
 		{
 			Transform t = this;
@@ -82,22 +75,9 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild (string path) { return Find (path); }
-
 		public void SetAsLastSibling () { if (parentValue != null) { parentValue.children.Remove (this); parentValue.children.Add (this); } }
 
 		public void SetAsFirstSibling () { if (parentValue != null) { parentValue.children.Remove (this); parentValue.children.Insert (0, this); } }
-
-		public void SetSiblingIndex (int index)
-		{
-			if (parentValue == null) return;
-			parentValue.children.Remove (this);
-			parentValue.children.Insert (Math.Min (Math.Max (index, 0), parentValue.children.Count), this);
-		}
-
-		public int GetSiblingIndex () { return parentValue == null ? 0 : parentValue.children.IndexOf (this); }
-
-		public void DetachChildren () { foreach (Transform c in children.ToList ()) c.SetParent (null); }
 
 		public Vector3 lossyScale {
 			get { return parentValue == null ? localScale : Vector3.Scale (parentValue.lossyScale, localScale); }
@@ -114,8 +94,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler (value); } }
-
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler (value); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation (value); } }
 
@@ -136,8 +114,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection (Vector3 d) { return rotation * d; }
-
-		public Vector3 InverseTransformDirection (Vector3 d) { return Quaternion.Inverse (rotation) * d; }
 
 		public void Translate (Vector3 v) { Translate (v, Space.Self); }
 
@@ -221,11 +197,7 @@ namespace UnityEngine
 		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3 (value.x, value.y, localPosition.z); } }
 
 		public Vector2 sizeDelta = new Vector2 (100f, 100f);
-		public Vector2 anchorMin = new Vector2 (0.5f, 0.5f);
-		public Vector2 anchorMax = new Vector2 (0.5f, 0.5f);
 		public Vector2 pivot = new Vector2 (0.5f, 0.5f);
-		public Vector2 offsetMin;
-		public Vector2 offsetMax;
 
 		public Rect rect { get { return new Rect (-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 

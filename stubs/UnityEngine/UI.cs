@@ -14,24 +14,16 @@ namespace UnityEngine.EventSystems
 	{
 		public BaseEventData (EventSystem eventSystem) { }
 
-		public GameObject selectedObject { get { return EventSystem.current?.currentSelectedGameObject; } }
 	}
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left, Right, Middle }
-
 		public PointerEventData (EventSystem eventSystem) : base (eventSystem) { }
 
 		public Vector2 position;
 		public Vector2 delta;
 		public int pointerId = -1;
-		public int clickCount = 1;
-		public InputButton button;
 		public Camera pressEventCamera;
-		public GameObject pointerDrag;
-		public GameObject pointerEnter;
-		public GameObject pointerPress;
 	}
 
 	public interface IEventSystemHandler { }
@@ -98,16 +90,10 @@ namespace UnityEngine.UI
 
 	public class MaskableGraphic : Graphic { }
 
-	public class Font : Object { }
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-
 	public class Text : MaskableGraphic
 	{
 		public string text = string.Empty;
 		public int fontSize = 14;
-		public Font font;
-		public TextAnchor alignment;
 
 		string[] Lines { get { return System.Text.RegularExpressions.Regex.Replace (text ?? string.Empty, "<[^>]*>", string.Empty).Split ('\n'); } }
 
@@ -122,7 +108,6 @@ namespace UnityEngine.UI
 		public enum Type { Simple, Sliced, Tiled, Filled }
 
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public float fillAmount = 1f;
 		public Type type;
 	}
@@ -135,12 +120,12 @@ namespace UnityEngine.UI
 
 	public struct ColorBlock
 	{
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+		public Color normalColor, pressedColor;
 	}
 
 	public struct SpriteState
 	{
-		public Sprite highlightedSprite, pressedSprite, disabledSprite;
+		public Sprite pressedSprite;
 	}
 
 	public class Selectable : UIBehaviour
@@ -150,7 +135,7 @@ namespace UnityEngine.UI
 		public bool interactable = true;
 		public Graphic targetGraphic;
 		public Transition transition = Transition.ColorTint;
-		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.gray, disabledColor = Color.gray };
+		public ColorBlock colors = new ColorBlock { normalColor = Color.white, pressedColor = Color.gray };
 		public SpriteState spriteState;
 
 		protected virtual void Awake () { }
@@ -191,7 +176,6 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		public bool allowSwitchOff;
 	}
 
 	public class Toggle : Selectable, IPointerClickHandler
@@ -235,8 +219,6 @@ namespace UnityEngine.UI
 		public SubmitEvent onEndEdit = new SubmitEvent ();
 
 		public void ActivateInputField () { isFocused = true; }
-
-		public void DeactivateInputField () { isFocused = false; }
 	}
 
 	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
@@ -262,22 +244,9 @@ namespace UnityEngine.UI
 		public bool vertical = true, horizontal = true;
 	}
 
-	public class Scrollbar : Selectable
-	{
-		public float value;
-		public float size = 1f;
-	}
-
-	public class Slider : Selectable
-	{
-		public float value, minValue, maxValue = 1f;
-	}
-
 	public class GridLayoutGroup : UIBehaviour
 	{
-		public Vector2 cellSize = new Vector2 (100f, 100f);
 		public Vector2 spacing;
-		public int constraintCount;
 	}
 }
 
@@ -292,19 +261,10 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
-	public class Canvas : Behaviour
-	{
-		public RenderMode renderMode;
-		public Camera worldCamera;
-		public int sortingOrder;
-	}
+	public class Canvas : Behaviour { }
 
 	public class CanvasGroup : Component
 	{
-		public float alpha = 1f;
 		public bool blocksRaycasts = true;
-		public bool interactable = true;
 	}
 }
