@@ -108,6 +108,7 @@ IEnumerator StartProgress(){
 								if(que != 0){
 									int cur = 0;
 									int req = 0;
+									Main_menu.QuestRequirement(que, out cur, out req);
 									if(cur < req){
 										cur++;
 										Main_menu.Loot[0, Main_menu.Loot_size] = qit;

@@ -177,4 +177,37 @@ public class MatchJobsTests
 		Assert.Equal (1, Main_menu.STAT_BonusGrab);
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
+
+	/// <summary>J17 (hacking): the turret hacker in action slot 5 (BScript 7) hacks the map's locked turret, which then aims past its owner at the bot and wears it down.</summary>
+	[Fact]
+	public void HackedTurretFiresAtTheBot ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		Main_menu.PD.SetInventory (0, 105, 103); // a turret hacker
+		Main_menu.PD.SetInventory (1, 105, Main_menu.item [103].durability);
+		MatchScene.Click ("Training");
+		RunUntil (() => Main_menu.game_state == 2, 30f);
+		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
+		TurretAI turret = Object.FindObjectsOfType<TurretAI> ().Single ();
+		BScript hacker = GameObject.Find ("Weapon5").GetComponent<BScript> ();
+		Engine.Tick ();
+		Assert.Equal (7, hacker.typ_progress);
+
+		// The lock: in touch controls (typ_ovladania 0 from Main_menu.Awake) Main casts no lock ray and
+		// the game has no touch lock, so the turret is set as Main's lock sets it.
+		Main.zamerany_obj = turret.gameObject;
+		RunUntil (() => {
+			if (!Main.hacking) hacker.OnPointerClick (null);
+			return Main_menu.STAT_TurretsHacked > 0;
+		}, 120f);
+		GUI_ShipNames label = Object.FindObjectsOfType<GUI_ShipNames> ().Single (g => g.go == turret.gameObject);
+		Assert.StartsWith (PhotonNetwork.player.name + "'s Turret", label.namex);
+
+		GUI_ShipNames bar = Object.FindObjectsOfType<GUI_ShipNames> ().Single (g => g.go == bot.gameObject);
+		RunUntil (() => Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 3), 5f);
+		Assert.Equal (bot.transform, turret.Target);
+		RunUntil (() => bar.lives < 1f, 10f);
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
 }

@@ -237,6 +237,7 @@ public static class MatchScene
 		Pooler ("LootPooler", Engine.NewPrefab ("LootBox"));
 		for (int i = 1; i <= 2; i++) new GameObject ("Eye" + i).AddComponent<BotEye> ().transform.position = new Vector3 (0f, 300f * i, 0f);
 		MainHud (canvas);
+		Turret ();
 
 		Spawns spawns = new GameObject ("LocalSpawns").AddComponent<Spawns> ();
 		spawns.spawnPoint = Points (spawns, "Spawn", 8, new Vector3 (0f, 0f, 0f));
@@ -344,6 +345,35 @@ public static class MatchScene
 		ButtonTo ("ResumeButton", net.ResumeExitMultak, net.exitpanel);
 	}
 
+	/// <summary>
+	/// The map's turret (a scene object tagged "Turets", its collider part too, as Main's lock reads it):
+	/// TurretAI with gun, body and muzzle; idle until hacked, then it aims at the ships in range but its
+	/// owner's and fires "TurretShot".
+	/// </summary>
+	static void Turret ()
+	{
+		GameObject t = new GameObject ("Turret") { tag = "Turets" };
+		t.transform.position = new Vector3 (0f, 100f, 200f);
+		GameObject body = new GameObject ("Body") { tag = "Turets" };
+		body.transform.SetParent (t.transform, false);
+		body.AddComponent<SphereCollider> ().radius = 10f;
+		GameObject gun = new GameObject ("Gun");
+		gun.transform.SetParent (t.transform, false);
+		GameObject guns = new GameObject ("Guns");
+		guns.transform.SetParent (gun.transform, false);
+		t.AddComponent<PhotonView> ();
+		TurretAI ai = t.AddComponent<TurretAI> ();
+		ai.AtackToPlayer = true;
+		ai.Range = 1500f;
+		ai.dmg = 10;
+		ai._layermask = (1 << FriendlyLayer) | (1 << ShipLayer);
+		ai.Gun = gun;
+		ai.Body = body;
+		ai.Guns = guns.transform;
+		ai.marker = marker;
+		ai.strelaPrefab = Shot ("TurretShot", 1 << FriendlyLayer);
+	}
+
 	/// <summary>The death/hack fader: its image with the timer texts, top and progress images.</summary>
 	static void Fader (GameObject canvas, string name, string text, string text2)
 	{
@@ -422,6 +452,15 @@ public static class MatchScene
 		main.Vyskakovaci_text = text;
 		main.Weapon = new GameObject[20];
 		for (int i = 1; i < 20; i++) main.Weapon [i] = Obj ("Weapon" + i, canvas);
+		// Action slot 5 (hack, scan, jump...): BScript with its progress bar and the slot's charge gauge.
+		GameObject bar = Engine.NewPrefab ("ProgressBar");
+		bar.AddComponent<RectTransform> ();
+		Ui<Text> ("Text_name", bar);
+		Ui<Image> ("prog", bar);
+		Obj ("PreProgress", canvas);
+		main.Weapon [5].AddComponent<BScript> ().ProgressAction = bar;
+		Ui<Image> ("WeapImage5", canvas);
+		Ui<Image> ("progres5", main.Weapon [5]).gameObject.AddComponent<GUI_progress> ().progress_num = 5;
 		cam.SetActive (true);
 	}
 

@@ -11,7 +11,8 @@ public static class StoryScene
 
 	public static Main main;
 	public static Ship ship;
-	public static GameObject Controller, Shop;
+	public static GameObject Controller, Shop, ShopRow;
+	public static Toggle[] ShopTabs;
 
 	static GameObject Ui (GameObject parent, string name)
 	{
@@ -86,6 +87,27 @@ public static class StoryScene
 		controller.AddComponent<TogglePanelButton> ();
 		Shop = Ui (canvas, "Shop");
 		Ui (Shop, "ShopContainer");
+		// The station shop's goods row (ReadContent's prefab, window 1), its tabs choosing the goods
+		// as the scene's toggles do (ShopToggleChange, then ReadContent), and its tooltip.
+		ShopRow = Engine.NewPrefab ("ShopRow");
+		ShopRow.AddComponent<RectTransform> ();
+		foreach (string t in new[] { "Name", "Basic1", "Kbasic1", "Basic2", "Kbasic2", "Basic3", "Kbasic3" }) Ui (ShopRow, t).AddComponent<Text> ();
+		Ui (ShopRow, "Slot");
+		Ui (ShopRow, "NoBuy").AddComponent<Image> ();
+		ShopRow.AddComponent<Image> ();
+		ShopRow.AddComponent<ParentScript> ().ParentWindow = 1;
+		ShopRow.AddComponent<AllFunctionButton> ().shop = true;
+		GameObject zone = Ui (Shop, "SelectZone");
+		ShopToggleChange tabs = zone.AddComponent<ShopToggleChange> ();
+		ShopTabs = new Toggle[8];
+		for (int i = 1; i <= 7; i++) {
+			int tab = i;
+			ShopTabs [i] = Ui (zone, "Toggle" + i).AddComponent<Toggle> ();
+			ShopTabs [i].onValueChanged.AddListener (on => { if (on) { tabs.ChangeButtonShop (tab); content.ReadContent (ShopRow); } });
+		}
+		content.TooltipShop = Ui (canvas, "TooltipShop");
+		for (int i = 1; i <= 4; i++) foreach (string t in new[] { "Basic", "Kbasic" }) Ui (content.TooltipShop, t + i).AddComponent<Text> ();
+		content.TooltipShop.SetActive (false);
 		Shop.SetActive (false);
 		AchievementController achievements = controller.AddComponent<AchievementController> ();
 		achievements.daily = true;

@@ -94,7 +94,8 @@ public class StoryTests
 	/// <summary>
 	/// J21: the action slots on a locked asteroid: the scanner (slot 5, BScript 4) charges, runs its
 	/// progress bar and, once its chance comes up, marks the asteroid scanned with its drops on the
-	/// label; the mining laser (slot 6, BScript 5) then mines its drop into the loot window.
+	/// label; the quest mining laser (slot 6, BScript 5, item 87) then mines its drop and, with its
+	/// quest (801) active, one quest item (88) into the loot window.
 	/// </summary>
 	[Fact]
 	public void ScannerAndMiningSlotsScanAndMineALockedAsteroid ()
@@ -103,8 +104,9 @@ public class StoryTests
 		StoryScene.Start ();
 		Main_menu.PD.SetInventory (0, 105, 90);
 		Main_menu.PD.SetInventory (1, 105, Main_menu.item [90].durability);
-		Main_menu.PD.SetInventory (0, 106, 91);
-		Main_menu.PD.SetInventory (1, 106, Main_menu.item [91].durability);
+		Main_menu.PD.SetInventory (0, 106, 87);
+		Main_menu.PD.SetInventory (1, 106, Main_menu.item [87].durability);
+		Main_menu.PD.Quest (801, 1);
 		StoryScene.Fly ();
 		Engine.Run (0.5f);
 		Transform cam = Camera.main.transform;
@@ -127,6 +129,8 @@ public class StoryTests
 			return Main_menu.Loot_size > 0;
 		}, 60f);
 		Assert.Equal (100, Main_menu.Loot [0, 0]);
+		Assert.Equal (88, Main_menu.Loot [0, 1]);
+		Assert.Equal (2, Main_menu.Loot_size);
 		Engine.Run (0.1f);
 		Assert.True (StoryScene.Controller.GetComponent<AddContent> ().lootpanel.activeSelf);
 		Assert.Empty (UnityEngine.Debug.Exceptions);
@@ -202,7 +206,12 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
-	/// <summary>J23: flying into a station's docking point (Apoint) opens its shop and recharges the energy slot 107 for money; the dock's Open_shop opens the shop window; leaving closes it.</summary>
+	/// <summary>
+	/// J23 (with J9's station shop): flying into a station's docking point (Apoint) opens its shop and
+	/// recharges the energy slot 107 for money; the dock's Open_shop opens the shop window, whose tab
+	/// lists shop 2's goods with their prices (ReadContent) and a double click buys one into the bag;
+	/// leaving closes it.
+	/// </summary>
 	[Fact]
 	public void DockingPointOpensItsShopAndRechargesEnergyForMoney ()
 	{
@@ -218,7 +227,7 @@ public class StoryTests
 		dock.transform.position = StoryScene.ship.transform.position + new Vector3 (0f, 0f, 30f);
 		Open_shop button = new GameObject ("ShopButton").AddComponent<Open_shop> ();
 		button.panel = StoryScene.Shop;
-		button.panelshop = Engine.NewPrefab ("ShopRow");
+		button.panelshop = StoryScene.ShopRow;
 		GameObject door = new GameObject ("Door");
 		door.SetActive (false);
 		Apoint point = dock.AddComponent<Apoint> ();
@@ -236,6 +245,20 @@ public class StoryTests
 		Assert.True (door.activeSelf);
 		Engine.Call (button, "OnMouseDown");
 		Assert.True (StoryScene.Shop.activeSelf && Main_menu.WinOpen [1]);
+
+		Main_menu.money = Main_menu.moneym = 5000; // the list marks prices above money; the double click buys up to moneym
+		StoryScene.ShopTabs [5].OnPointerClick (new UnityEngine.EventSystems.PointerEventData (UnityEngine.EventSystems.EventSystem.current));
+		Engine.Tick ();
+		Transform list = StoryScene.Shop.transform.Find ("ShopContainer");
+		Assert.Equal (new[] { 58, 59, 60, 61, 62 }, System.Linq.Enumerable.Select (list.GetComponentsInChildren<DragHandler> (), d => d.itemID));
+		GameObject row = list.GetChild (0).gameObject;
+		int cena = Main_menu.item [58].avg_price;
+		Assert.Equal (Main_menu.DSC.GetTextName (Main_menu.item [58].name), row.transform.Find ("Name").GetComponent<Text> ().text);
+		Assert.Equal (Main_menu.PD.Currency (cena), row.transform.Find ("Kbasic3").GetComponent<Text> ().text);
+		money = Main_menu.zalmoney;
+		HangarScene.DoubleClick (row);
+		Assert.Equal (money - cena, Main_menu.zalmoney);
+		Assert.Equal (58, Main_menu.PD.Inventory [0, 1]);
 
 		dock.transform.position += new Vector3 (0f, 0f, 400f);
 		Until (() => !button.gameObject.activeSelf);
