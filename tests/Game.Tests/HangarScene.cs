@@ -14,6 +14,7 @@ public static class HangarScene
 	public static Button StationButton;
 	public static Transform CamLeft;
 	public static ViewHelperButton Sell, Buy, Unequip;
+	public static StartHelp Help;
 	public static Text Money;
 
 	static GameObject Child (GameObject parent, string name) { return MenuScene.Child (parent, name); }
@@ -315,6 +316,15 @@ public static class HangarScene
 		}
 
 		Inactive<Menu_selectship> (Controller, m => { m.lode = ships; m.lockship = LockShip; m.ban = ban; m.btns = ShipButtons; });
+		// The battle button with its doors, and StartHelp's hint windows and arrows for tutorial states 0-3.
+		new GameObject ("SciFiDoorsSep").AddComponent<OpenDoors> ();
+		MenuScript battle = ShipButtons [0].AddComponent<MenuScript> ();
+		battle.loadlevelobject = Child (canvas, "LoadLevel");
+		battle.loadlevelobject.SetActive (false);
+		ShipButtons [0].GetComponent<Button> ().onClick.AddListener (battle.BattleButton);
+		Help = Child (canvas, "StartHelp").AddComponent<StartHelp> ();
+		Help.okno = Enumerable.Range (0, 4).Select (i => Child (canvas, "HelpWin" + i)).ToArray ();
+		Help.sipka = Enumerable.Range (0, 4).Select (i => Child (canvas, "HelpArrow" + i)).ToArray ();
 		Inactive<NetworkManagerScript> (new GameObject ("_Manager"), n => { });
 	}
 

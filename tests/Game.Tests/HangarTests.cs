@@ -365,6 +365,64 @@ public class HangarTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
+	/// <summary>Which of StartHelp's hint windows (and the same arrows) show.</summary>
+	static bool[] Hints ()
+	{
+		bool[] okno = HangarScene.Help.okno.Select (o => o.activeSelf).ToArray ();
+		Assert.Equal (okno, HangarScene.Help.sipka.Select (o => o.activeSelf).ToArray ());
+		return okno;
+	}
+
+	[Fact]
+	public void FirstHangarTutorialShowsItsHintsAdvancesAndIsSaved ()
+	{
+		// A new player: the menu turns state 0 into 4 with a starter ship, so the hangar shows no hint.
+		string prefs = Host.NewRun ();
+		HangarScene.Enter (prefs);
+		Assert.Equal (4, Main_menu.FirstState);
+		Assert.Equal (4, PlayerPrefs.GetInt ("eft", 0));
+		Assert.Equal (1, Main_menu.PD.Inventory [0, 101]);
+		Assert.Equal (new bool[4], Hints ());
+
+		// A save at state 1 (nothing writes 1-3 now): the bag hint, then with the bag open the shop hint.
+		prefs = Host.NewRun ();
+		Main_menu.SaveInt ("eft", 1, true);
+		PlayerPrefs.Save ();
+		HangarScene.Enter (prefs);
+		Assert.Equal (1, Main_menu.FirstState);
+		Assert.Equal (new[] { true, false, false, false }, Hints ());
+		HangarScene.Open (22);
+		HangarScene.Controller.GetComponent<AddInventory> ().ReadInventoryMultak ();
+		Engine.Tick ();
+		Assert.Equal (new[] { false, true, false, false }, Hints ());
+
+		// buying item 1 gives state 2, equipping it in slot 101 gives 3, which is saved
+		Main_menu.moneym = 1000;
+		HangarScene.Open (21);
+		Engine.Run (0.1f);
+		HangarScene.DoubleClick (HangarScene.ShopRow (1));
+		Settle ();
+		Assert.Equal (2, Main_menu.FirstState);
+		Assert.Equal (new[] { false, false, true, false }, Hints ());
+		HangarScene.DoubleClick (HangarScene.Slot (System.Array.IndexOf (Bag (), 1) + 1).gameObject);
+		Assert.Equal (3, Main_menu.FirstState);
+		Assert.Equal (new[] { false, false, false, true }, Hints ());
+		Assert.Equal (3, PlayerPrefs.GetInt ("eft", 0));
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+
+		// the next start reads state 3 back; the battle button ends the tutorial
+		Engine.Quit ();
+		HangarScene.Enter (prefs);
+		Assert.Equal (3, Main_menu.FirstState);
+		Assert.Equal (new[] { false, false, false, true }, Hints ());
+		HangarScene.ShipButtons [0].GetComponent<Button> ().onClick.Invoke ();
+		Engine.Tick ();
+		Assert.Equal (4, Main_menu.FirstState);
+		Assert.Equal (new bool[4], Hints ());
+		Assert.Equal (4, PlayerPrefs.GetInt ("eft", 0));
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
 	static BScript Action (int typ, int slot)
 	{
 		return GameObject.FindObjectsOfType<BScript> ().FirstOrDefault (b => b.typ_progress == typ && b.ActionSlotButton == slot);

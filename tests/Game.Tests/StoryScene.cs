@@ -11,7 +11,8 @@ public static class StoryScene
 
 	public static Main main;
 	public static Ship ship;
-	public static GameObject Controller, Shop, ShopRow;
+	public static GameObject Controller, Shop, ShopRow, Orbiter, OrbitRow;
+	public static Button OrbitButton;
 	public static Toggle[] ShopTabs;
 
 	static GameObject Ui (GameObject parent, string name)
@@ -119,6 +120,27 @@ public static class StoryScene
 		achiv.AddComponent<RectTransform> ();
 		foreach (string t in new[] { "Name", "Description", "Value" }) Ui (achiv, t).AddComponent<Text> ();
 		achievements.achiv = achiv;
+		// The orbit jump (GoToOrbit) with its flash and jump particles, and the "Orbiter" window: its
+		// button opens it and lists the JumpList's destinations (OrbitContent) in rows whose button
+		// (GoToOrbitSelect, four levels under the window) starts the jump.
+		GoToOrbit orbit = controller.AddComponent<GoToOrbit> ();
+		orbit.flashobject = Ui (canvas, "OrbitFlash");
+		orbit.flashobject.AddComponent<RawImage> ();
+		orbit.flashobject.SetActive (false);
+		orbit.JumpParticle = new GameObject ("JumpParticle");
+		orbit.JumpParticle.SetActive (false);
+		orbit.JumpParticle.AddComponent<ParticleSystem> ();
+		orbit.JumpParticle.AddComponent<Jump_particle> ();
+		Orbiter = Ui (canvas, "Orbiter");
+		Ui (Ui (Orbiter, "Scroll"), "OrbitContainer");
+		Orbiter.SetActive (false);
+		OrbitRow = Engine.NewPrefab ("OrbitRow");
+		OrbitRow.AddComponent<RectTransform> ();
+		foreach (string t in new[] { "Title", "Name", "Kbasic3" }) Ui (OrbitRow, t).AddComponent<Text> ();
+		Ui (OrbitRow, "Button").AddComponent<GoToOrbitSelect> ();
+		OrbitRow.AddComponent<ParentScript> ().ParentWindow = 10;
+		OrbitButton = Ui (canvas, "OrbitButton").AddComponent<Button> ();
+		OrbitButton.onClick.AddListener (() => { controller.GetComponent<TogglePanelButton> ().TogglePanel (Orbiter); content.OrbitContent (OrbitRow); });
 		controller.SetActive (true);
 
 		GameObject text = Engine.NewPrefab ("TextPop");
@@ -139,6 +161,7 @@ public static class StoryScene
 		GameObject cam = new GameObject ("Main Camera") { tag = "MainCamera" };
 		cam.AddComponent<Camera> ();
 		for (int i = 0; i < 35; i++) cam.AddComponent<AudioSource> ();
+		cam.AddComponent<UnityStandardAssets.ImageEffects.Fisheye> ().enabled = false;
 		cam.SetActive (false);
 		main = cam.AddComponent<Main> ();
 		Text[] log = new Text[6];
@@ -275,7 +298,6 @@ public static class StoryScene
 		Main_menu.game_state = 2;
 	}
 
-	/// <summary>An Aicka fighter (ship_type 2) in combat state, with its marker, guns, shield and loot.</summary>
 	/// <summary>The scripted intro (Demo): its canvas with the black flash and two captions, the spawn points it jumps to.</summary>
 	public static Demo Intro ()
 	{
@@ -330,6 +352,7 @@ public static class StoryScene
 		return ap;
 	}
 
+	/// <summary>An Aicka fighter (ship_type 2) in combat state, with its marker, guns, shield and loot.</summary>
 	public static Aicka Enemy (Vector3 position, int life, params AAAProcessing.Drop[] drops)
 	{
 		GameObject marker = Marker ();

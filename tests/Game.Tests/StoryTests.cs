@@ -92,6 +92,116 @@ public class StoryTests
 	}
 
 	/// <summary>
+	/// J22: the Orbiter window lists the JumpList's destinations beyond 1 km (OrbitContent); a row's
+	/// button (GoToOrbitSelect) starts GoToOrbit.Navigation: without the energy nothing is spent; with
+	/// it the ship turns to the target, pays the jump drive's cost from the energy slot 107, jumps
+	/// under the lens (Fisheye) to the target's orbit, where Orbit shows its detail.
+	/// </summary>
+	[Fact]
+	public void OrbitJumpFliesToTheChosenTargetForEnergy ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		Main_menu.PD.SetInventory (0, 107, 58);
+		Main_menu.PD.SetInventory (1, 107, 500);
+		Main_menu.PD.SetInventory (0, 108, 72);
+		Main_menu.PD.SetInventory (1, 108, Main_menu.item [72].durability);
+		StoryScene.Fly ();
+		GameObject station = new GameObject ("Alpha");
+		station.transform.position = new Vector3 (8000f, 0f, 20000f);
+		Orbit orbit = Child (station, "Orbit").AddComponent<Orbit> ();
+		orbit.go_detail = Child (station, "Detail");
+		JumpLists list = new GameObject ("JumpList").AddComponent<JumpLists> ();
+		list.jumpObjects = new[] { station, new GameObject ("Near") };
+		list.NameNum = new[] { 3, 5 };
+		Engine.Run (1.5f);
+		Assert.False (orbit.go_detail.activeSelf);
+		Vector3 from = StoryScene.ship.transform.position;
+		UnityStandardAssets.ImageEffects.Fisheye lens = Camera.main.GetComponent<UnityStandardAssets.ImageEffects.Fisheye> ();
+
+		StoryScene.OrbitButton.onClick.Invoke ();
+		Engine.Tick ();
+		Transform rows = GameObject.Find ("OrbitContainer").transform;
+		Assert.Equal (1, rows.childCount);
+		Assert.Equal ("Station", rows.GetChild (0).Find ("Title").GetComponent<Text> ().text);
+		Assert.Equal ((int)Vector3.Distance (from, station.transform.position) / 1000 + " Km", rows.GetChild (0).Find ("Kbasic3").GetComponent<Text> ().text);
+		rows.GetChild (0).Find ("Button").GetComponent<GoToOrbitSelect> ().OnPointerClick (null);
+		Assert.False (StoryScene.Orbiter.activeSelf);
+		Until (() => Main.local_jump_status == 0);
+		Assert.Equal (500, Main_menu.PD.Inventory [1, 107]);
+
+		Main_menu.PD.SetInventory (1, 107, 2000);
+		StoryScene.OrbitButton.onClick.Invoke ();
+		Engine.Tick ();
+		GameObject.Find ("OrbitContainer").transform.GetChild (0).Find ("Button").GetComponent<GoToOrbitSelect> ().OnPointerClick (null);
+		Until (() => lens.enabled, 10f);
+		Assert.Equal (1000, Main_menu.PD.Inventory [1, 107]);
+		Until (() => lens.strengthX > 0.5f);
+		Until (() => Main.local_jump_status == 0 && !lens.enabled, 10f);
+		float dist = Vector3.Distance (StoryScene.ship.transform.position, station.transform.position);
+		Assert.InRange (dist, orbit.Orbit_value - 100f, orbit.Orbit_value + 1f);
+		Engine.Run (1.5f);
+		Assert.True (orbit.go_detail.activeSelf);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
+	/// <summary>
+	/// J22: near a Jump_ship point (its own distance check) thunder sounds, its four particle systems
+	/// start and half a second later its hidden Aicka appears there, already detected; a jump gate
+	/// (Portal, which only keeps turned away from the camera, with JumpClick's trigger) takes the
+	/// ship that flies into it to the gate's area.
+	/// </summary>
+	[Fact]
+	public void EnemyJumpsInAndGateTakesTheShipToItsArea ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		StoryScene.Fly ();
+		new GameObject ("JumpButton").AddComponent<JumpClick> ().JumpTo (1); // out of the tutorial area, where the ship cannot speed up
+		Until (() => Main_menu.space_type == 1);
+		Engine.Run (0.5f);
+		Transform s = StoryScene.ship.transform;
+		Aicka enemy = StoryScene.Enemy (s.position + s.forward * 2000f, 30);
+		enemy.detected = false;
+		enemy.gameObject.SetActive (false);
+		GameObject point = new GameObject ("JumpPoint");
+		point.transform.position = s.position + s.forward * 150f + s.right * 60f;
+		point.AddComponent<AudioSource> ().clip = new AudioClip { length = 3f };
+		Jump_ship jumper = point.AddComponent<Jump_ship> ();
+		ParticleSystem[] parts = new ParticleSystem[4];
+		for (int i = 0; i < 4; i++) parts [i] = Child (point, "Part" + i).AddComponent<ParticleSystem> ();
+		jumper.part1 = parts [0]; jumper.part2 = parts [1]; jumper.part3 = parts [2]; jumper.part4 = parts [3];
+		jumper.ship = enemy.gameObject;
+		GameObject gate = new GameObject ("JumpGate");
+		gate.transform.position = s.position + s.forward * 150f;
+		SphereCollider ring = gate.AddComponent<SphereCollider> ();
+		ring.radius = 30f;
+		ring.isTrigger = true;
+		gate.AddComponent<Rigidbody> ();
+		gate.AddComponent<Portal> ();
+		gate.AddComponent<JumpClick> ().jumptrigger = 2;
+
+		Until (() => enemy.gameObject.activeSelf, 5f);
+		Assert.True (point.GetComponent<AudioSource> ().isPlaying);
+		Assert.All (parts, p => Assert.True (p.isPlaying));
+		Assert.Equal (point.transform.position, enemy.transform.position);
+		Assert.True (enemy.detected);
+		Vector3 away = (gate.transform.position - Camera.main.transform.position).normalized;
+		Assert.True (Vector3.Dot (gate.transform.forward, away) > 0.99f);
+
+		new GameObject ("SpeedButtons").AddComponent<SetSpeed> ().ChangeSpeed (2);
+		Until (() => Main_menu.space_type == 2, 30f);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
+	static GameObject Child (GameObject parent, string name)
+	{
+		GameObject g = new GameObject (name);
+		g.transform.SetParent (parent.transform, false);
+		return g;
+	}
+
+	/// <summary>
 	/// J21: the action slots on a locked asteroid: the scanner (slot 5, BScript 4) charges, runs its
 	/// progress bar and, once its chance comes up, marks the asteroid scanned with its drops on the
 	/// label; the quest mining laser (slot 6, BScript 5, item 87) then mines its drop and, with its
