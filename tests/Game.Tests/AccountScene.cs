@@ -25,13 +25,6 @@ public class AccountScene
 		return field;
 	}
 
-	static Button Click (GameObject panel, string name, UnityEngine.Events.UnityAction call)
-	{
-		Button b = MenuScene.Child (panel, name).AddComponent<Button> ();
-		b.onClick.AddListener (call);
-		return b;
-	}
-
 	public static AccountScene Build ()
 	{
 		AccountScene s = new AccountScene ();
@@ -50,10 +43,10 @@ public class AccountScene
 		s.Account.joinbutton = s.JoinPanel;
 		s.Account.backbutton = s.BackButton;
 		s.Account.errwin = s.ErrWin;
-		s.Register = Click (panel, "RegButton", s.Account.SendRegButton);
-		s.Join = Click (s.JoinPanel, "JoinButton", s.Account.JoinButton);
-		s.UnJoin = Click (panel, "UnJoinButton", s.Account.UnJoinButton);
-		s.Export = Click (panel, "ExportButton", s.Account.ExportButton);
+		s.Register = Host.Button (panel, "RegButton", s.Account.SendRegButton);
+		s.Join = Host.Button (s.JoinPanel, "JoinButton", s.Account.JoinButton);
+		s.UnJoin = Host.Button (panel, "UnJoinButton", s.Account.UnJoinButton);
+		s.Export = Host.Button (panel, "ExportButton", s.Account.ExportButton);
 
 		GameObject win = MenuScene.Child (panel, "ExportWin");
 		s.ExportWin = win.AddComponent<WaitToExportScript> ();
@@ -63,7 +56,7 @@ public class AccountScene
 		s.ExportWin.button1 = MenuScene.Child (win, "OkButton");
 		s.Pin = Field (panel, "Pin", r => { r.its_pin = true; r.errwin = win; }, r => r.SetPin ());
 		s.PinField = s.Pin.GetComponent<RegToServer> ();
-		s.Import = Click (panel, "PinButton", s.PinField.PinButton);
+		s.Import = Host.Button (panel, "PinButton", s.PinField.PinButton);
 		return s;
 	}
 

@@ -23,16 +23,6 @@ public class DialogueScene
 
 	static GameObject Child (GameObject parent, string name) { return MenuScene.Child (parent, name); }
 
-	static T Add<T> (GameObject g, Action<T> set) where T : Component
-	{
-		bool was = g.activeSelf;
-		g.SetActive (false);
-		T c = g.AddComponent<T> ();
-		set (c);
-		g.SetActive (was);
-		return c;
-	}
-
 	static Text Label (GameObject parent, string name) { return Child (parent, name).AddComponent<Text> (); }
 
 	/// <summary>A list row prefab: ParentScript into window <paramref name="win"/>, texts <paramref name="texts"/>.</summary>
@@ -91,11 +81,11 @@ public class DialogueScene
 		s.Loot.AddComponent<Autoloot> ();
 		GameObject lootSlots = Child (s.Loot, "LootContainer");
 		for (int i = 1; i <= 4; i++) Child (lootSlots, "Slot" + i);
-		s.Content = Add<AddContent> (gc, c => c.lootpanel = s.Loot);
+		s.Content = Host.Add<AddContent> (gc, c => c.lootpanel = s.Loot);
 		s.TooltipAI = Child (canvas, "TooltipAI");
 		Label (s.TooltipAI, "Basic1");
 		Label (s.TooltipAI, "Basic3");
-		s.Ai = Add<AddAIInv> (gc, a => {
+		s.Ai = Host.Add<AddAIInv> (gc, a => {
 			a.TooltipAI = s.TooltipAI;
 			a.skillobjekt = new Sprite[Main_menu.aicka.Length];
 			for (int i = 0; i < a.skillobjekt.Length; i++) a.skillobjekt [i] = new Sprite { name = "skill" + (i + 1) };
@@ -161,7 +151,7 @@ public class DialogueScene
 		s.RepairButton = Child (canvas, "RepairButton").AddComponent<Button> ();
 		s.RepairButton.onClick.AddListener (() => panels.TogglePanel (s.Repair));
 
-		s.AiWindow = Add<WinManager> (Child (canvas, "WinsManager_4"), w => {
+		s.AiWindow = Host.Add<WinManager> (Child (canvas, "WinsManager_4"), w => {
 			w.panelWin = s.AiPanel;
 			w.panelNum = 4;
 			w.Tbuttony = new GameObject[0];
@@ -169,7 +159,7 @@ public class DialogueScene
 
 		// Main, as far as its Start reads: its sounds, texts, poolers and HUD targets.
 		foreach (string pooler in new[] { "AudioPooler", "ObjectPooler2", "EndBlastPooler", "TextPooler", "LootPooler" })
-			Add<NewObjectPoolerScript> (new GameObject (pooler), p => { p.pooledObject = new GameObject (pooler + "Item"); p.pooledAmount = 0; });
+			Host.Add<NewObjectPoolerScript> (new GameObject (pooler), p => { p.pooledObject = new GameObject (pooler + "Item"); p.pooledAmount = 0; });
 		GameObject text = Engine.NewPrefab ("PooledText");
 		text.AddComponent<RectTransform> ();
 		text.AddComponent<Text> ();
@@ -179,7 +169,7 @@ public class DialogueScene
 		Child (GameObject.Find ("ITarget2"), "ITarget3").AddComponent<Image> ();
 		GameObject main = new GameObject ("Main");
 		for (int i = 0; i < 35; i++) main.AddComponent<AudioSource> ();
-		s.Main = Add<Main> (main, m => {
+		s.Main = Host.Add<Main> (main, m => {
 			m.txt1 = Label (canvas, "txt1"); m.txt2 = Label (canvas, "txt2"); m.txt3 = Label (canvas, "txt3");
 			m.txt4 = Label (canvas, "txt4"); m.txt5 = Label (canvas, "txt5"); m.txt6 = Label (canvas, "txt6");
 			m.Weapon = new GameObject[20];

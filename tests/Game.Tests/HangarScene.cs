@@ -30,16 +30,6 @@ public static class HangarScene
 		return root;
 	}
 
-	static T Inactive<T> (GameObject g, Action<T> set) where T : Component
-	{
-		bool was = g.activeSelf;
-		g.SetActive (false);
-		T c = g.AddComponent<T> ();
-		set (c);
-		g.SetActive (was);
-		return c;
-	}
-
 	static Component Inactive (GameObject g, string type, Action<Component> set)
 	{
 		bool was = g.activeSelf;
@@ -88,7 +78,7 @@ public static class HangarScene
 
 	static WinManager Window (GameObject canvas, GameObject panel, int num)
 	{
-		return Inactive<WinManager> (Child (canvas, "WinsManager_" + num), w => { w.panelWin = panel; w.panelNum = num; w.Tbuttony = new GameObject[0]; });
+		return Host.Add<WinManager> (Child (canvas, "WinsManager_" + num), w => { w.panelWin = panel; w.panelNum = num; w.Tbuttony = new GameObject[0]; });
 	}
 
 	public static ViewHelperButton Helper (GameObject parent, string name, int shoptype, int toSlot = 0)
@@ -143,7 +133,7 @@ public static class HangarScene
 		Transform[] views = new Transform[4];
 		for (int i = 0; i < 4; i++) (views [i] = new GameObject ("CamView" + i).transform).position = new Vector3 (i * 10f, 1f, 0f);
 		CamLeft = views [1];
-		Inactive<Docking_camera> (Camera, d => { d.camCenter = views [0]; d.camLeft = views [1]; d.camRight = views [2]; d.camDoor = views [3]; });
+		Host.Add<Docking_camera> (Camera, d => { d.camCenter = views [0]; d.camLeft = views [1]; d.camRight = views [2]; d.camDoor = views [3]; });
 
 		GameObject canvas = new GameObject ("Canvas", typeof (RectTransform));
 		Child (canvas, "Bod").transform.position = new Vector3 (-1000f, -1000f, 0f);
@@ -151,7 +141,7 @@ public static class HangarScene
 		GameObject moneyGo = Child (canvas, "MoneyM");
 		moneyGo.AddComponent<AudioSource> ();
 		Money = moneyGo.AddComponent<Text> ();
-		Inactive<GUI_names> (moneyGo, g => g.isit_moneym = true);
+		Host.Add<GUI_names> (moneyGo, g => g.isit_moneym = true);
 
 		// Ship choice: name, hull, lock, action buttons, ship slots 101-110.
 		Label (canvas, "ShipName");
@@ -277,13 +267,13 @@ public static class HangarScene
 		daily.SetActive (false);
 		GameObject fireworks = Child (canvas, "Fireworks");
 		fireworks.SetActive (false);
-		Inactive<AchievementController> (Controller, a => {
+		Host.Add<AchievementController> (Controller, a => {
 			a.achiv = popup; a.parent = canvas; a.dailyexp = daily; a.fireworks = fireworks; a.dailytext = dailyText; a.daily = true;
 		});
 
 		// Loot boxes: reward buttons HangarScript enables, the reward window TogglePanelButton fills.
 		RewardButtons = new[] { ButtonObject (canvas, "Reward1"), ButtonObject (canvas, "Reward2"), ButtonObject (canvas, "Reward3") };
-		Inactive<HangarScript> (Controller, h => { h.cinkmoney = cink; h.RewardButtons = RewardButtons; h.RewardPointNeed = new[] { 10, 50, 100 }; });
+		Host.Add<HangarScript> (Controller, h => { h.cinkmoney = cink; h.RewardButtons = RewardButtons; h.RewardPointNeed = new[] { 10, 50, 100 }; });
 		LootBox = Child (canvas, "LootBox");
 		for (int i = 0; i < 4; i++) LootBox.AddComponent<AudioSource> ();
 		LootBox.AddComponent<CreateItem> ().itemobjekt = Controller.GetComponent<CreateItem> ().itemobjekt;
@@ -294,7 +284,7 @@ public static class HangarScene
 		rewardWin.SetActive (false);
 		GameObject fade = Child (canvas, "Fade");
 		fade.SetActive (false);
-		Inactive<TogglePanelButton> (LootBox, t => { t.reward_text = rewardText; t.number_text = numberText; t.imgslot = imgslot; t.RewardWin = rewardWin; t.fade = fade; });
+		Host.Add<TogglePanelButton> (LootBox, t => { t.reward_text = rewardText; t.number_text = numberText; t.imgslot = imgslot; t.RewardWin = rewardWin; t.fade = fade; });
 		StationButton.onClick.AddListener (() => LootBox.GetComponent<TogglePanelButton> ().TogglePanel (Station));
 
 		RanksGo = Child (canvas, "Rank");
@@ -304,7 +294,7 @@ public static class HangarScene
 		Label (rankWin, "Text");
 		rankWin.SetActive (false);
 		GameObject emblems = ButtonObject (canvas, "EmblemsButton"), loot = ButtonObject (canvas, "LootButton");
-		Inactive<Ranks> (RanksGo, r => {
+		Host.Add<Ranks> (RanksGo, r => {
 			r.rank = Enumerable.Range (0, Main_menu.expm_need.Length).Select (i => new Sprite { name = "rank" + i }).ToArray ();
 			r.fireworks = fireworks; r.rewardwin = rankWin; r.emblems = emblems; r.loot = loot;
 		});
@@ -315,7 +305,7 @@ public static class HangarScene
 			Tabs [i].GetComponent<Toggle> ().onValueChanged.AddListener (on => { if (on) { tabs.ChangeButtonShop (tab); content.ReadContentMultak (); } });
 		}
 
-		Inactive<Menu_selectship> (Controller, m => { m.lode = ships; m.lockship = LockShip; m.ban = ban; m.btns = ShipButtons; });
+		Host.Add<Menu_selectship> (Controller, m => { m.lode = ships; m.lockship = LockShip; m.ban = ban; m.btns = ShipButtons; });
 		// The battle button with its doors, and StartHelp's hint windows and arrows for tutorial states 0-3.
 		new GameObject ("SciFiDoorsSep").AddComponent<OpenDoors> ();
 		MenuScript battle = ShipButtons [0].AddComponent<MenuScript> ();
@@ -325,7 +315,7 @@ public static class HangarScene
 		Help = Child (canvas, "StartHelp").AddComponent<StartHelp> ();
 		Help.okno = Enumerable.Range (0, 4).Select (i => Child (canvas, "HelpWin" + i)).ToArray ();
 		Help.sipka = Enumerable.Range (0, 4).Select (i => Child (canvas, "HelpArrow" + i)).ToArray ();
-		Inactive<NetworkManagerScript> (new GameObject ("_Manager"), n => { });
+		Host.Add<NetworkManagerScript> (new GameObject ("_Manager"), n => { });
 	}
 
 	/// <summary>A new run from the menu: the intro skipped, MultiplayerButton pressed, the hangar loaded and started.</summary>

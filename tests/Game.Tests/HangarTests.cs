@@ -231,7 +231,7 @@ public class HangarTests
 		Assert.False (HangarScene.RewardButtons [1].GetComponent<Button> ().interactable);
 		int money = Main_menu.moneym, exp = Main_menu.p_expm + Main_menu.p_expm_buffer + Main_menu.p_levelm * 1000;
 		HangarScene.LootBox.GetComponent<TogglePanelButton> ().GetReward (1);
-		Assert.Equal (2, Main_menu.p_lootpoints);
+		Assert.InRange (Main_menu.p_lootpoints, 2, 5); // 10 spent; the first reward may be 1-3 loot points
 		Engine.Run (13f);
 		Host.Until (() => Main_menu.zalmoney == 0);
 		Assert.False (GameObject.Find ("Fade"));

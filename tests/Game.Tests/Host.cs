@@ -42,6 +42,51 @@ public static class Host
 		return prefs;
 	}
 
+	/// <summary>Adds <typeparamref name="T"/> to <paramref name="g"/> with its fields set before its Awake and OnEnable run, as a scene holds them.</summary>
+	public static T Add<T> (GameObject g, Action<T> set) where T : Component
+	{
+		bool was = g.activeSelf;
+		g.SetActive (false);
+		T c = g.AddComponent<T> ();
+		set (c);
+		g.SetActive (was);
+		return c;
+	}
+
+	/// <summary>A button under <paramref name="parent"/> whose click calls <paramref name="click"/>, as the scene's button is wired.</summary>
+	public static UnityEngine.UI.Button Button (GameObject parent, string name, UnityEngine.Events.UnityAction click)
+	{
+		UnityEngine.UI.Button b = MenuScene.Child (parent, name).AddComponent<UnityEngine.UI.Button> ();
+		b.onClick.AddListener (click);
+		return b;
+	}
+
+	/// <summary>Main's beams, lock marker, pop-up text and weapon slots under <paramref name="canvas"/>, as the flying scenes hold them; returns the action slots' progress bar prefab.</summary>
+	public static GameObject MainParts (Main main, GameObject canvas)
+	{
+		main.pars = new GameObject ("MiningParticles").AddComponent<ParticleSystem> ();
+		LineRenderer[] lines = new LineRenderer[6];
+		for (int i = 0; i < 6; i++) lines [i] = new GameObject ("lr" + (i == 0 ? "" : (i + 1).ToString ())).AddComponent<LineRenderer> ();
+		main.lr = lines [0]; main.lr2 = lines [1]; main.lr3 = lines [2]; main.lr4 = lines [3]; main.lr5 = lines [4]; main.lr6 = lines [5];
+		GameObject marker = Engine.NewPrefab ("LockMarker");
+		marker.AddComponent<RectTransform> ();
+		marker.AddComponent<UnityEngine.UI.Image> ();
+		marker.AddComponent<AudioSource> ();
+		marker.AddComponent<LockCursor> ();
+		main.Marker_target = marker;
+		GameObject pop = Engine.NewPrefab ("Vyskakovaci_text");
+		pop.AddComponent<RectTransform> ();
+		pop.AddComponent<UnityEngine.UI.Text> ();
+		main.Vyskakovaci_text = pop;
+		main.Weapon = new GameObject[20];
+		for (int i = 1; i < 20; i++) main.Weapon [i] = MenuScene.Child (canvas, "Weapon" + i);
+		GameObject bar = Engine.NewPrefab ("ProgressBar");
+		bar.AddComponent<RectTransform> ();
+		MenuScene.Child (bar, "Text_name").AddComponent<UnityEngine.UI.Text> ();
+		MenuScene.Child (bar, "prog").AddComponent<UnityEngine.UI.Image> ();
+		return bar;
+	}
+
 	/// <summary>Ticks until <paramref name="done"/> holds; fails the test if it never does.</summary>
 	public static void Until (Func<bool> done, float seconds = 15f)
 	{

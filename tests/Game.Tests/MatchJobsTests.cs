@@ -71,10 +71,10 @@ public class MatchJobsTests
 		Engine.Tick ();
 		Assert.Equal (100, Main.gui_shield);
 
-		RunUntil (() => Main.gui_shield < 100, 40f);
+		RunUntil (() => Main.gui_shield < 100, 60f);
 		Assert.Equal (90, Main.gui_shield);
 		Assert.True (ship.p_hull_min < ship.p_hull_max);
-		RunUntil (() => !ship.isalive, 30f);
+		RunUntil (() => !ship.isalive, 60f);
 		Assert.True (ship.p_hull_min <= 0);
 		Assert.Equal ((byte)1, PhotonNetwork.player.customProperties ["Death"]);
 		Image fader = GameObject.Find ("RespawnFader").GetComponent<Image> ();

@@ -18,26 +18,9 @@ public class MenuWindows
 	public Button CloseOptions, OpenSigns, Sign3, CloseSigns, StoryEntry, NewStory, ContinueStory;
 	public MenuScript OptionsButton, StoryEntries;
 
-	static T Add<T> (GameObject g, Action<T> set) where T : Component
-	{
-		bool was = g.activeSelf;
-		g.SetActive (false);
-		T c = g.AddComponent<T> ();
-		set (c);
-		g.SetActive (was);
-		return c;
-	}
-
-	static Button Button (GameObject parent, string name, UnityEngine.Events.UnityAction click)
-	{
-		Button b = MenuScene.Child (parent, name).AddComponent<Button> ();
-		b.onClick.AddListener (click);
-		return b;
-	}
-
 	static WinManager Window (GameObject canvas, int num, GameObject panel)
 	{
-		return Add<WinManager> (MenuScene.Child (canvas, "WinsManager_" + num), w => {
+		return Host.Add<WinManager> (MenuScene.Child (canvas, "WinsManager_" + num), w => {
 			w.panelWin = panel;
 			w.panelNum = num;
 			w.Tbuttony = new GameObject[0];
@@ -86,7 +69,7 @@ public class MenuWindows
 		pages.HeadImage = heads;
 		for (int i = 0; i < 3; i++) {
 			int n = i;
-			Button (w.Options, "Tab" + i, () => pages.ChangePanel (n));
+			Host.Button (w.Options, "Tab" + i, () => pages.ChangePanel (n));
 		}
 		w.RegButton = MenuScene.Child (w.Options, "RegButton");
 		w.ServerPanel = MenuScene.Child (w.Options, "ServerPanel");
@@ -97,8 +80,8 @@ public class MenuWindows
 			for (int v = 0; v <= s.Item2; v++) w.Option (group.gameObject, s.Item1, true, (byte)v, group);
 		}
 		WinManager options = Window (canvas, 24, w.Options);
-		w.CloseOptions = Button (w.Options, "Close", options.CloseWin);
-		w.OptionsButton = Add<MenuScript> (MenuScene.Child (canvas, "OptionsButton"), m => {
+		w.CloseOptions = Host.Button (w.Options, "Close", options.CloseWin);
+		w.OptionsButton = Host.Add<MenuScript> (MenuScene.Child (canvas, "OptionsButton"), m => {
 			m.menu_button_num = 5;
 			m.menuObjects = w.Options;
 		});
@@ -108,9 +91,9 @@ public class MenuWindows
 		GameObject signs = MenuScene.Child (canvas, "Signs");
 		signs.SetActive (false);
 		WinManager signWin = Window (canvas, 28, signs);
-		w.OpenSigns = Button (canvas, "SignsButton", signWin.OpenWin);
-		w.Sign3 = Button (signs, "Sign3", () => content.SetSign (3));
-		w.CloseSigns = Button (signs, "Close", signWin.CloseWin);
+		w.OpenSigns = Host.Button (canvas, "SignsButton", signWin.OpenWin);
+		w.Sign3 = Host.Button (signs, "Sign3", () => content.SetSign (3));
+		w.CloseSigns = Host.Button (signs, "Close", signWin.CloseWin);
 
 		// The story entries: one entry at first, continue and new once a position is saved.
 		Menu_selectship select = new GameObject ("Selectship").AddComponent<Menu_selectship> ();
@@ -121,7 +104,7 @@ public class MenuWindows
 			entries [i] = MenuScene.Child (w.Story, names [i]);
 			entries [i].SetActive (i == 0);
 		}
-		w.StoryEntries = Add<MenuScript> (w.Story, m => {
+		w.StoryEntries = Host.Add<MenuScript> (w.Story, m => {
 			m.storySwitch = true;
 			m.story = entries [0];
 			m.storyNew = entries [1];
@@ -130,9 +113,9 @@ public class MenuWindows
 			m.storyEmpty2 = entries [4];
 		});
 		UnityEngine.Events.UnityAction newStory = () => { select.StartNewGame (); w.StoryEntries.Singlplayer_NewStory (2); };
-		w.StoryEntry = Button (entries [0], "Button", newStory);
-		w.NewStory = Button (entries [1], "Button", newStory);
-		w.ContinueStory = Button (entries [2], "Button", w.StoryEntries.Singlplayer_ContinueStory);
+		w.StoryEntry = Host.Button (entries [0], "Button", newStory);
+		w.NewStory = Host.Button (entries [1], "Button", newStory);
+		w.ContinueStory = Host.Button (entries [2], "Button", w.StoryEntries.Singlplayer_ContinueStory);
 		Engine.RegisterScene (6, StoryScene);
 		return w;
 	}

@@ -171,30 +171,8 @@ public static class StoryScene
 		main.questprogress.AddComponent<Text> ();
 		main.DoubleActive = Ui (canvas, "DoubleActive");
 		main.DoublePlaceholder = Ui (canvas, "DoublePlaceholder");
-		main.pars = new GameObject ("MiningParticles").AddComponent<ParticleSystem> ();
-		main.lr = new GameObject ("lr").AddComponent<LineRenderer> ();
-		main.lr2 = new GameObject ("lr2").AddComponent<LineRenderer> ();
-		main.lr3 = new GameObject ("lr3").AddComponent<LineRenderer> ();
-		main.lr4 = new GameObject ("lr4").AddComponent<LineRenderer> ();
-		main.lr5 = new GameObject ("lr5").AddComponent<LineRenderer> ();
-		main.lr6 = new GameObject ("lr6").AddComponent<LineRenderer> ();
-		GameObject marker = Engine.NewPrefab ("LockMarker");
-		marker.AddComponent<RectTransform> ();
-		marker.AddComponent<Image> ();
-		marker.AddComponent<AudioSource> ();
-		marker.AddComponent<LockCursor> ();
-		main.Marker_target = marker;
-		GameObject pop = Engine.NewPrefab ("Vyskakovaci_text");
-		pop.AddComponent<RectTransform> ();
-		pop.AddComponent<Text> ();
-		main.Vyskakovaci_text = pop;
-		main.Weapon = new GameObject[20];
-		for (int i = 1; i < 20; i++) main.Weapon [i] = Ui (canvas, "Weapon" + i);
 		// The action slots 5 (scanner, hack, jump, AI consumables) and 6 (mining): BScript with its progress bar.
-		GameObject bar = Engine.NewPrefab ("ProgressBar");
-		bar.AddComponent<RectTransform> ();
-		Ui (bar, "Text_name").AddComponent<Text> ();
-		Ui (bar, "prog").AddComponent<Image> ();
+		GameObject bar = Host.MainParts (main, canvas);
 		for (int n = 5; n <= 6; n++) {
 			BScript action = main.Weapon [n].AddComponent<BScript> ();
 			action.ProgressAction = bar;
