@@ -235,11 +235,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine (IEnumerator routine) { return Engine.StartCoroutine (this, routine); }
 
-		public Coroutine StartCoroutine (string methodName) { return StartCoroutine ((IEnumerator)Engine.Call (this, methodName)); }
-
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.done = true; }
-
-		public void StopCoroutine (IEnumerator routine) { foreach (Coroutine c in coroutines) if (c.stack.Contains (routine)) c.done = true; }
+		public Coroutine StartCoroutine (string methodName)
+		{
+			Coroutine co = StartCoroutine ((IEnumerator)Engine.Call (this, methodName));
+			co.method = methodName;
+			return co;
+		}
 
 		public void StopCoroutine (string methodName) { foreach (Coroutine c in coroutines) if (c.method == methodName) c.done = true; }
 

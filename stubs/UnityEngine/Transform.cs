@@ -161,12 +161,12 @@ namespace UnityEngine
 			if (d != Vector3.zero) rotation = Quaternion.LookRotation (d, worldUp);
 		}
 
-		public T GetComponentInChildren<T> (bool includeInactive)
+		public new T GetComponentInChildren<T> (bool includeInactive)
 		{
 			return GetComponentsInChildren<T> (includeInactive).FirstOrDefault ();
 		}
 
-		public T[] GetComponentsInChildren<T> (bool includeInactive)
+		public new T[] GetComponentsInChildren<T> (bool includeInactive)
 		{
 			List<T> found = new List<T> ();
 			Collect (found, includeInactive);
@@ -180,7 +180,7 @@ namespace UnityEngine
 			foreach (Transform c in children) c.Collect (found, includeInactive);
 		}
 
-		public T GetComponentInParent<T> ()
+		public new T GetComponentInParent<T> ()
 		{
 			for (Transform t = this; t != null; t = t.parentValue) {
 				T c = t.gameObject.GetComponent<T> ();
