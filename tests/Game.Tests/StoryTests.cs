@@ -27,6 +27,12 @@ public class StoryTests
 
 		new GameObject ("JumpList").AddComponent<JumpClick> ().JumpTo (1);
 		Until (() => Main_menu.space_type == 1);
+		foreach (KeyCode key in new[] { KeyCode.W, KeyCode.S }) {
+			Input.Set (key, true);
+			Engine.Tick ();
+			Input.Set (key, false);
+			Assert.Equal (key == KeyCode.W ? 1 : 0, Camera_move.setSpeed);
+		}
 		new GameObject ("SpeedButtons").AddComponent<SetSpeed> ().ChangeSpeed (2);
 		Until (() => Camera_move.Speed > 0.2f);
 		Camera_move.setSpeed = 0;
