@@ -260,13 +260,11 @@ namespace UnityEngine
 		public static void SetCursor (Texture2D tex, Vector2 hotspot, CursorMode mode) { texture = tex; }
 	}
 
-	/// <summary>The player keeps the chosen level with its preferences (UnityGraphicsQuality) and starts with it; 2 until one is chosen.</summary>
+	/// <summary>The player keeps the chosen level with its preferences (key "QualityLevel") and starts with it; 2 until one is chosen.</summary>
 	public static class QualitySettings
 	{
-		public static int GetQualityLevel () { return PlayerPrefs.GetInt ("UnityGraphicsQuality", 2); }
+		public static int GetQualityLevel () { return PlayerPrefs.GetInt ("QualityLevel", 2); }
 
-		public static void SetQualityLevel (int index) { PlayerPrefs.SetInt ("UnityGraphicsQuality", index); }
-
-		public static void SetQualityLevel (int index, bool applyExpensiveChanges) { SetQualityLevel (index); }
+		public static void SetQualityLevel (int index, bool applyExpensiveChanges) { PlayerPrefs.SetInt ("QualityLevel", index); }
 	}
 }
