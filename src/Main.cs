@@ -1421,7 +1421,7 @@ public class Main : MonoBehaviour
             }
             // Reset each frame so a stale hit cannot be locked later.
             zamerany_objx = null;
-            if ( Main_menu.typ_ovladania == 10)
+            if ( Main_menu.typ_ovladania == 0)
             {
                 if (isAlive)
                 {

@@ -61,9 +61,15 @@ public static class Host
 		return b;
 	}
 
-	/// <summary>Main's beams, lock marker, pop-up text and weapon slots under <paramref name="canvas"/>, as the flying scenes hold them; returns the action slots' progress bar prefab.</summary>
+	/// <summary>Main's beams, lock area and reticle, lock marker, pop-up text, weapon slots and gauges under <paramref name="canvas"/>, as the flying scenes hold them; returns the action slots' progress bar prefab.</summary>
 	public static GameObject MainParts (Main main, GameObject canvas)
 	{
+		// The lock area (Zacieleny) and the reticle rest at the screen's centre; the lock ray sees every layer but the player's own ship.
+		Vector3 centre = new Vector3 (Screen.width / 2f, Screen.height / 2f, 0f);
+		foreach (string hud in new[] { "KZacieleny", "Zacieleny", "KITarget", "ITarget", "ITarget2" })
+			MenuScene.Child (canvas, hud).transform.position = centre;
+		MenuScene.Child (canvas.transform.Find ("ITarget2").gameObject, "ITarget3").AddComponent<UnityEngine.UI.Image> ();
+		main.layermask_ray = ~(1 << MatchScene.ShipLayer);
 		main.pars = new GameObject ("MiningParticles").AddComponent<ParticleSystem> ();
 		LineRenderer[] lines = new LineRenderer[6];
 		for (int i = 0; i < 6; i++) lines [i] = new GameObject ("lr" + (i == 0 ? "" : (i + 1).ToString ())).AddComponent<LineRenderer> ();
@@ -80,11 +86,28 @@ public static class Host
 		main.Vyskakovaci_text = pop;
 		main.Weapon = new GameObject[20];
 		for (int i = 1; i < 20; i++) main.Weapon [i] = MenuScene.Child (canvas, "Weapon" + i);
+		// The weapon gauges: GUI_progress on each slot's charge image, under "Weaponx<n>".
+		for (int n = 1; n <= 2; n++) {
+			GameObject slot = MenuScene.Child (canvas, "Weaponx" + n);
+			slot.AddComponent<UnityEngine.UI.Image> ();
+			MenuScene.Child (slot, "Image" + n).AddComponent<UnityEngine.UI.Image> ();
+			GameObject gauge = MenuScene.Child (slot, "progres" + n);
+			gauge.AddComponent<UnityEngine.UI.Image> ();
+			gauge.AddComponent<GUI_progress> ().progress_num = n;
+		}
 		GameObject bar = Engine.NewPrefab ("ProgressBar");
 		bar.AddComponent<RectTransform> ();
 		MenuScene.Child (bar, "Text_name").AddComponent<UnityEngine.UI.Text> ();
 		MenuScene.Child (bar, "prog").AddComponent<UnityEngine.UI.Image> ();
 		return bar;
+	}
+
+	/// <summary>The player steers a little towards <paramref name="target"/>: the camera that follows the ship comes to look at it.</summary>
+	public static void Steer (Transform ship, Transform target)
+	{
+		Transform cam = Camera.main.transform;
+		Quaternion turn = Quaternion.LookRotation (target.position - cam.position, cam.up) * Quaternion.Inverse (cam.rotation);
+		ship.rotation = Quaternion.Slerp (Quaternion.identity, turn, 0.05f) * ship.rotation;
 	}
 
 	/// <summary>Ticks until <paramref name="done"/> holds; fails the test if it never does.</summary>

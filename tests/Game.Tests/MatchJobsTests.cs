@@ -17,13 +17,14 @@ public class MatchJobsTests
 		}
 	}
 
-	/// <summary>J16: training room with a bot that hunts the player, fires, takes the player's shots, dies, returns after 15 s and is credited its kill.</summary>
+	/// <summary>J16 and J17: training room with a bot that hunts the player and fires; the player locks it and fires at the lock until it dies; it returns after 15 s and is credited its kill.</summary>
 	[Fact]
 	public void TrainingBotFightsDiesReturnsAndIsCreditedKills ()
 	{
 		Host.NewRun ();
 		MatchScene.ToHangar ();
 		Main_menu.p_levelm = 2; // a ranked player: the bot's life grows by 50 a rank
+		Main_menu.PD.SetInventory (3, 101, 5); // the laser upgraded to level 5: five times its damage
 		MatchScene.Click ("Training");
 		Host.Until (() => Object.FindObjectsOfType<AickaNet> ().Length > 0 && Object.FindObjectsOfType<Ship> ().Length > 0);
 		Assert.Equal (4, PhotonNetwork.room.customProperties ["C0"]);
@@ -36,10 +37,14 @@ public class MatchJobsTests
 		Engine.Run (1f);
 		Assert.Equal (ship.transform, bot.Target);
 		RunUntil (() => Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 2), 5f);
-		RunUntil (() => {
-			if (!Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 1)) ship.SpawnStrela (1, bot.transform.position);
-			return !bot.GetComponent<Collider> ().enabled;
-		}, 30f);
+
+		// The player turns after it: it locks by itself (its marker shown), and the lasers fired at the lock bring it down.
+		RunUntil (() => { Host.Steer (ship.transform, bot.transform); return Main.zamerany_obj == bot.gameObject; }, 30f);
+		Assert.Contains (Object.FindObjectsOfType<LockCursor> (), m => m.Target == bot.gameObject);
+		KeyController fire = new GameObject ("FireButton").AddComponent<KeyController> ();
+		fire.startstrelba ();
+		RunUntil (() => { Host.Steer (ship.transform, bot.transform); return !bot.GetComponent<Collider> ().enabled; }, 30f);
+		fire.stopstrelba ();
 		Assert.Equal ((byte)1, PhotonNetwork.player.customProperties ["Kills"]);
 		Assert.False (bar.isAlive);
 
@@ -186,6 +191,7 @@ public class MatchJobsTests
 		MatchScene.ToHangar ();
 		Main_menu.PD.SetInventory (0, 105, 103); // a turret hacker
 		Main_menu.PD.SetInventory (1, 105, Main_menu.item [103].durability);
+		Main_menu.aicka [Main_menu.item [103].consumable].level = 250; // a skilled hacking AI: the first try succeeds, before the bot can wear the ship down
 		MatchScene.Click ("Training");
 		RunUntil (() => Main_menu.game_state == 2, 30f);
 		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
@@ -194,9 +200,10 @@ public class MatchJobsTests
 		Engine.Tick ();
 		Assert.Equal (7, hacker.typ_progress);
 
-		// The lock: in touch controls (typ_ovladania 0 from Main_menu.Awake) Main casts no lock ray and
-		// the game has no touch lock, so the turret is set as Main's lock sets it.
-		Main.zamerany_obj = turret.gameObject;
+		// The turret ahead of the player: it locks once the reticle has sat on its label two seconds.
+		Transform cam = Camera.main.transform;
+		turret.transform.position = cam.position + cam.forward * 300f;
+		RunUntil (() => Main.zamerany_obj == turret.gameObject, 10f);
 		RunUntil (() => {
 			if (!Main.hacking) hacker.OnPointerClick (null);
 			return Main_menu.STAT_TurretsHacked > 0;

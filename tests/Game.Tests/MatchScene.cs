@@ -13,6 +13,9 @@ public static class MatchScene
 	/// <summary>Layers of the player's own ship and of the others (bots, other players' ships).</summary>
 	public const int ShipLayer = 9, FriendlyLayer = 8;
 
+	/// <summary>The layer of the objects a ship locks that are no ships (turrets, asteroids): one the labels' ray sees (not Default).</summary>
+	public const int TargetLayer = 10;
+
 	static readonly GameObject[] hangarShips = new GameObject[4];
 	static GameObject tablepanelTB, marker;
 
@@ -140,7 +143,7 @@ public static class MatchScene
 		root.layer = ShipLayer;
 		root.AddComponent<SphereCollider> ().radius = 5f;
 		root.AddComponent<MeshRenderer> ();
-		foreach (string c in new[] { "LP1_", "LP2_", "RP1_", "RP2_", "Laser_stred", "jets", "Shield", "Signs" })
+		foreach (string c in new[] { "LP1_", "LP2_", "RP1_", "RP2_", "Laser_stred", "jets", "Shield", "Signs", "Campos" })
 			new GameObject (c).transform.SetParent (root.transform, false);
 		for (int i = 1; i <= 6; i++) new GameObject ("diza" + i).transform.SetParent (root.transform, false);
 		for (int i = 1; i <= 3; i++) new GameObject ("sign" + i).transform.SetParent (root.transform.Find ("Signs"), false);
@@ -155,6 +158,7 @@ public static class MatchScene
 			sign.AddComponent<AutoChangeSign> ();
 		}
 		Ship ship = root.AddComponent<Ship> ();
+		root.AddComponent<Camera_move> ();
 		ship.laser = laser;
 		ship.iskryPrefab = iskry;
 		ship.jets = root.transform.Find ("jets").gameObject;
@@ -222,8 +226,7 @@ public static class MatchScene
 		Camera ();
 		GameObject canvas = Obj ("Canvas");
 		canvas.AddComponent<Canvas> ();
-		foreach (string n in new[] { "Gui", "KZacieleny", "Zacieleny", "KITarget", "ITarget" }) Obj (n, canvas);
-		Ui<Image> ("ITarget3", Obj ("ITarget2", canvas));
+		Obj ("Gui", canvas);
 		Fader (canvas, "Respawn", "RespawnText", "Resptext2");
 		Fader (canvas, "Hack", "HackText", "HackText2");
 		Pooler ("AudioPooler", Engine.NewPrefab ("Blast"));
@@ -354,7 +357,7 @@ public static class MatchScene
 	{
 		GameObject t = new GameObject ("Turret") { tag = "Turets" };
 		t.transform.position = new Vector3 (0f, 100f, 200f);
-		GameObject body = new GameObject ("Body") { tag = "Turets" };
+		GameObject body = new GameObject ("Body") { tag = "Turets", layer = TargetLayer };
 		body.transform.SetParent (t.transform, false);
 		body.AddComponent<SphereCollider> ().radius = 10f;
 		GameObject gun = new GameObject ("Gun");

@@ -57,15 +57,7 @@ public static class StoryScene
 		new GameObject ("EventSystem").AddComponent<EventSystem> ();
 		GameObject canvas = Ui (null, "Canvas");
 		Ui (canvas, "Gui");
-		Ui (canvas, "KZacieleny");
-		Ui (canvas, "Zacieleny");
 		Ui (canvas, "PreProgress");
-		Vector3 centre = new Vector3 (Screen.width / 2f, Screen.height / 2f, 0f);
-		Ui (canvas, "KITarget").transform.position = centre;
-		Ui (canvas, "ITarget").transform.position = centre;
-		GameObject it2 = Ui (canvas, "ITarget2");
-		it2.transform.position = centre;
-		Ui (it2, "ITarget3").AddComponent<Image> ();
 		foreach (string fader in new[] { "RespawnFader", "HackFader" }) Ui (canvas, fader).AddComponent<Image> ();
 		GameObject loot = Ui (canvas, "LootContainer");
 		for (int i = 1; i <= 6; i++) Ui (loot, "Slot" + i);
@@ -184,16 +176,6 @@ public static class StoryScene
 			gauge.AddComponent<GUI_progress> ().progress_num = n;
 		}
 		cam.SetActive (true);
-
-		// The weapon gauges: GUI_progress on each slot's charge image, under "Weaponx<n>".
-		for (int n = 1; n <= 2; n++) {
-			GameObject slot = Ui (canvas, "Weaponx" + n);
-			slot.AddComponent<Image> ();
-			Ui (slot, "Image" + n).AddComponent<Image> ();
-			GameObject gauge = Ui (slot, "progres" + n);
-			gauge.AddComponent<Image> ();
-			gauge.AddComponent<GUI_progress> ().progress_num = n;
-		}
 
 		// The areas (space types 0..11) and the long-jump button's Change_space that switches them.
 		GameObject jump = new GameObject ("button_long_jump");
@@ -315,15 +297,18 @@ public static class StoryScene
 		return marker;
 	}
 
-	/// <summary>An asteroid as the action slots scan and mine it: tagged "Asteroid", with its drops and HUD label.</summary>
+	/// <summary>An asteroid as the action slots scan and mine it: tagged "Asteroid", with its drops and its HUD label of a lockable type.</summary>
 	public static AAAProcessing Asteroid (Vector3 position, params AAAProcessing.Drop[] drops)
 	{
-		GameObject a = new GameObject ("Asteroid") { tag = "Asteroid" };
+		GameObject a = new GameObject ("Asteroid") { tag = "Asteroid", layer = MatchScene.TargetLayer };
 		a.transform.position = position;
 		a.SetActive (false);
 		a.AddComponent<SphereCollider> ().radius = 20f;
 		a.AddComponent<MeshRenderer> ();
-		a.AddComponent<AddMarker> ().marker = Marker ();
+		a.AddComponent<PhotonView> ();
+		AddMarker label = a.AddComponent<AddMarker> ();
+		label.marker = Marker ();
+		label.ship_type = 7;
 		AAAProcessing ap = a.AddComponent<AAAProcessing> ();
 		ap.drop = drops;
 		a.SetActive (true);
@@ -339,6 +324,7 @@ public static class StoryScene
 		e.transform.position = position;
 		e.SetActive (false);
 		e.AddComponent<SphereCollider> ().radius = 10f;
+		e.AddComponent<PhotonView> ();
 		Aicka a = e.AddComponent<Aicka> ();
 		a.marker = marker;
 		a.ship_type = 2;

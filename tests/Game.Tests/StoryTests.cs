@@ -45,6 +45,8 @@ public class StoryTests
 		enemy.transform.LookAt (StoryScene.ship.transform.position);
 		short hull = StoryScene.ship.p_hull_min;
 		int exp = Main_menu.p_exp;
+		Until (() => Main.zamerany_obj == enemy.gameObject, 5f); // ahead, in the lock area: it locks by itself
+		Assert.Contains (Object.FindObjectsOfType<LockCursor> (), m => m.Target == enemy.gameObject);
 
 		KeyController fire = new GameObject ("FireButton").AddComponent<KeyController> ();
 		fire.startstrelba ();
@@ -227,7 +229,7 @@ public class StoryTests
 		Engine.Run (0.5f);
 		Transform cam = Camera.main.transform;
 		AAAProcessing rock = StoryScene.Asteroid (cam.position + cam.forward * 200f, new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 });
-		Main.zamerany_obj = rock.gameObject; // the lock: in touch controls Main locks no asteroid (its asteroid raycast is under typ_ovladania 10)
+		Until (() => Main.zamerany_obj == rock.gameObject, 5f);
 		GameObject bar = null;
 		BScript scanner = StoryScene.main.Weapon [5].GetComponent<BScript> ();
 		Until (() => {
