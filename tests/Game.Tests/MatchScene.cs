@@ -1,7 +1,8 @@
 // The host's part for the match jobs: the hangar (scene 1) objects the battle buttons and the
 // network manager read, the map scenes 2-4 (SpaceType + 2) with their spawn points, timers and
-// panels, and the "Main_Ship<n>" prefabs with the children Ship.Start reads. Scenes are engine
-// assets and are not rebuilt whole: only what the match flow looks up is here.
+// panels, and the "Main_Ship<n>" prefabs with the children Ship.Start reads. Scene 2, the training
+// map, is where the story flies too: the maps hold the story's objects (StoryScene.Flight). Scenes
+// are engine assets and are not rebuilt whole: only what the match and story flows look up is here.
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -175,7 +176,10 @@ public static class MatchScene
 	}
 
 	/// <summary>Scene 1: the manager, the ship picker, the doors and the battle button.</summary>
-	public static void Hangar ()
+	public static void Hangar () { Hangar (false); }
+
+	/// <summary>A hangar: in the story's (scene 6) the ship picker's first button, its launch, is the training.</summary>
+	public static void Hangar (bool story)
 	{
 		Camera ();
 		new GameObject ("cam_ph_start");
@@ -209,7 +213,7 @@ public static class MatchScene
 
 		MenuScript menu = select.btns [0].AddComponent<MenuScript> ();
 		menu.loadlevelobject = Inactive ("LoadLevel");
-		select.btns [0].AddComponent<Button> ().onClick.AddListener (menu.BattleButton);
+		select.btns [0].AddComponent<Button> ().onClick.AddListener (story ? (UnityEngine.Events.UnityAction)menu.TrainingBatleButton : menu.BattleButton);
 		select.btns [1].AddComponent<Button> ().onClick.AddListener (menu.TeamBattleButton);
 		ButtonTo ("Training", menu.TrainingBatleButton);
 		GameObject panel = Inactive ("PrivatePanel");
@@ -220,7 +224,7 @@ public static class MatchScene
 		new GameObject ("_Manager").AddComponent<NetworkManagerScript> ();
 	}
 
-	/// <summary>Scenes 2-4: spawn points, the HUD objects Ship reads, the wait timers and the match manager.</summary>
+	/// <summary>Scenes 2-4: spawn points, the HUD objects Ship reads, the wait timers and the match manager; the story's objects (StoryScene.Flight).</summary>
 	public static void Map ()
 	{
 		Camera ();
@@ -231,13 +235,11 @@ public static class MatchScene
 		Fader (canvas, "Hack", "HackText", "HackText2");
 		Pooler ("AudioPooler", Engine.NewPrefab ("Blast"));
 		Pooler ("EndBlastPooler", Engine.NewPrefab ("EndBlast"));
-		Pooler ("ObjectPooler2", Engine.NewPrefab ("Strela3"));
 		GameObject pop = Engine.NewPrefab ("TextPop");
 		pop.AddComponent<RectTransform> ();
 		pop.AddComponent<Text> ();
 		pop.AddComponent<SuccesScript2> ();
 		Pooler ("TextPooler", pop);
-		Pooler ("LootPooler", Engine.NewPrefab ("LootBox"));
 		for (int i = 1; i <= 2; i++) new GameObject ("Eye" + i).AddComponent<BotEye> ().transform.position = new Vector3 (0f, 300f * i, 0f);
 		MainHud (canvas);
 		Turret ();
@@ -251,7 +253,7 @@ public static class MatchScene
 
 		GameObject gc = new GameObject ("GameController");
 		gc.SetActive (false);
-		for (int i = 0; i < 3; i++) gc.AddComponent<AudioSource> ();
+		for (int i = 0; i < 4; i++) gc.AddComponent<AudioSource> ();
 		AchievementController achiev = gc.AddComponent<AchievementController> ();
 		achiev.daily = true;
 		achiev.dailyexp = Inactive ("DailyExp");
@@ -262,6 +264,7 @@ public static class MatchScene
 		content.tablepanel = TableRow ("TablePanel", 11);
 		content.tablepanelBlue = TableRow ("TablePanelBlue", 12);
 		content.tablepanelRed = TableRow ("TablePanelRed", 13);
+		StoryScene.Flight (canvas, gc);
 		gc.SetActive (true);
 
 		// The end of round overlay (FadeScript EndGameFader): the result tables, the awards, the map vote.
@@ -436,12 +439,18 @@ public static class MatchScene
 		main.MNPoint = Inactive ("MNPoint", canvas);
 		Ui<Image> ("Minprog", main.MNPoint);
 		main.MN_text = Ui<Text> ("MNText", main.MNPoint);
-		// Action slot 5 (hack, scan, jump...): BScript with its progress bar and the slot's charge gauge.
+		cam.AddComponent<Fisheye> ().enabled = false;
+		// The action slots 5 (hack, scan, jump, AI consumables) and 6 (mining): BScript with its progress bar and the slot's charge gauge.
 		GameObject bar = Host.MainParts (main, canvas);
 		Obj ("PreProgress", canvas);
-		main.Weapon [5].AddComponent<BScript> ().ProgressAction = bar;
-		Ui<Image> ("WeapImage5", canvas);
-		Ui<Image> ("progres5", main.Weapon [5]).gameObject.AddComponent<GUI_progress> ().progress_num = 5;
+		for (int n = 5; n <= 6; n++) {
+			BScript action = main.Weapon [n].AddComponent<BScript> ();
+			action.ProgressAction = bar;
+			action.typ_progress = n == 6 ? 5 : 0;
+			action.AINumber = (byte)(n == 6 ? 10 : 0); // the mining skill, as the mining lasers' consumable names it (Main sets slot 5's from its item)
+			Ui<Image> ("WeapImage" + n, canvas);
+			Ui<Image> ("progres" + n, main.Weapon [n]).gameObject.AddComponent<GUI_progress> ().progress_num = n;
+		}
 		cam.SetActive (true);
 	}
 

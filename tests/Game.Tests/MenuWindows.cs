@@ -116,20 +116,8 @@ public class MenuWindows
 		w.StoryEntry = Host.Button (entries [0], "Button", newStory);
 		w.NewStory = Host.Button (entries [1], "Button", newStory);
 		w.ContinueStory = Host.Button (entries [2], "Button", w.StoryEntries.Singlplayer_ContinueStory);
-		Engine.RegisterScene (6, StoryScene);
+		StoryScene.Register ();
 		return w;
-	}
-
-	/// <summary>Scene 6's objects these jobs use: the start dialogue's buttons (OverMenu 1, choices 11-13) and the position marker.</summary>
-	static void StoryScene ()
-	{
-		new GameObject ("Position").AddComponent<GamePosition> ().NumberGamePosition = 1;
-		foreach (int num in new[] { 1, 11, 12, 13 }) {
-			GameObject g = new GameObject ("Over" + num);
-			g.AddComponent<BoxCollider> ();
-			g.AddComponent<MeshRenderer> ();
-			g.AddComponent<OverMenu> ().num = num;
-		}
 	}
 
 	/// <summary>An object that plays a sound in a later scene, as the scenes hold them with OffSoundScript.</summary>

@@ -1,13 +1,15 @@
-// The host's part for the story scene (scene 6): the objects Main, the player's Ship, Aicka enemies
-// and the HUD scripts look up, built as the scene would hold them. Scenes are engine assets and are
-// not rebuilt whole; art, sound and layout are plain stand-ins.
+// The host's part for the story. Scene 6 is the story's hangar: the hangar objects its launch needs
+// (MatchScene.Hangar, whose launch is the training), the start dialogue's buttons and the intro.
+// The story flies in scene 2, the training map: MatchScene.Map builds the story's objects there with
+// Flight; the enemies and asteroids a test meets are placed with Enemy and Asteroid. Scenes are engine
+// assets and are not rebuilt whole; art, sound and layout are plain stand-ins.
+using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class StoryScene
 {
-	public const int EnemyLayer = 8, ShipLayer = 9;
+	public const int EnemyLayer = MatchScene.FriendlyLayer, ShipLayer = MatchScene.ShipLayer;
 
 	public static Main main;
 	public static Ship ship;
@@ -39,32 +41,75 @@ public static class StoryScene
 		return g;
 	}
 
-	/// <summary>Story start as the menu leaves it: a new game (MyNewGame) and the story button, loading scene 6.</summary>
-	public static void Start ()
+	/// <summary>Registers the scenes and prefabs: the hangars and maps (MatchScene) and the story's hangar, scene 6.</summary>
+	public static void Register ()
 	{
-		Engine.RegisterScene (6, Build);
-		Main_menu menu = MenuScene.Build ();
-		Engine.Run (1f);
-		menu.MyNewGame (1);
-		GameObject m = new GameObject ("MenuScript");
-		m.SetActive (false);
-		m.AddComponent<MenuScript> ().Singlplayer_NewStory (0);
-		Engine.Tick ();
+		MatchScene.Register ();
+		Engine.RegisterScene (6, Hangar);
 	}
 
-	public static void Build ()
+	/// <summary>From a new start of the player: the menu's new story (StartNewGame, Singlplayer_NewStory) loads scene 6, whose hangar is ready to launch.</summary>
+	public static void Start ()
 	{
-		new GameObject ("EventSystem").AddComponent<EventSystem> ();
+		MenuWindows w = MenuWindows.Build ();
+		Engine.Run (0.5f);
+		MenuWindows.Click (w.StoryEntry);
+		Host.Until (() => GameObject.Find ("Battle") != null);
+	}
+
+	/// <summary>The story hangar's launch (btns[0], the training) takes the player to scene 2, until play (game_state 2).</summary>
+	public static void Launch ()
+	{
+		MatchScene.Click ("Battle");
+		Host.Until (() => Main_menu.game_state == 2, 30f);
+		Engine.Run (0.5f); // the camera takes its place behind the ship
+		ship = Object.FindObjectsOfType<Ship> ().Single ();
+		main = Camera.main.GetComponent<Main> ();
+	}
+
+	/// <summary>
+	/// Scene 6: the hangar, whose launch is the training; the start dialogue's buttons (OverMenu 1,
+	/// choices 11-13), the position marker, and the intro (Demo) with the areas it jumps its stand-in
+	/// ship (FakeShip) through.
+	/// </summary>
+	static void Hangar ()
+	{
+		MatchScene.Hangar (true);
+		new GameObject ("Position").AddComponent<GamePosition> ().NumberGamePosition = 1;
+		foreach (int num in new[] { 1, 11, 12, 13 }) {
+			GameObject g = new GameObject ("Over" + num);
+			g.AddComponent<BoxCollider> ();
+			g.AddComponent<MeshRenderer> ();
+			g.AddComponent<OverMenu> ().num = num;
+		}
 		GameObject canvas = Ui (null, "Canvas");
-		Ui (canvas, "Gui");
-		Ui (canvas, "PreProgress");
-		foreach (string fader in new[] { "RespawnFader", "HackFader" }) Ui (canvas, fader).AddComponent<Image> ();
+		Areas (canvas);
+		new GameObject ("FakeShip");
+		GameObject d = new GameObject ("Demo");
+		d.SetActive (false);
+		Demo demo = d.AddComponent<Demo> ();
+		demo.Democanvas = Ui (canvas, "Democanvas");
+		demo.Democanvas.SetActive (false);
+		demo.FlashBlack = Ui (demo.Democanvas, "FlashBlack");
+		demo.FlashBlack.AddComponent<RawImage> ().color = new Color (0f, 0f, 0f, 0f);
+		demo.napis = Ui (demo.Democanvas, "Napis").AddComponent<Text> ();
+		demo.napis2 = Ui (demo.Democanvas, "Napis2").AddComponent<Text> ();
+		demo.start1 = new GameObject ("Start1");
+		demo.start5 = new GameObject ("Start5");
+		for (int i = 1; i <= 7; i++) new GameObject ("Demo_spawn" + i).transform.position = new Vector3 (1000f * i, 0f, 0f);
+		d.SetActive (true);
+	}
+
+	/// <summary>
+	/// The story's objects of scene 2 (the training map, MatchScene.Map): on its GameController the
+	/// item icons, the loot window, the station shop, the achievements list and the orbit jump with
+	/// its window; the loot box and enemy shot poolers; the areas.
+	/// </summary>
+	public static void Flight (GameObject canvas, GameObject controller)
+	{
+		Controller = controller;
 		GameObject loot = Ui (canvas, "LootContainer");
 		for (int i = 1; i <= 6; i++) Ui (loot, "Slot" + i);
-
-		GameObject controller = Controller = new GameObject ("GameController");
-		for (int i = 0; i < 4; i++) controller.AddComponent<AudioSource> ();
-		controller.SetActive (false);
 		// The loot window, the station shop window and the item icons CreateItem makes for them.
 		Ui (canvas, "Bod");
 		GameObject icon = Engine.NewPrefab ("Item");
@@ -73,8 +118,8 @@ public static class StoryScene
 		icon.AddComponent<Image> ();
 		icon.AddComponent<CanvasGroup> ();
 		icon.AddComponent<DragHandler> ();
-		controller.AddComponent<CreateItem> ().itemobjekt = System.Linq.Enumerable.ToArray (System.Linq.Enumerable.Repeat (icon, 120));
-		AddContent content = controller.AddComponent<AddContent> ();
+		controller.AddComponent<CreateItem> ().itemobjekt = Enumerable.Repeat (icon, 120).ToArray ();
+		AddContent content = controller.GetComponent<AddContent> ();
 		content.lootpanel = Ui (canvas, "Loot");
 		content.lootpanel.SetActive (false);
 		controller.AddComponent<TogglePanelButton> ();
@@ -102,11 +147,7 @@ public static class StoryScene
 		for (int i = 1; i <= 4; i++) foreach (string t in new[] { "Basic", "Kbasic" }) Ui (content.TooltipShop, t + i).AddComponent<Text> ();
 		content.TooltipShop.SetActive (false);
 		Shop.SetActive (false);
-		AchievementController achievements = controller.AddComponent<AchievementController> ();
-		achievements.daily = true;
-		achievements.dailyexp = Ui (canvas, "DailyExp");
-		achievements.dailytext = achievements.dailyexp.AddComponent<Text> ();
-		achievements.fireworks = Ui (canvas, "Fireworks");
+		AchievementController achievements = controller.GetComponent<AchievementController> ();
 		achievements.parent = Ui (canvas, "Achievements");
 		GameObject achiv = Engine.NewPrefab ("Achievement");
 		achiv.AddComponent<RectTransform> ();
@@ -133,51 +174,17 @@ public static class StoryScene
 		OrbitRow.AddComponent<ParentScript> ().ParentWindow = 10;
 		OrbitButton = Ui (canvas, "OrbitButton").AddComponent<Button> ();
 		OrbitButton.onClick.AddListener (() => { controller.GetComponent<TogglePanelButton> ().TogglePanel (Orbiter); content.OrbitContent (OrbitRow); });
-		controller.SetActive (true);
-
-		GameObject text = Engine.NewPrefab ("TextPop");
-		text.AddComponent<RectTransform> ();
-		text.AddComponent<Text> ();
-		text.AddComponent<SuccesScript2> ();
 		GameObject lootbox = Engine.NewPrefab ("LootBox");
 		lootbox.AddComponent<AudioSource> ();
 		lootbox.AddComponent<Autoloot> ();
-		Pooler ("AudioPooler", Engine.NewPrefab ("Blast"));
-		Pooler ("EndBlastPooler", Engine.NewPrefab ("EndBlast"));
-		Pooler ("TextPooler", text);
 		Pooler ("LootPooler", lootbox);
 		Pooler ("ObjectPooler2", Shot ("EnemyShot", 1 << ShipLayer));
-		new GameObject ("LocalSpawns").AddComponent<Spawns> ().spawnPoint = new[] { new GameObject ("Spawn0").transform };
+		Areas (canvas);
+	}
 
-		// Main on the main camera, with the 35 sounds its Start takes by index.
-		GameObject cam = new GameObject ("Main Camera") { tag = "MainCamera" };
-		cam.AddComponent<Camera> ();
-		for (int i = 0; i < 35; i++) cam.AddComponent<AudioSource> ();
-		cam.AddComponent<UnityStandardAssets.ImageEffects.Fisheye> ().enabled = false;
-		cam.SetActive (false);
-		main = cam.AddComponent<Main> ();
-		Text[] log = new Text[6];
-		for (int i = 0; i < 6; i++) log [i] = Ui (canvas, "txt" + (i + 1)).AddComponent<Text> ();
-		main.txt1 = log [0]; main.txt2 = log [1]; main.txt3 = log [2]; main.txt4 = log [3]; main.txt5 = log [4]; main.txt6 = log [5];
-		main.questprogress = Ui (canvas, "QuestProgress");
-		main.questprogress.AddComponent<Text> ();
-		main.DoubleActive = Ui (canvas, "DoubleActive");
-		main.DoublePlaceholder = Ui (canvas, "DoublePlaceholder");
-		// The action slots 5 (scanner, hack, jump, AI consumables) and 6 (mining): BScript with its progress bar.
-		GameObject bar = Host.MainParts (main, canvas);
-		for (int n = 5; n <= 6; n++) {
-			BScript action = main.Weapon [n].AddComponent<BScript> ();
-			action.ProgressAction = bar;
-			action.typ_progress = n == 6 ? 5 : 0;
-			action.AINumber = (byte)(n == 6 ? 10 : 0); // the mining skill, as the mining lasers' consumable names it (Main sets slot 5's from its item)
-			Ui (canvas, "WeapImage" + n).AddComponent<Image> ();
-			GameObject gauge = Ui (main.Weapon [n], "progres" + n);
-			gauge.AddComponent<Image> ();
-			gauge.AddComponent<GUI_progress> ().progress_num = n;
-		}
-		cam.SetActive (true);
-
-		// The areas (space types 0..11) and the long-jump button's Change_space that switches them.
+	/// <summary>The areas (space types 0..11) and the long-jump button's Change_space that switches them.</summary>
+	static void Areas (GameObject canvas)
+	{
 		GameObject jump = new GameObject ("button_long_jump");
 		jump.AddComponent<AudioSource> ();
 		jump.SetActive (false);
@@ -198,8 +205,6 @@ public static class StoryScene
 		change.namefade.AddComponent<Text> ();
 		change.namefade.AddComponent<SpaceNameFade> ();
 		jump.SetActive (true);
-
-		ship = BuildShip ();
 	}
 
 	static GameObject Child (GameObject parent, string name)
@@ -207,81 +212,6 @@ public static class StoryScene
 		GameObject g = new GameObject (name);
 		g.transform.SetParent (parent.transform, false);
 		return g;
-	}
-
-	/// <summary>The player's ship as Ship and Camera_move find it: guns, diza jets, camera point, signs.</summary>
-	static Ship BuildShip ()
-	{
-		GameObject s = new GameObject ("Main_Ship0") { tag = "MainShip", layer = ShipLayer };
-		s.SetActive (false);
-		s.AddComponent<SphereCollider> ().radius = 5f;
-		s.AddComponent<MeshRenderer> ();
-		for (int i = 0; i < 4; i++) s.AddComponent<AudioSource> ();
-		foreach (string gun in new[] { "LP1_", "LP2_", "RP1_", "RP2_" }) {
-			GameObject g = Child (s, gun);
-			g.transform.localPosition = new Vector3 (gun.StartsWith ("L") ? -3f : 3f, 0f, 4f);
-			if (gun.Contains ("1")) g.AddComponent<LineRenderer> ();
-		}
-		Child (s, "Laser_stred").transform.localPosition = new Vector3 (0f, 0f, 5f);
-		for (int i = 1; i <= 6; i++) Child (s, "diza" + i).AddComponent<diza> ();
-		Child (s, "Campos").transform.localPosition = new Vector3 (0f, 3f, -10f);
-		s.AddComponent<PhotonView> ();
-		Ship ship = s.AddComponent<Ship> ();
-		s.AddComponent<Camera_move> ();
-		ship.Signs = Child (s, "Signs");
-		for (int i = 1; i <= 3; i++) {
-			GameObject sign = Child (ship.Signs, "sign" + i);
-			sign.AddComponent<MeshRenderer> ();
-			sign.AddComponent<AutoChangeSign> ();
-		}
-		ship.ShieldObject = Child (s, "Shield");
-		ship.jets = Child (s, "jets");
-		GameObject laser = Engine.NewPrefab ("Laser");
-		laser.AddComponent<LineRenderer> ();
-		ship.laser = laser;
-		ship.iskryPrefab = Engine.NewPrefab ("Iskry").AddComponent<ParticleSystem> ();
-		ship.strelaPrefab1 = new[] { Shot ("Strela0", 1 << EnemyLayer), Shot ("Strela1", 1 << EnemyLayer) };
-		ship.torpedoPrefab = Shot ("Torpedo", 1 << EnemyLayer);
-		ship.vybuchPrefab = new[] { Engine.NewPrefab ("Vybuch0") };
-		s.SetActive (true);
-		return ship;
-	}
-
-	/// <summary>
-	/// The flight state. Nothing in the story's own code takes scene 6 from game_state 0 (as the
-	/// story menu leaves it) to 2, nor gives the player the "Team" property Ship.Update reads: the
-	/// match start does both (NetworkManagerScript*, WaitForPlayersScript). The host stands in here.
-	/// </summary>
-	public static void Fly ()
-	{
-		PhotonNetwork.player.SetCustomProperties (new ExitGames.Client.Photon.Hashtable { { "Team", (byte)0 } });
-		Main_menu.game_state = 2;
-	}
-
-	/// <summary>The scripted intro (Demo): its canvas with the black flash and two captions, the spawn points it jumps to.</summary>
-	public static Demo Intro ()
-	{
-		GameObject canvas = GameObject.Find ("Canvas");
-		GameObject d = new GameObject ("Demo");
-		d.SetActive (false);
-		Demo demo = d.AddComponent<Demo> ();
-		demo.Democanvas = Ui (canvas, "Democanvas");
-		demo.Democanvas.SetActive (false);
-		demo.FlashBlack = Ui (demo.Democanvas, "FlashBlack");
-		demo.FlashBlack.AddComponent<RawImage> ().color = new Color (0f, 0f, 0f, 0f);
-		demo.napis = Ui (demo.Democanvas, "Napis").AddComponent<Text> ();
-		demo.napis2 = Ui (demo.Democanvas, "Napis2").AddComponent<Text> ();
-		demo.start1 = new GameObject ("Start1");
-		demo.start5 = new GameObject ("Start5");
-		for (int i = 1; i <= 7; i++) new GameObject ("Demo_spawn" + i).transform.position = new Vector3 (1000f * i, 0f, 0f);
-		d.SetActive (true);
-		foreach (int num in new[] { 1, 11, 12, 13 }) {
-			GameObject g = new GameObject ("Over" + num);
-			g.AddComponent<BoxCollider> ();
-			g.AddComponent<MeshRenderer> ();
-			g.AddComponent<OverMenu> ().num = num;
-		}
-		return demo;
 	}
 
 	/// <summary>The HUD label prefab (GUI_ShipNames) that Aicka and AddMarker put on the canvas.</summary>

@@ -12,7 +12,7 @@ public class StoryTests
 		Assert.True (Engine.RunUntil (done, seconds), "timed out\n" + Errors ());
 	}
 
-	/// <summary>J20: speed up, fire the charged laser at an Aicka until it explodes, its loot goes to the bag and the quest, experience is given; the Aicka fires back.</summary>
+	/// <summary>J20: the new story's hangar launches into play (the welcome); speed up, lock an Aicka and fire the charged laser at it until it explodes, its loot goes to the bag and the quest, experience is given; the Aicka fires back.</summary>
 	[Fact]
 	public void FlightFightKillsAickaForLootAndExperience ()
 	{
@@ -22,11 +22,8 @@ public class StoryTests
 		Main_menu.PD.SetInventory (1, 101, Main_menu.item [1].durability);
 		Main_menu.PD.SetInventory (3, 101, 1);
 		Main_menu.PD.Quest (802, 1);
-		StoryScene.Fly ();
-		Engine.Run (0.5f);
-
-		new GameObject ("JumpList").AddComponent<JumpClick> ().JumpTo (1);
-		Until (() => Main_menu.space_type == 1);
+		StoryScene.Launch ();
+		Assert.Contains (Object.FindObjectsOfType<Text> (), t => t.text.Contains (Main_menu.PD.GetText (252, false))); // the story's welcome
 		foreach (KeyCode key in new[] { KeyCode.W, KeyCode.S }) {
 			Input.Set (key, true);
 			Engine.Tick ();
@@ -37,9 +34,10 @@ public class StoryTests
 		Until (() => Camera_move.Speed > 0.2f);
 		Camera_move.setSpeed = 0;
 		Until (() => Camera_move.Speed == 0f);
+		Until (() => !Main_menu.spawn_immnunity); // the ship's ten seconds of immunity after its spawn
 
 		Transform cam = Camera.main.transform;
-		Aicka enemy = StoryScene.Enemy (cam.position + cam.forward * 300f, 30,
+		Aicka enemy = StoryScene.Enemy (cam.position + cam.forward * 300f, 60,
 			new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 },
 			new AAAProcessing.Drop { item_id = 280, value = 1, chance = 100, instant_loot = true });
 		enemy.transform.LookAt (StoryScene.ship.transform.position);
@@ -62,6 +60,7 @@ public class StoryTests
 		Assert.Equal (exp + enemy.expa, Main_menu.p_exp);
 		Assert.Equal (1, Main_menu.PD.Item (280));
 		Assert.Equal (1, Main_menu.PD.Item (100));
+		Assert.Equal (StoryScene.ship.transform, enemy.Target);
 		Assert.True (StoryScene.ship.p_hull_min < hull);
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
@@ -72,14 +71,14 @@ public class StoryTests
 	{
 		Host.NewRun ();
 		StoryScene.Start ();
-		StoryScene.Fly ();
-		GameObject rock = new GameObject ("Rock1");
+		StoryScene.Launch ();
+		GameObject rock = new GameObject ("Rock2");
 		MeshRenderer rockRenderer = rock.AddComponent<MeshRenderer> ();
-		rock.AddComponent<Objekty> ().VisibleIn = 1;
-		rock.GetComponent<Objekty> ().VisibleIn2 = 1;
-		Light sun = new GameObject ("Sun1").AddComponent<Light> ();
+		rock.AddComponent<Objekty> ().VisibleIn = 2;
+		rock.GetComponent<Objekty> ().VisibleIn2 = 2;
+		Light sun = new GameObject ("Sun2").AddComponent<Light> ();
 		sun.enabled = false;
-		sun.gameObject.AddComponent<Suns> ().VisibleIn = 1;
+		sun.gameObject.AddComponent<Suns> ().VisibleIn = 2;
 		GameObject target = new GameObject ("Arrival");
 		target.transform.position = new Vector3 (5000f, 0f, 0f);
 		Engine.Run (0.5f);
@@ -87,10 +86,10 @@ public class StoryTests
 
 		JumpClick jump = new GameObject ("JumpButton").AddComponent<JumpClick> ();
 		jump.jumpspawn = target;
-		jump.JumpTo (1);
+		jump.JumpTo (2);
 		Engine.Run (0.5f);
 
-		Assert.Equal (1, Main_menu.space_type);
+		Assert.Equal (2, Main_menu.space_type);
 		Assert.True (rockRenderer.enabled);
 		Assert.True (sun.enabled);
 		Assert.Equal (target.transform.position, StoryScene.ship.transform.position);
@@ -114,7 +113,7 @@ public class StoryTests
 		Main_menu.PD.SetInventory (1, 107, 500);
 		Main_menu.PD.SetInventory (0, 108, 72);
 		Main_menu.PD.SetInventory (1, 108, Main_menu.item [72].durability);
-		StoryScene.Fly ();
+		StoryScene.Launch ();
 		GameObject station = new GameObject ("Alpha");
 		station.transform.position = new Vector3 (8000f, 0f, 20000f);
 		Orbit orbit = Child (station, "Orbit").AddComponent<Orbit> ();
@@ -164,10 +163,7 @@ public class StoryTests
 	{
 		Host.NewRun ();
 		StoryScene.Start ();
-		StoryScene.Fly ();
-		new GameObject ("JumpButton").AddComponent<JumpClick> ().JumpTo (1); // out of the tutorial area, where the ship cannot speed up
-		Until (() => Main_menu.space_type == 1);
-		Engine.Run (0.5f);
+		StoryScene.Launch ();
 		Transform s = StoryScene.ship.transform;
 		Aicka enemy = StoryScene.Enemy (s.position + s.forward * 2000f, 30);
 		enemy.detected = false;
@@ -225,8 +221,7 @@ public class StoryTests
 		Main_menu.PD.SetInventory (0, 106, 87);
 		Main_menu.PD.SetInventory (1, 106, Main_menu.item [87].durability);
 		Main_menu.PD.Quest (801, 1);
-		StoryScene.Fly ();
-		Engine.Run (0.5f);
+		StoryScene.Launch ();
 		Transform cam = Camera.main.transform;
 		AAAProcessing rock = StoryScene.Asteroid (cam.position + cam.forward * 200f, new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 });
 		Until (() => Main.zamerany_obj == rock.gameObject, 5f);
@@ -238,7 +233,7 @@ public class StoryTests
 			return rock.isActive;
 		}, 60f);
 		Assert.NotNull (bar);
-		GUI_ShipNames label = System.Linq.Enumerable.Single (Object.FindObjectsOfType<GUI_ShipNames> ());
+		GUI_ShipNames label = System.Linq.Enumerable.Single (Object.FindObjectsOfType<GUI_ShipNames> (), g => g.go == rock.gameObject);
 		Assert.Equal ("100% " + Main_menu.DSC.GetText (Main_menu.item [100].name), label.desc1);
 
 		BScript miner = StoryScene.main.Weapon [6].GetComponent<BScript> ();
@@ -264,7 +259,7 @@ public class StoryTests
 	{
 		Host.NewRun ();
 		StoryScene.Start ();
-		StoryScene.Fly ();
+		StoryScene.Launch ();
 		Transform cam = Camera.main.transform;
 		GameObject help = new GameObject ("Help");
 		for (int i = 0; i < 4; i++) help.AddComponent<AudioSource> ();
@@ -302,15 +297,13 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
-	/// <summary>J27: the start dialogue of a new story ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption.</summary>
+	/// <summary>J27: in the new story's hangar the start dialogue ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption.</summary>
 	[Fact]
 	public void IntroFollowsTheStartDialogue ()
 	{
 		Host.NewRun ();
 		StoryScene.Start ();
-		StoryScene.Fly ();
-		Demo demo = StoryScene.Intro ();
-		Engine.Tick ();
+		Demo demo = Object.FindObjectOfType<Demo> ();
 		foreach (string button in new[] { "Over1", "Over12", "Over11" }) {
 			Engine.Call (GameObject.Find (button).GetComponent<OverMenu> (), "OnMouseDown");
 			Engine.Tick ();
@@ -319,7 +312,7 @@ public class StoryTests
 		Until (() => Main_menu.space_type == 5);
 		Assert.True (demo.Democanvas.activeSelf);
 		Assert.StartsWith ("V roku 2287", demo.napis.text);
-		Assert.Equal (GameObject.Find ("Demo_spawn1").transform.position, StoryScene.ship.transform.position);
+		Assert.Equal (GameObject.Find ("Demo_spawn1").transform.position, GameObject.Find ("FakeShip").transform.position);
 		Until (() => demo.FlashBlack.GetComponent<RawImage> ().color.a == 0f);
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
@@ -338,7 +331,7 @@ public class StoryTests
 		Main_menu.PD.SetInventory (0, 107, 58);
 		Main_menu.PD.SetInventory (1, 107, 0);
 		Main_menu.PD.SetInventory (3, 107, 1);
-		StoryScene.Fly ();
+		StoryScene.Launch ();
 		Engine.Run (3f);
 		int money = Main_menu.zalmoney;
 		GameObject dock = new GameObject ("Dock");
