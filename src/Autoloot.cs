@@ -35,7 +35,7 @@ AudioSource audioDrop;
 				// Once a quest's requirement is met, further pieces of its item are removed
 				// without being credited.
 				if(cur < req){
-				cur++;	
+				cur += Main_menu.Loot[2, Main_menu.Loot_size - 1];	
 				Main.addtext_proggress = Main_menu.DSC.GetText(Main_menu.item[iid].name) + ": " + cur + " / " + req;
 				// The item credited is the one QuestRequirement returns, not the loot id itself.
 				Main_menu.PD.Item (iid, Main_menu.PD.Item(iid) + Main_menu.Loot[2, Main_menu.Loot_size - 1]);
@@ -45,7 +45,7 @@ AudioSource audioDrop;
 					Main.addtext += Main_menu.DSC.GetText(Main_menu.item[iid].name);
 					Main.addtext += "</color>";
 					// This pickup completes the quest, so its state is set to 2.
-					if(cur == req){
+					if(cur >= req){
 					Main_menu.PD.Quest (que, 2);
 					}
 				}

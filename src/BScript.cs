@@ -63,6 +63,14 @@ IEnumerator StartProgress(){
 		// durability.
 		Main_menu.PD.SetInventory(1, ActionSlotButton, Main_menu.item[Main_menu.PD.Inventory[0, ActionSlotButton]].durability);
 		}
+		if(typ_progress == 2){
+		// Row 3 holds the level; an upgrade raises it by one, as the upgrade tool does.
+		Main_menu.PD.SetInventory(3, ActionSlotButton, Main_menu.PD.Inventory[3, ActionSlotButton] + 1);
+		}
+		if(typ_progress == 3){
+		// A recycled item leaves its slot: all four rows (id, durability, count, level) are cleared.
+		for(int r = 0; r < 4; r++) Main_menu.PD.SetInventory(r, ActionSlotButton, 0);
+		}
 		if(typ_progress == 5){
 		Main.minning = false;
 		AAAProcessing ap = Main.zamerany_obj.GetComponent<AAAProcessing>();

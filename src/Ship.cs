@@ -2066,13 +2066,9 @@ public class Ship : Photon.MonoBehaviour
                 }
             }
 
-            if (Camera_move.setSpeed == 2)
+            bool tutorial = Main_menu.space_type == 0 && Main.Help_status < 6; //no accelerate when tutorial
+            if (Camera_move.setSpeed == 2 && !tutorial)
             {
-                if (Main_menu.space_type == 0 && Main.Help_status < 6)
-                {
-                    return; //no accelerate when tutorial
-                }
-
                 if (Camera_move.Speed < Main_menu.highspeed)
                 {
                     Camera_move.Speed = Camera_move.Speed + 0.2f * Time.deltaTime;
@@ -2086,13 +2082,8 @@ public class Ship : Photon.MonoBehaviour
                 }
             }
 
-            if (Camera_move.setSpeed == 1)
+            if (Camera_move.setSpeed == 1 && !tutorial)
             {
-                if (Main_menu.space_type == 0 && Main.Help_status < 6)
-                {
-                    return; //no accelerate when tutorial
-                }
-
                 if (Camera_move.Speed > Main_menu.lowspeed)
                 {
                     Camera_move.Speed = Camera_move.Speed - 0.2f * Time.deltaTime;
@@ -2114,13 +2105,8 @@ public class Ship : Photon.MonoBehaviour
                 }
             }
 
-            if (Camera_move.setSpeed == 0)
+            if (Camera_move.setSpeed == 0 && !tutorial)
             {
-                if (Main_menu.space_type == 0 && Main.Help_status < 6)
-                {
-                    return; //no accelerate when tutorial
-                }
-
                 if (Camera_move.Speed > 0)
                 {
                     Camera_move.Speed = Camera_move.Speed - 0.2f * Time.deltaTime;

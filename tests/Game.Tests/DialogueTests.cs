@@ -67,10 +67,10 @@ public class DialogueTests
 		Assert.Equal ("Asteroid scan ", DialogueScene.TextOf (quest, "Name"));
 		Assert.Equal ("Scan data (Quest item from scanning.): 0 / 3", DialogueScene.TextOf (quest, "Need"));
 
-		for (int i = 0; i < 3; i++) {
+		for (int i = 2; i >= 1; i--) { // taken from the top: a stack of one, then of two, each counted whole
 			Main_menu.Loot [0, Main_menu.Loot_size] = 89;
 			Main_menu.Loot [1, Main_menu.Loot_size] = Main_menu.item [89].durability;
-			Main_menu.Loot [2, Main_menu.Loot_size] = 1;
+			Main_menu.Loot [2, Main_menu.Loot_size] = i;
 			Main_menu.Loot [3, Main_menu.Loot_size] = Main_menu.item [89].rank;
 			Main_menu.Loot_size++;
 		}

@@ -335,7 +335,7 @@ public class HangarTests
 		Assert.Equal (10000 - cost, Main_menu.moneym);
 
 		// upgrade tab: half the price per try; a failed try raises the pity buffer (46, 69, 92, 115: the
-		// fourth try at the latest succeeds), success drops the row
+		// fourth try at the latest succeeds), success raises the item's level and drops the row
 		Put (5, 4, 1);
 		Main_menu.moneym = Main_menu.money = 100000;
 		HangarScene.StationTabs [2].GetComponent<Toggle> ().isOn = true;
@@ -344,8 +344,9 @@ public class HangarTests
 		Assert.Equal (45 + (int)Main.AIValue (4), up.Chance);
 		int tries = Try (up);
 		Assert.Equal (100000 - tries * 5000, Main_menu.moneym);
+		Assert.Equal (2, Main_menu.PD.Inventory [3, 5]);
 
-		// recycle tab: 10 per level; a chance of 0 or less never succeeds, the row stays
+		// recycle tab: 10 per level; a chance of 0 or less never succeeds, the row stays; success empties the item's slot
 		Put (6, 4, 1);
 		Main_menu.PD.SetInventory (3, 6, 12);
 		Main_menu.moneym = Main_menu.money = 1000;
@@ -362,6 +363,7 @@ public class HangarTests
 		Assert.Equal (10 * Main_menu.PD.Inventory [3, 5], re.cena);
 		tries = Try (re);
 		Assert.Equal (880 - tries * re.cena, Main_menu.moneym);
+		Assert.Equal (new int[4], Enumerable.Range (0, 4).Select (r => Main_menu.PD.Inventory [r, 5]).ToArray ());
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 

@@ -39,7 +39,7 @@ public class StoryTests
 		Transform cam = Camera.main.transform;
 		Aicka enemy = StoryScene.Enemy (cam.position + cam.forward * 300f, 60,
 			new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 },
-			new AAAProcessing.Drop { item_id = 280, value = 1, chance = 100, instant_loot = true });
+			new AAAProcessing.Drop { item_id = 280, value = 3, chance = 100, instant_loot = true });
 		enemy.transform.LookAt (StoryScene.ship.transform.position);
 		short hull = StoryScene.ship.p_hull_min;
 		int exp = Main_menu.p_exp;
@@ -58,7 +58,8 @@ public class StoryTests
 
 		Assert.True (hits >= 2);
 		Assert.Equal (exp + enemy.expa, Main_menu.p_exp);
-		Assert.Equal (1, Main_menu.PD.Item (280));
+		Assert.Equal (3, Main_menu.PD.Item (280));
+		Assert.Equal (2, Main_menu.PD.Quest (802)); // its requirement (3) met at once
 		Assert.Equal (1, Main_menu.PD.Item (100));
 		Assert.Equal (StoryScene.ship.transform, enemy.Target);
 		Assert.True (StoryScene.ship.p_hull_min < hull);
@@ -250,9 +251,9 @@ public class StoryTests
 	}
 
 	/// <summary>
-	/// J26: the flight tutorial (Helps) from its start through steps 0..8: the "terc1" hit, the
-	/// weapons armed, the tutorial enemy shot down, the weapons off, the "terc_10" target reached,
-	/// each paid from help_money's countdown.
+	/// J26: the flight tutorial (Helps) in its area (0) from its start through steps 0..8: the "terc1"
+	/// hit, the weapons armed, the tutorial enemy shot down, the weapons off, the "terc_10" target
+	/// reached, each paid from help_money's countdown.
 	/// </summary>
 	[Fact]
 	public void TutorialRunsItsStepsWithRewards ()
@@ -260,6 +261,8 @@ public class StoryTests
 		Host.NewRun ();
 		StoryScene.Start ();
 		StoryScene.Launch ();
+		new GameObject ("JumpButton").AddComponent<JumpClick> ().JumpTo (0); // the tutorial area
+		Until (() => Main_menu.space_type == 0);
 		Transform cam = Camera.main.transform;
 		GameObject help = new GameObject ("Help");
 		for (int i = 0; i < 4; i++) help.AddComponent<AudioSource> ();
@@ -283,9 +286,13 @@ public class StoryTests
 		Main_menu.PD.SetInventory (0, 101, 1);
 		Main.isWeaponEnabled [3] = true; // slot 3's gauge with a target locked
 		Until (() => Main.Help_status == 4);
-		Engine.Run (2f);
-		controller.enemak.GetComponent<Aicka> ().life = 0;
-		Until (() => Main.Help_status == 5);
+		// There, before step 6, the ship keeps its speed, but its guns fire: the tutorial enemy ahead is shot down.
+		new GameObject ("SpeedButtons").AddComponent<SetSpeed> ().ChangeSpeed (2);
+		KeyController fire = new GameObject ("FireButton").AddComponent<KeyController> ();
+		fire.startstrelba ();
+		Until (() => Main.Help_status == 5, 30f);
+		fire.stopstrelba ();
+		Assert.Equal (0f, Camera_move.Speed);
 		Assert.InRange (Main_menu.zalmoney, 190, 199);
 		Main_menu.PD.SetInventory (0, 101, 0);
 		Main.isWeaponEnabled [3] = false;
