@@ -51,8 +51,7 @@ public class MatchJobsTests
 		// It comes back 15 s later at its spawn point with a full health bar.
 		Engine.Run (14.5f);
 		Assert.False (bot.GetComponent<Collider> ().enabled);
-		Engine.Run (0.6f);
-		Assert.True (bot.GetComponent<Collider> ().enabled);
+		RunUntil (() => bot.GetComponent<Collider> ().enabled, 0.6f);
 		Assert.True (Vector3.Distance (bot.spawn_position, bot.transform.position) < 5f);
 		Assert.Equal (1f, bar.lives);
 

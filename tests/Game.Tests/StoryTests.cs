@@ -222,7 +222,10 @@ public class StoryTests
 		Main_menu.PD.SetInventory (0, 106, 87);
 		Main_menu.PD.SetInventory (1, 106, Main_menu.item [87].durability);
 		Main_menu.PD.Quest (801, 1);
-		foreach (int item in new[] { 90, 87 }) Main_menu.aicka [Main_menu.item [item].consumable].level = 250; // skilled: each first try succeeds, before the practice bot can wear the ship down
+		foreach (int item in new[] { 90, 87 }) { // skilled (learned, level 250): each first try succeeds, before the practice bot can down the ship
+			Main_menu.aicka [Main_menu.item [item].consumable].active = true;
+			Main_menu.aicka [Main_menu.item [item].consumable].level = 250;
+		}
 		StoryScene.Launch ();
 		Transform cam = Camera.main.transform;
 		AAAProcessing rock = StoryScene.Asteroid (cam.position + cam.forward * 200f, new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 });
