@@ -443,6 +443,10 @@ public static class MatchScene
 		// The action slots 5 (hack, scan, jump, AI consumables) and 6 (mining): BScript with its progress bar and the slot's charge gauge.
 		GameObject bar = Host.MainParts (main, canvas);
 		Obj ("PreProgress", canvas);
+		// Slot 3 (rockets): its charge gauge, on only with something in slot 103 and a target locked; beside Weapon3,
+		// which Main hides while 103 is empty, so the gauge still turns the slot off.
+		Ui<Image> ("WeapImage3", canvas);
+		Ui<Image> ("progres3", canvas).gameObject.AddComponent<GUI_progress> ().progress_num = 3;
 		for (int n = 5; n <= 6; n++) {
 			BScript action = main.Weapon [n].AddComponent<BScript> ();
 			action.ProgressAction = bar;

@@ -264,6 +264,12 @@ public class StoryTests
 	{
 		Host.NewRun ();
 		StoryScene.Start ();
+		Main_menu.PD.SetInventory (0, 101, 1); // a laser and five rockets
+		Main_menu.PD.SetInventory (1, 101, Main_menu.item [1].durability);
+		Main_menu.PD.SetInventory (3, 101, 1);
+		Main_menu.PD.SetInventory (0, 103, 16);
+		Main_menu.PD.SetInventory (1, 103, Main_menu.item [16].durability);
+		Main_menu.PD.SetInventory (3, 103, 5);
 		StoryScene.Launch ();
 		new GameObject ("JumpButton").AddComponent<JumpClick> ().JumpTo (0); // the tutorial area
 		Until (() => Main_menu.space_type == 0);
@@ -287,8 +293,7 @@ public class StoryTests
 		Until (() => Main.Help_status == 2, 30f);
 		Assert.True (Main_menu.zalmoney > 90);
 		Until (() => Main.Help_status == 3);
-		Main_menu.PD.SetInventory (0, 101, 1);
-		Main.isWeaponEnabled [3] = true; // slot 3's gauge with a target locked
+		Until (() => Main.zamerany_obj == controller.enemak); // ahead: the game locks it, so slot 3's gauge turns on
 		Until (() => Main.Help_status == 4);
 		// There, before step 6, the ship keeps its speed, but its guns fire: the tutorial enemy ahead is shot down.
 		new GameObject ("SpeedButtons").AddComponent<SetSpeed> ().ChangeSpeed (2);
@@ -298,8 +303,8 @@ public class StoryTests
 		fire.stopstrelba ();
 		Assert.Equal (0f, Camera_move.Speed);
 		Assert.InRange (Main_menu.zalmoney, 190, 199);
-		Main_menu.PD.SetInventory (0, 101, 0);
-		Main.isWeaponEnabled [3] = false;
+		Main_menu.PD.SetInventory (0, 101, 0); // both weapons off, as the inventory's drag leaves them
+		Main_menu.PD.SetInventory (0, 103, 0);
 		Until (() => Main.Help_status == 6);
 		kolider.transform.position = terc.transform.position;
 		Until (() => Main.Help_status == 7);
