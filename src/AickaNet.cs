@@ -566,6 +566,7 @@ public class AickaNet : Photon.MonoBehaviour {
                 }
             }  
         }
+        Destroy (checkF);
        
         if (vector2.magnitude>500){
             speed = 2;         

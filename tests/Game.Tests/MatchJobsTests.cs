@@ -36,6 +36,7 @@ public class MatchJobsTests
 		// The bot locks on the player's ship and fires; the player's shots bring it down, the kill is the player's.
 		Engine.Run (1f);
 		Assert.Equal (ship.transform, bot.Target);
+		Assert.Null (GameObject.Find ("New Game Object")); // its aim check leaves no object behind
 		RunUntil (() => Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 2), 5f);
 
 		// The player turns after it: it locks by itself (its marker shown), and the lasers fired at the lock bring it down.
