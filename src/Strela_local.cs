@@ -323,6 +323,7 @@ public class Strela_local : MonoBehaviour
 				CreateBlast (hit.point);
 					}
 			}
+		Destroy (); // a shot ends where it hits, whatever it hit
 	}
 	
 	/// <summary>

@@ -178,7 +178,7 @@ public static class StoryScene
 		lootbox.AddComponent<AudioSource> ();
 		lootbox.AddComponent<Autoloot> ();
 		Pooler ("LootPooler", lootbox);
-		Pooler ("ObjectPooler2", Shot ("EnemyShot", 1 << ShipLayer));
+		Pooler ("ObjectPooler2", Shot ("EnemyShot", (1 << ShipLayer) | (1 << MatchScene.TargetLayer))); // the player's ship, and asteroids and turrets in the way
 		Areas (canvas);
 	}
 

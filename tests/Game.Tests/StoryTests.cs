@@ -66,6 +66,25 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
+	/// <summary>J20: an Aicka's shot that meets an asteroid on its way to the player ends there.</summary>
+	[Fact]
+	public void AickaShotEndsAtAnAsteroidInItsWay ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		StoryScene.Launch ();
+		Transform ship = StoryScene.ship.transform;
+		AAAProcessing rock = StoryScene.Asteroid (ship.position + ship.forward * 150f);
+		Aicka enemy = StoryScene.Enemy (ship.position + ship.forward * 300f, 60);
+		enemy.transform.LookAt (ship.position);
+		Strela_local shot = null;
+		Until (() => (shot = System.Linq.Enumerable.FirstOrDefault (Object.FindObjectsOfType<Strela_local> (),
+			s => s.name.StartsWith ("EnemyShot") && Vector3.Distance (s.transform.position, rock.transform.position) < 30f)) != null, 10f);
+		Engine.Run (0.1f);
+		Assert.True (shot == null);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
 	/// <summary>J22: JumpClick.JumpTo switches the area through Change_space: its objects (Objekty), sun (Suns) and name (SpaceNameFade).</summary>
 	[Fact]
 	public void JumpToAnotherAreaSwitchesItsObjectsSunAndName ()
