@@ -214,7 +214,7 @@ public class TurretAI : Photon.MonoBehaviour {
 
 		Target = transform;
 
-		if (PhotonNetwork.isMasterClient) {
+		if (PhotonNetwork.isMasterClient && ownerID != 0) {
 		PhotonView ownercheck = PhotonView.Find(viewID);
 		if (ownercheck == null || Main_menu.game_state==7) {ownerID=0;viewID=0;GetComponent<PhotonView>().RPC("turrethack", PhotonTargets.All, 0, 0, (byte)0);return;}
 		if (ownercheck.gameObject.GetComponent<Ship>().isalive == false) { ownerID=0;viewID=0;GetComponent<PhotonView>().RPC("turrethack", PhotonTargets.All, 0, 0, (byte)0); return;}
@@ -356,7 +356,7 @@ public class TurretAI : Photon.MonoBehaviour {
 						for (int i = 0; i < Targets.Length; i++)
 						{
 
-							if (Targets[i].tag == "MainShip" && Targets[i].GetComponent<PhotonView>().viewID != viewID) {Aiming=true; if (Main_menu.TeamBattle && Targets[i].GetComponent<Ship>().team == dontshot) {Aiming=false;}
+							if (Targets[i].tag == "MainShip" && Targets[i].GetComponent<PhotonView>().viewID != viewID && !(Main_menu.TeamBattle && Targets[i].GetComponent<Ship>().team == dontshot)) {Aiming=true;
 					
 					if(Target == transform){Target = Targets[i].transform;}
 					else

@@ -85,6 +85,21 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
+	/// <summary>J20: a turret that guards against enemies (it attacks no player) fires at an Aicka in its range.</summary>
+	[Fact]
+	public void GuardTurretFiresAtAnAickaInRange ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		StoryScene.Launch ();
+		TurretAI turret = Object.FindObjectOfType<TurretAI> ();
+		turret.AtackToPlayer = false;
+		Aicka enemy = StoryScene.Enemy (turret.transform.position + new Vector3 (0f, 0f, 300f), 60);
+		Until (() => enemy.life < 60, 10f);
+		Assert.Equal (enemy.transform, turret.Target);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
 	/// <summary>J22: JumpClick.JumpTo switches the area through Change_space: its objects (Objekty), sun (Suns) and name (SpaceNameFade).</summary>
 	[Fact]
 	public void JumpToAnotherAreaSwitchesItsObjectsSunAndName ()
