@@ -1455,10 +1455,9 @@ public class Main : MonoBehaviour
                             slow_aim = true;
                             zamerany_objx = hit.collider.gameObject;
                         }
-                        // This else also runs after a station, asteroid or enemy hit whenever the
-                        // friendly check fails. So slow_aim ends up true only for friendly targets
-                        // in mselect 3, even when an enemy was hit above.
-                        if (Main_menu.mselect==3 && hit.collider.gameObject.layer==LayerMask.NameToLayer("Friendly"))
+                        // An enemy keeps slow_aim; any other hit keeps it only for friendly targets
+                        // in mselect 3.
+                        else if (Main_menu.mselect==3 && hit.collider.gameObject.layer==LayerMask.NameToLayer("Friendly"))
                         {
                             if (hit.collider.gameObject.GetComponent<Renderer>().enabled)
                             {
@@ -1504,9 +1503,8 @@ public class Main : MonoBehaviour
                         zalmousey = mousey;
                     }
 
-                    // As in the other control mode, this else resets slow_aim after an enemy hit
-                    // unless the friendly check passes.
-                    if (Main_menu.mselect == 3 && hit.collider.gameObject.layer == LayerMask.NameToLayer("Friendly"))
+                    // As in the other control mode, an enemy keeps slow_aim.
+                    else if (Main_menu.mselect == 3 && hit.collider.gameObject.layer == LayerMask.NameToLayer("Friendly"))
                     {
                         if (hit.collider.gameObject.GetComponent<Renderer>().enabled)
                         {

@@ -44,7 +44,7 @@ public class StoryTests
 		short hull = StoryScene.ship.p_hull_min;
 		int exp = Main_menu.p_exp;
 		Until (() => Main.zamerany_obj == enemy.gameObject, 5f); // ahead, in the lock area: it locks by itself
-		Assert.Contains (Object.FindObjectsOfType<LockCursor> (), m => m.Target == enemy.gameObject);
+		Assert.Contains (Object.FindObjectsOfType<LockCursor> (), m => m.Target == enemy.gameObject && m.typ_lock == 1); // an enemy's lock: the aim slowed on it
 
 		KeyController fire = new GameObject ("FireButton").AddComponent<KeyController> ();
 		fire.startstrelba ();
