@@ -1892,13 +1892,13 @@ public class Ship : Photon.MonoBehaviour
                 powershield = 0;
                 if (Main_menu.PD.Inventory[0, 109] > 0)
                 {
-                    powershield = Main_menu.item[Main_menu.PD.Inventory[0, 109]].damage_min;
+                    powershield = (short)(Main_menu.item[Main_menu.PD.Inventory[0, 109]].damage_min + Main_menu.PD.Inventory[3, 109]);
                 }
 
                 //hull boost
-                if (Main_menu.PD.Inventory[0, 110] > 0)
+                if (Main_menu.PD.Inventory[0, 110] > 0 && Main_menu.PD.Inventory[1, 110] > 0)
                 {
-                    p_hull_max += Main_menu.item[Main_menu.PD.Inventory[0, 110]].damage_min;
+                    p_hull_max += (short)(Main_menu.item[Main_menu.PD.Inventory[0, 110]].damage_min * Main_menu.PD.Inventory[3, 110]);
                 }
 
                 p_hull_min = p_hull_max;

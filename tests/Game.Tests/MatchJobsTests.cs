@@ -129,10 +129,15 @@ public class MatchJobsTests
 		Host.NewRun ();
 		MatchScene.ToHangar ();
 		Main_menu.staticmin = 1; // a one-minute round
+		Main_menu.PD.SetInventory (0, 110, 44); // a hull boost upgraded to level 2, charged
+		Main_menu.PD.SetInventory (1, 110, Main_menu.item [44].durability);
+		Main_menu.PD.SetInventory (3, 110, 2);
 		MatchScene.Click ("Training");
 		RunUntil (() => Main_menu.game_state == 2, 30f);
 		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
 		Ship ship = Object.FindObjectsOfType<Ship> ().Single ();
+		short hull = ship.p_hull_max;
+		Assert.Equal (Main_menu.ship_hull [Main_menu.p_shipm] + 2 * Main_menu.item [44].damage_min, hull);
 		RunUntil (() => {
 			if (bot.GetComponent<Collider> ().enabled && !Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 1)) ship.SpawnStrela (1, bot.transform.position);
 			return (byte)PhotonNetwork.player.customProperties ["Kills"] == 2;
@@ -142,6 +147,7 @@ public class MatchJobsTests
 		RunUntil (() => Main_menu.game_state == 7, 70f);
 		Engine.Run (0.1f);
 		Assert.True (GameObject.Find ("EndGameFader").GetComponent<Image> ().enabled);
+		Assert.Equal (hull, ship.p_hull_max); // the ship is set up anew as at its start
 		Transform table = GameObject.Find ("PlayersContainer").transform;
 		Assert.Equal (2, table.childCount);
 		Assert.Equal (PhotonNetwork.player.name, table.GetChild (0).Find ("Name").GetComponent<Text> ().text);
