@@ -54,9 +54,9 @@ public class AickaNet : Photon.MonoBehaviour {
         Main_menu.botscount++;
         gameObject.layer = LayerMask.NameToLayer("Friendly");
 
-        zallife = (short)(this.life+50 * (byte)PhotonNetwork.player.customProperties["Rank"]);
-        maxlife = (short)(this.life + 50 * (byte)PhotonNetwork.player.customProperties["Rank"]);
-        average_damage = (short)(average_damage + 8 * (byte)PhotonNetwork.player.customProperties["Rank"]);
+        zallife = (short)(this.life+50 * (byte)photonView.owner.customProperties["Rank"]);
+        maxlife = (short)(this.life + 50 * (byte)photonView.owner.customProperties["Rank"]);
+        average_damage = (short)(average_damage + 8 * (byte)photonView.owner.customProperties["Rank"]);
 
  		Marker (2);    
     }
@@ -86,8 +86,8 @@ public class AickaNet : Photon.MonoBehaviour {
         transform.position = spawn_position;   
         transform.rotation = spawn_rotation; 
 
-        zallife = (short)(life + 50 * (byte)PhotonNetwork.player.customProperties["Rank"]);
-        maxlife = (short)(life + 50 * (byte)PhotonNetwork.player.customProperties["Rank"]);
+        zallife = (short)(life + 50 * (byte)photonView.owner.customProperties["Rank"]);
+        maxlife = (short)(life + 50 * (byte)photonView.owner.customProperties["Rank"]);
 
         gui_sn.isAlive = true;
         GetComponent<Renderer>().enabled = true;
@@ -322,6 +322,7 @@ public class AickaNet : Photon.MonoBehaviour {
                     script.speed_metersec = 60f;
                     script.colorx = farba;
                     script.idecko=photonView.viewID;
+                    script.zamerany_obj = Target.gameObject;
 
                     byte lock1 = 1;
                     script.damage = (short)(average_damage2 + Random.Range(0, 5));
@@ -329,7 +330,7 @@ public class AickaNet : Photon.MonoBehaviour {
                     Vector3 direction = _L.TransformDirection (Vector3.forward); 
                     atachedstrela.transform.LookAt (direction * 1000000);
 
-                    int selectship = (int)0;
+                    int selectship = Target.GetComponent<PhotonView> ().viewID;
                     byte combo = Combine224 (1, lock1, farba);
                     GetComponent<PhotonView> ().RPC ("shot_bot", PhotonTargets.Others, combo, atachedstrela.transform.position, atachedstrela.transform.rotation, selectship);
                 }
@@ -452,7 +453,7 @@ public class AickaNet : Photon.MonoBehaviour {
                                     AttackMove (Target.position);
                                     Vector3 direction = Target.position - transform.position;
 
-                                    if (TargetType == 1 && !noshot && actual_distance <= 1500) {
+                                    if (TargetType == 1 && !noshot && direction.magnitude <= 1500) {
                                         Ship testscript = Target.transform.GetComponent<Ship> ();
                                         if (testscript.isalive) {
                                             float angle = Vector3.Angle (direction, transform.forward * 1000000);
@@ -513,9 +514,9 @@ public class AickaNet : Photon.MonoBehaviour {
         if (new_point != Vector3.zero && new_point!=prec){
             speed = 1; 
             manever = true;
-            Main_menu.NeedEye = false;
             SelectedEye = pozicia;
         }
+        Main_menu.NeedEye = false;
     }
     private void AttackMove(Vector3 destination){
         Vector3 vector2 = destination - transform.position;
@@ -535,10 +536,10 @@ public class AickaNet : Photon.MonoBehaviour {
       
         GameObject checkF = new GameObject();
         checkF.transform.position = transform.position;
-        checkF.transform.LookAt(Main.main_ship.position);
+        checkF.transform.LookAt(destination);
         noshot = false;
 
-        if (Physics.Raycast (checkF.transform.position, checkF.transform.forward, out hit,Vector3.Distance(Main.main_ship.position,transform.position), _blokmask)) {
+        if (Physics.Raycast (checkF.transform.position, checkF.transform.forward, out hit,Vector3.Distance(destination,transform.position), _blokmask)) {
             noshot = true;
             if (hit.collider.gameObject.layer != 22){
                 if (useEyes){

@@ -38,6 +38,9 @@ public class MatchJobsTests
 		Assert.Equal (ship.transform, bot.Target);
 		Assert.Null (GameObject.Find ("New Game Object")); // its aim check leaves no object behind
 		RunUntil (() => Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 2), 5f);
+		Strela_local torpedo = null;
+		RunUntil (() => (torpedo = Object.FindObjectsOfType<Strela_local> ().FirstOrDefault (s => s.strelec == 2 && s.torpedo)) != null, 5f);
+		Assert.Equal (ship.gameObject, torpedo.zamerany_obj); // its torpedo flies at its target
 
 		// The player turns after it: it locks by itself (its marker shown), and the lasers fired at the lock bring it down.
 		RunUntil (() => { Host.Steer (ship.transform, bot.transform); return Main.zamerany_obj == bot.gameObject; }, 30f);
@@ -59,6 +62,32 @@ public class MatchJobsTests
 		// Its shots (lasers and torpedoes) wear the player's hull down; the kill is credited to the bot.
 		RunUntil (() => bot.kills == 1, 60f);
 		Assert.Equal ((byte)1, PhotonNetwork.player.customProperties ["Death"]);
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
+
+	/// <summary>J16: a bot whose shot is blocked looks for an eye point that sees the player; finding none, it looks again the next time, and flies to the eye that sees.</summary>
+	[Fact]
+	public void BlockedBotSearchesEyesAgainAfterFindingNone ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		MatchScene.Click ("Training");
+		RunUntil (() => Main_menu.game_state == 2, 30f);
+		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
+		Ship ship = Object.FindObjectsOfType<Ship> ().Single ();
+		GameObject rock = new GameObject ("Rock") { layer = MatchScene.ObstacleLayer };
+		rock.transform.position = (bot.transform.position + ship.transform.position) / 2f;
+		rock.AddComponent<SphereCollider> ().radius = 10f;
+		GameObject ceiling = new GameObject ("Ceiling") { layer = MatchScene.ObstacleLayer };
+		ceiling.transform.position = new Vector3 (0f, 150f, 0f);
+		ceiling.AddComponent<BoxCollider> ().size = new Vector3 (4000f, 1f, 4000f);
+
+		// The rock blocks its shot, the ceiling the eyes' view: no eye is found.
+		RunUntil (() => Main_menu.NeedEye, 2f);
+		Engine.Run (0.3f);
+		Object.Destroy (ceiling);
+		// The eyes see the player again: the next search finds one and the bot turns up to it.
+		RunUntil (() => bot.transform.forward.y > 0.5f, 3f);
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
 

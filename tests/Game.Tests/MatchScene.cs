@@ -17,6 +17,9 @@ public static class MatchScene
 	/// <summary>The layer of the objects a ship locks that are no ships (turrets, asteroids): one the labels' ray sees (not Default).</summary>
 	public const int TargetLayer = 10;
 
+	/// <summary>The layer of the obstacles that block a bot's shot and its eyes' view.</summary>
+	public const int ObstacleLayer = 11;
+
 	static readonly GameObject[] hangarShips = new GameObject[4];
 	static GameObject tablepanelTB, marker;
 
@@ -127,6 +130,7 @@ public static class MatchScene
 		a.useEyes = true;
 		a.numEyes = 2;
 		a._layermask = 1 << ShipLayer;
+		a._blokmask = 1 << ObstacleLayer;
 		a._L = bot.transform.Find ("L");
 		a._R = bot.transform.Find ("R");
 		a.jets = bot.transform.Find ("jets").gameObject;
@@ -240,7 +244,11 @@ public static class MatchScene
 		pop.AddComponent<Text> ();
 		pop.AddComponent<SuccesScript2> ();
 		Pooler ("TextPooler", pop);
-		for (int i = 1; i <= 2; i++) new GameObject ("Eye" + i).AddComponent<BotEye> ().transform.position = new Vector3 (0f, 300f * i, 0f);
+		for (int i = 1; i <= 2; i++) {
+			BotEye eye = new GameObject ("Eye" + i).AddComponent<BotEye> ();
+			eye.transform.position = new Vector3 (0f, 300f * i, 0f);
+			eye._blokmask = 1 << ObstacleLayer;
+		}
 		MainHud (canvas);
 		Turret ();
 

@@ -67,6 +67,17 @@ public static class StoryScene
 		main = Camera.main.GetComponent<Main> ();
 	}
 
+	/// <summary>Jumps (JumpClick) to <paramref name="area"/> far out of the practice bot's reach, whose torpedoes would down the ship in a long test; the camera takes its place behind the ship.</summary>
+	public static void JumpFarOff (int area)
+	{
+		JumpClick jump = new GameObject ("JumpButton").AddComponent<JumpClick> ();
+		jump.jumpspawn = new GameObject ("FarOff");
+		jump.jumpspawn.transform.position = new Vector3 (0f, 0f, 20000f);
+		jump.JumpTo (area);
+		Host.Until (() => Main_menu.space_type == area && ship.transform.position == jump.jumpspawn.transform.position);
+		Engine.Run (0.5f);
+	}
+
 	/// <summary>
 	/// Scene 6: the hangar, whose launch is the training; the start dialogue's buttons (OverMenu 1,
 	/// choices 11-13), the position marker, and the intro (Demo) with the areas it jumps its stand-in

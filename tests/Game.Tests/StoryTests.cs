@@ -24,6 +24,7 @@ public class StoryTests
 		Main_menu.PD.Quest (802, 1);
 		StoryScene.Launch ();
 		Assert.Contains (Object.FindObjectsOfType<Text> (), t => t.text.Contains (Main_menu.PD.GetText (252, false))); // the story's welcome
+		StoryScene.JumpFarOff (Main_menu.space_type);
 		foreach (KeyCode key in new[] { KeyCode.W, KeyCode.S }) {
 			Input.Set (key, true);
 			Engine.Tick ();
@@ -305,8 +306,7 @@ public class StoryTests
 		Main_menu.PD.SetInventory (1, 103, Main_menu.item [16].durability);
 		Main_menu.PD.SetInventory (3, 103, 5);
 		StoryScene.Launch ();
-		new GameObject ("JumpButton").AddComponent<JumpClick> ().JumpTo (0); // the tutorial area
-		Until (() => Main_menu.space_type == 0);
+		StoryScene.JumpFarOff (0); // the tutorial area
 		Transform cam = Camera.main.transform;
 		GameObject help = new GameObject ("Help");
 		for (int i = 0; i < 4; i++) help.AddComponent<AudioSource> ();
