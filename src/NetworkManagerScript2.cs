@@ -495,7 +495,7 @@ public class NetworkManagerScript2 : Photon.MonoBehaviour
 				bool b = Main_menu.Get32Bool(zalg1, i);
 				if (!b)
 				{
-					spawnpos = i; Debug.Log("Najdeny spawn:" + i);
+					byte spawnpos = i; Debug.Log("Najdeny spawn:" + i);
 					zalg1 = Main_menu.Set32Bool(zalg1, true, spawnpos);
                     var CustomRoomProperties = PhotonNetwork.room.customProperties;
                     CustomRoomProperties["Group1"] = zalg1;

@@ -161,8 +161,15 @@ public class Ship : Photon.MonoBehaviour
 
     private void OnDestroy()
     {
-        DestroyObject(iskry);
+        if (iskry)
+        {
+            DestroyObject(iskry.gameObject);
+        }
         DestroyObject(atacheditem);
+        if (lr7)
+        {
+            DestroyObject(lr7.gameObject);
+        }
     }
 
     // Use this for initialization
@@ -516,7 +523,7 @@ public class Ship : Photon.MonoBehaviour
             hackfader.transform.Find("Hackprog").GetComponent<Image>().enabled = true;
             hackfader.transform.Find("HackText").transform.Find("HackText2").GetComponent<Text>().enabled = true;
             hacktimer = 20f;
-            hackfader.transform.Find("HackText").GetComponent<Text>().text = string.Format("{1:00}", 0, (int)respawntimer);
+            hackfader.transform.Find("HackText").GetComponent<Text>().text = string.Format("{1:00}", 0, (int)hacktimer);
             posun = 0;
             hacked = true;
             firewall_break = false;
@@ -560,7 +567,7 @@ public class Ship : Photon.MonoBehaviour
     {
         dron = (dronn >= 0 && dronn < droid.Length) ? dronn : -1;
 
-        if (dron != -1)
+        if (dron != -1 && atachdroid == null)
         {
             Vector3 newposx = transform.position + new Vector3(0f, 7.5f, -5f);
             atachdroid = (GameObject)Instantiate(droid[dron], newposx, transform.rotation);
@@ -656,7 +663,8 @@ public class Ship : Photon.MonoBehaviour
                 Strela_local str = atachedstrela.GetComponent<Strela_local>();
                 str.strelec = 0;
                 str.speed_metersec = 60;
-                str.zamerany_obj = PhotonView.Find(idecko).gameObject;
+                PhotonView target = PhotonView.Find(idecko);
+                str.zamerany_obj = target ? target.gameObject : null;
             }
         }
         else
@@ -715,7 +723,7 @@ public class Ship : Photon.MonoBehaviour
         }
 
         gui_sn.lives = 1f / p_hull_max * p_hull_min;
-        gui_sn.namex = zalnamex + " (" + p_hull_min + "/" + p_hull_max + ")";
+        gui_sn.namex = zalnamex + kustringu + " (" + p_hull_min + "/" + p_hull_max + ")";
     }
 
     [PunRPC]

@@ -30,9 +30,9 @@ public class Strela : Photon.MonoBehaviour
 
 
 	/// <summary>
-	/// Start this instance.
+	/// Awake this instance: the sound is there before the first OnEnable plays it.
 	/// </summary>
-	void Start ()
+	void Awake ()
 	{
 		Component[] sounds = GetComponents<AudioSource> ();
 		audioshot = (AudioSource)sounds [0];
@@ -166,7 +166,7 @@ public class Strela : Photon.MonoBehaviour
 		if (strelec == 0) {
 				DestroyObject (gameObject);
 			}
-		if (!hit.collider.gameObject)
+		if (!hit.collider)
 						return;
 				//hp ubude iba ak je nepriatel
 		if (strelec == 1) {
