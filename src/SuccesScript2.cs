@@ -45,13 +45,12 @@ public class SuccesScript2 : MonoBehaviour
 		rct.position = cam.WorldToScreenPoint(position);
 		if(strelec == 1 || strelec==3)
 		{
-		 // A critical doubles the current font size, so the size is reset from sizefont on a
-		 // normal hit.
-		 if(critical){t.fontSize = (int)(t.fontSize*2);t.color = Color.yellow;} else {t.fontSize = sizefont;t.color = col;}
+		 // A critical doubles the base font size (sizefont); a normal hit shows it as it is.
+		 if(critical){t.fontSize = (int)(sizefont*2);t.color = Color.yellow;} else {t.fontSize = sizefont;t.color = col;}
 		}
 		if(strelec == 2)
 		{
-		 if(critical){t.fontSize = (int)(t.fontSize*2);t.color = Color.red;} else {t.fontSize = sizefont;t.color = Color.red;}
+		 if(critical){t.fontSize = (int)(sizefont*2);t.color = Color.red;} else {t.fontSize = sizefont;t.color = Color.red;}
 		}
 		
 		if(miss){t.color = Color.white;}
@@ -94,7 +93,7 @@ public class SuccesScript2 : MonoBehaviour
 		i-=Time.deltaTime * 7;
 		pom.x +=i; pom.y+=i;
 		t.transform.localScale = pom;
-		 if(i < 0){faza = 2;i=0;}
+		 if(i < 0){faza = 2;i=0;ppos = Vector3.zero;}
 		}
 		
 		if(faza == 2)

@@ -101,6 +101,50 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
+	/// <summary>
+	/// J20: the damage texts of a skilled gunner's laser hits on an Aicka (the critical skill at level
+	/// 250: most hits critical) come from the text pool and are shown again and again: each shows at
+	/// twice the text's size for a critical, at its size otherwise, and rises from its hit's spot, as
+	/// often as it is shown.
+	/// </summary>
+	[Fact]
+	public void DamageTextsShownAgainKeepTheirSizeAndRiseFromTheirSpot ()
+	{
+		Host.NewRun ();
+		StoryScene.Start ();
+		Main_menu.PD.SetInventory (0, 101, 1);
+		Main_menu.PD.SetInventory (1, 101, Main_menu.item [1].durability);
+		Main_menu.PD.SetInventory (3, 101, 1);
+		Main_menu.aicka [1].level = 250;
+		StoryScene.Launch ();
+		Until (() => !Main_menu.spawn_immnunity);
+		Transform cam = Camera.main.transform;
+		Aicka enemy = StoryScene.Enemy (cam.position + cam.forward * 300f, 30000);
+		Until (() => Main.zamerany_obj == enemy.gameObject, 5f);
+		int size = Main.textpooler.pooledObject.GetComponent<Text> ().fontSize;
+		var away = new System.Collections.Generic.Dictionary<SuccesScript2, float> (); // each text's distance from its spot at the last tick it was shown
+		var before = new SuccesScript2[0];
+		int shows = 0;
+
+		KeyController fire = new GameObject ("FireButton").AddComponent<KeyController> ();
+		fire.startstrelba ();
+		for (float t = 0f; t < 10f; t += 0.02f) {
+			Engine.Tick ();
+			SuccesScript2[] texts = System.Array.FindAll (Object.FindObjectsOfType<SuccesScript2> (), s => s.strelec == 1);
+			foreach (SuccesScript2 s in texts) {
+				if (System.Array.IndexOf (before, s) < 0) shows++;
+				Assert.Equal (s.critical ? 2 * size : size, s.GetComponent<Text> ().fontSize);
+				float off = Vector3.Distance (s.transform.position, Camera.main.WorldToScreenPoint (s.position));
+				if (away.TryGetValue (s, out float was) && was < 1f) Assert.True (off < 10f, "the text jumped " + off + " from its spot");
+				away [s] = off;
+			}
+			before = texts;
+		}
+		fire.stopstrelba ();
+		Assert.True (shows > away.Count); // texts were shown again
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
 	/// <summary>J22: JumpClick.JumpTo switches the area through Change_space: its objects (Objekty), sun (Suns) and name (SpaceNameFade).</summary>
 	[Fact]
 	public void JumpToAnotherAreaSwitchesItsObjectsSunAndName ()
