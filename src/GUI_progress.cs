@@ -222,6 +222,8 @@ public class GUI_progress : MonoBehaviour {
 
             if (Main.gui_shield != change)
             {
+                // A blink ends with the icon shown, whichever phase it was in.
+                if (blikac) GameObject.Find("Weaponx9").GetComponent<Image>().enabled = true;
                 blikac = false;
                 change = Main.gui_shield;
                 // The shield weapon is usable only while shield is under 100.

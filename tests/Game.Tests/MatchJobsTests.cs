@@ -91,13 +91,15 @@ public class MatchJobsTests
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
 
-	/// <summary>J17 (first part): hits take the shield down 10 a hit before the hull; death shows the respawn fader, counts Death, and the ship respawns whole.</summary>
+	/// <summary>J17 (first part): hits take the shield down 10 a hit before the hull; death shows the respawn fader, counts Death, and the ship respawns whole; with its shield shot down, the shield slot's icon blinks until key 5 charges the shield from the battery.</summary>
 	[Fact]
 	public void HitsLowerShieldThenHullAndDeathRespawns ()
 	{
 		Host.NewRun ();
 		MatchScene.ToHangar ();
 		Main_menu.PD.SetInventory (0, 109, 30); // a shield generator
+		Main_menu.PD.SetInventory (0, 107, 58); // a charged battery
+		Main_menu.PD.SetInventory (1, 107, 500);
 		MatchScene.Click ("Training");
 		Host.Until (() => Object.FindObjectsOfType<AickaNet> ().Length > 0 && Object.FindObjectsOfType<Ship> ().Length > 0);
 		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
@@ -120,6 +122,17 @@ public class MatchJobsTests
 		Assert.True (ship.GetComponent<Collider> ().enabled);
 		Engine.Run (0.1f);
 		Assert.False (fader.enabled);
+
+		// Caught in its hidden phase, the blink ends with the icon shown.
+		Image icon = GameObject.Find ("Weaponx9").GetComponent<Image> ();
+		RunUntil (() => Main.gui_shield == 0 && !icon.enabled, 60f);
+		new GameObject ("EnergyButton").AddComponent<KeyController> ().button_num = (int)Main.keync.energy;
+		Input.Set (KeyCode.Alpha5, true);
+		Engine.Tick ();
+		Input.Set (KeyCode.Alpha5, false);
+		Engine.Run (0.1f);
+		Assert.Equal (300, Main_menu.PD.Inventory [1, 107]);
+		Assert.True (icon.enabled);
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
 

@@ -168,6 +168,8 @@ public static class MatchScene
 		ship.iskryPrefab = iskry;
 		ship.jets = root.transform.Find ("jets").gameObject;
 		ship.ShieldObject = root.transform.Find ("Shield").gameObject;
+		ship.ShieldObject.AddComponent<MeshRenderer> ();
+		ship.ShieldObject.AddComponent<AnimShield> ();
 		ship.Signs = root.transform.Find ("Signs").gameObject;
 		ship.marker = marker;
 		root.transform.Find ("RP1_").localPosition = new Vector3 (3f, 0f, 6f);
@@ -262,6 +264,7 @@ public static class MatchScene
 		GameObject gc = new GameObject ("GameController");
 		gc.SetActive (false);
 		for (int i = 0; i < 4; i++) gc.AddComponent<AudioSource> ();
+		gc.AddComponent<EnergyToShield> ();
 		AchievementController achiev = gc.AddComponent<AchievementController> ();
 		achiev.daily = true;
 		achiev.dailyexp = Inactive ("DailyExp");
@@ -455,6 +458,8 @@ public static class MatchScene
 		// which Main hides while 103 is empty, so the gauge still turns the slot off.
 		Ui<Image> ("WeapImage3", canvas);
 		Ui<Image> ("progres3", canvas).gameObject.AddComponent<GUI_progress> ().progress_num = 3;
+		// The shield slot: its icon, which blinks while the shield is down, and its gauge.
+		Ui<Image> ("progres9", Ui<Image> ("Weaponx9", canvas).gameObject).gameObject.AddComponent<GUI_progress> ().progress_num = 9;
 		for (int n = 5; n <= 6; n++) {
 			BScript action = main.Weapon [n].AddComponent<BScript> ();
 			action.ProgressAction = bar;
