@@ -52,21 +52,22 @@ public class Anim2 : MonoBehaviour
         if (drzka)
         {
             // Four portraits per sheet, four rows each. Numbers 1 to 4 use mat[0], 5 to 8 use
-            // mat[1], 9 and up use mat[2]. Example: drzka_num 6 gives mat[1], rowNumber 4.
+            // mat[1], 9 and up use mat[2]. Example: drzka_num 6 gives mat[1], rowNumber 4. Each
+            // portrait draws on its own copy, so its offsets move no other portrait of the sheet.
             if (drzka_num < 5)
             {
-                raw.material = mat[0];
+                raw.material = new Material(mat[0]);
                 rowNumber = (drzka_num-1) * 4;
             }
             if (drzka_num > 4 && drzka_num < 9)
             {
-                raw.material = mat[1];
+                raw.material = new Material(mat[1]);
                 rowNumber = (drzka_num - 5) * 4;
             }
 
             if (drzka_num > 8)
             {
-                raw.material = mat[2];
+                raw.material = new Material(mat[2]);
                 rowNumber = (drzka_num - 9) * 4;
             }
 
@@ -128,7 +129,9 @@ public class Anim2 : MonoBehaviour
     {
         // Frame counts from StartAnim. Example: fps 18, 0.5 s elapsed gives index 9.
         int index = (int)((Time.time - timexPrefix) * fps);
-        // repeat when exhausting all cells
+        // repeat when exhausting all cells; a play-once animation holds its last cell, even
+        // when a slow frame skips past it
+        if (loopAnim == false && index >= totalCells) index = totalCells - 1;
         index %= totalCells;
 
         if (index != zalindex)

@@ -59,7 +59,9 @@ public class Anim3 : MonoBehaviour
     void SetSpriteAnimation(int colCount, int rowCount, int rowNumber, int colNumber, int totalCells, int fps)
     {
         int index = (int)((Time.time - timexPrefix) * fps);
-        // repeat when exhausting all cells
+        // repeat when exhausting all cells; a play-once animation holds its last cell, even
+        // when a slow frame skips past it
+        if (loopAnim == false && index >= totalCells) index = totalCells - 1;
         index %= totalCells;
 
         if (index != zalindex)
@@ -84,8 +86,7 @@ public class Anim3 : MonoBehaviour
 
             float offsetX = (uIndex + colNumber) * offset.x;
             float offsetY = 1.0f - offset.y - (vIndex + rowNumber) * offset.y;
-            // Width and height are fixed at 0.25 and 0.125, whatever colCount and rowCount hold.
-            raw.uvRect = new Rect(offsetX, offsetY, 0.25f, 0.125f);
+            raw.uvRect = new Rect(offsetX, offsetY, offset.x, offset.y);
         }
     }
 }

@@ -125,7 +125,9 @@ public class AnimBoom : MonoBehaviour
     void SetSpriteAnimation(int colCount, int rowCount, int rowNumber, int colNumber, int totalCells, int fps)
     {
         int index = (int)((Time.time - timexPrefix) * fps);
-        // repeat when exhausting all cells
+        // repeat when exhausting all cells; a play-once animation holds its last cell, even
+        // when a slow frame skips past it
+        if (loopAnim == false && index >= totalCells) index = totalCells - 1;
         index %= totalCells;
 
         if (index != zalindex)

@@ -113,6 +113,53 @@ public class WindowTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
+	/// <summary>
+	/// J28 sprite sheets: two portraits (Anim2) of one sheet each show their own rows; a cell of a
+	/// sheet moved by uvRect (Anim3) is one column wide and one row high; a play-once effect (Anim2,
+	/// Anim3) and a blaster's explosion (AnimBoom) end on their last cell even when a slow frame skips
+	/// past it.
+	/// </summary>
+	[Fact]
+	public void SpriteSheetsShowTheirOwnCellsAndPlayOnceEndsOnTheLast ()
+	{
+		Host.NewRun ();
+		Material[] sheets = { new Material ((Shader)null), new Material ((Shader)null), new Material ((Shader)null) };
+		RawImage[] faces = new RawImage[2];
+		for (int n = 1; n <= 2; n++) {
+			GameObject face = new GameObject ("Portrait" + n, typeof (RectTransform));
+			faces [n - 1] = face.AddComponent<RawImage> ();
+			Host.Add<Anim2> (face, a => { a.drzka = true; a.drzka_num = n; a.mat = sheets; a.rowCount = 16; a.totalCells = 32; a.loopAnim = true; });
+		}
+		GameObject flash = new GameObject ("Flash", typeof (RectTransform));
+		flash.AddComponent<RawImage> ().material = new Material ((Shader)null);
+		Host.Add<Anim2> (flash, a => a.deaktivovat = true);
+		GameObject sheet = new GameObject ("Sheet", typeof (RectTransform));
+		RawImage cells = sheet.AddComponent<RawImage> ();
+		sheet.AddComponent<Anim3> ();
+		Engine.Tick ();
+		Assert.Equal (new Vector2 (0f, 1f - 1f / 16), faces [0].material.mainTextureOffset); // portrait 1: the sheet's first row
+		Assert.Equal (new Vector2 (0f, 1f - 5f / 16), faces [1].material.mainTextureOffset); // portrait 2: its fifth
+		Assert.Equal (1f / 8, cells.uvRect.width); // of 8 columns
+		Assert.Equal (1f / 2, cells.uvRect.height); // of 2 rows
+
+		GameObject boom = new GameObject ("Blast");
+		boom.SetActive (false);
+		boom.AddComponent<MeshRenderer> ();
+		boom.AddComponent<Light> ();
+		boom.AddComponent<AudioSource> ();
+		new GameObject ("Zablesk").AddComponent<MeshRenderer> ().transform.SetParent (boom.transform, false);
+		boom.AddComponent<AnimBoom> ().blaster = true;
+		boom.SetActive (true);
+		Engine.Run (0.8f);
+		Assert.True (flash.activeSelf && sheet.activeSelf && boom.activeSelf);
+		Engine.Tick (0.3f); // a slow frame, from the 15th cell of 18 to past the last
+		Engine.Tick ();
+		Assert.False (flash.activeSelf);
+		Assert.False (sheet.activeSelf);
+		Assert.False (boom.activeSelf);
+		Assert.Empty (UnityEngine.Debug.Exceptions);
+	}
+
 	[Fact]
 	public void SPressWritesAScreenshotNamedByItsSize ()
 	{
