@@ -323,7 +323,7 @@ private string zalnamem = string.Empty;
 				zmena=false;
 			}
 			zalgamestate=Main_menu.game_state;
-			if(Main_menu.game_state==7||Main_menu.multakfade)
+			if(Main_menu.game_state==7||Main_menu.multakfade||Main_menu.game_state==4||Main_menu.game_state==3)
 				GetComponent<Text>().text=Main_menu.PD.GetText(249,false);
 			else
 				GetComponent<Text>().text=Main_menu.PD.GetText(253,false);
@@ -543,7 +543,9 @@ private string zalnamem = string.Empty;
 				if(Main_menu.zalmoney<0)
 					GetComponent<Text>().color=Color.red;
 				col=GetComponent<Text>().color;		
-				zalsize=GetComponent<Text>().fontSize;
+				// The base size is read only while the font is not enlarged by an earlier delta.
+				if(fade>0.2f)
+					zalsize=GetComponent<Text>().fontSize;
 				GetComponent<Text>().fontSize=(int)(zalsize*1.3f);
 				if(Main_menu.zalmoney!=0){
 					Main.zal_money=true;

@@ -10,6 +10,7 @@ public class GUI_text : MonoBehaviour {
     public int co;
     private Text te;
     private int changevalue=-1;
+    private int changemax=-1;
 
     // Use this for initialization
     void Start () {
@@ -29,11 +30,10 @@ public class GUI_text : MonoBehaviour {
         }
         if (co == 2)
         {
-            // Only the current hull is watched, so a change to the maximum alone does not refresh
-            // the text.
-            if (Main_menu.p_hull_min != changevalue)
+            if (Main_menu.p_hull_min != changevalue || Main_menu.p_hull_max != changemax)
             {
                 changevalue = Main_menu.p_hull_min;
+                changemax = Main_menu.p_hull_max;
                 te.text = Main_menu.p_hull_min.ToString() + " / " + Main_menu.p_hull_max.ToString();
             }
         }
