@@ -345,7 +345,7 @@ public class Aicka : MonoBehaviour
 							FindTargets();
 							DetermineTargets();
 
-							gui_sn.namex = transform.name+" > "+Target.name;
+							if(atacheditem) gui_sn.namex = transform.name+" > "+Target.name;
 						}
 
 						Quaternion lookrot = Quaternion.LookRotation(Target.position - transform.position);
@@ -365,7 +365,7 @@ public class Aicka : MonoBehaviour
 					}
 					else
 					{
-						gui_sn.namex = transform.name+" > Manever";
+						if(atacheditem) gui_sn.namex = transform.name+" > Manever";
 
 						Quaternion lookrot = Quaternion.LookRotation(new_point - transform.position);
 						transform.rotation = Quaternion.Slerp(transform.rotation, lookrot, Time.deltaTime * damping * 2);
@@ -441,9 +441,9 @@ public class Aicka : MonoBehaviour
 		yield return new WaitForSeconds(idle);
 		if(state == 2)
 		{
-			// Moves to the next waypoint while staying in state 2, so the ship waits again instead
-			// of flying on; only looping back to point 0 restores state 1.
-			if (points.Length-1 > point_num) point_num++;
+			// Flies on to the next waypoint; after the last one it loops back to point 0 or is
+			// destroyed.
+			if (points.Length-1 > point_num) { point_num++; state=1; }
 			else
 			{
 				if(Loop_points)

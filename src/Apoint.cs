@@ -106,7 +106,7 @@ public class Apoint : MonoBehaviour
             
         }
 
-        if (shopopen)
+        if (vysuvac)
         {
             if ((isIn) && (i < 1))
             {

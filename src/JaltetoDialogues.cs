@@ -724,7 +724,7 @@ public class JaltetoDialogues
                    loadedDialogue = dl;
                    loadedDialogueText = GetTranslation(loadedDialogue.text);
                    ExecuteDialogue();
-                   if (dl.gotoID != 0)
+                   if (dl.gotoID != 0 && choicesText[0] != "OK...")
                    {
                        loadedDialogue = GetDLItem(dl.gotoID);
                        loadedDialogueText = GetTranslation(loadedDialogue.text);
@@ -733,14 +733,15 @@ public class JaltetoDialogues
                    else
                    {
                        // An "OK" first choice means there were no child choices, so the dialogue
-                       // ends here. Otherwise the first child whose condition holds is run
+                       // ends here; an "OK..." one means the settings failed, and their error
+                       // stays shown. Otherwise the first child whose condition holds is run
                        // automatically.
                        if (choicesText[0] == "OK")
                         {
                             loadedDialogue = null;
                             loadedDialogueText = string.Empty;
                         }
-                        else
+                        else if (choicesText[0] != "OK...")
                         {
                             foreach (KeyValuePair<int, DLItem> entry in DL)
                             {

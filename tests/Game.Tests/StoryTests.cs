@@ -12,7 +12,7 @@ public class StoryTests
 		Assert.True (Engine.RunUntil (done, seconds), "timed out\n" + Errors ());
 	}
 
-	/// <summary>J20: the new story's hangar launches into play (the welcome); speed up, lock an Aicka and fire the charged laser at it until it explodes, its loot goes to the bag and the quest, experience is given; the Aicka fires back.</summary>
+	/// <summary>J20: the new story's hangar launches into play (the welcome); a patrolling Aicka flies its waypoints in turn; speed up, lock an Aicka and fire the charged laser at it until it explodes, its loot goes to the bag and the quest, experience is given; the Aicka fires back.</summary>
 	[Fact]
 	public void FlightFightKillsAickaForLootAndExperience ()
 	{
@@ -25,6 +25,15 @@ public class StoryTests
 		StoryScene.Launch ();
 		Assert.Contains (Object.FindObjectsOfType<Text> (), t => t.text.Contains (Main_menu.PD.GetText (252, false))); // the story's welcome
 		StoryScene.JumpFarOff (Main_menu.space_type);
+		Transform behind = Camera.main.transform;
+		Aicka patrol = StoryScene.Enemy (behind.position - behind.forward * 1000f, 30);
+		patrol.state = 1;
+		patrol.speed = 20f;
+		patrol.idle = 0.5f;
+		patrol.points = new[] { new GameObject ("Waypoint1").transform, new GameObject ("Waypoint2").transform };
+		patrol.points [0].position = patrol.transform.position + patrol.transform.forward * 20f;
+		patrol.points [1].position = patrol.transform.position + patrol.transform.forward * 60f;
+		Until (() => Vector3.Distance (patrol.transform.position, patrol.points [1].position) < 0.5f, 10f); // waits at the first, then flies on
 		foreach (KeyCode key in new[] { KeyCode.W, KeyCode.S }) {
 			Input.Set (key, true);
 			Engine.Tick ();
@@ -391,7 +400,7 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
-	/// <summary>J27: in the new story's hangar the start dialogue ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption.</summary>
+	/// <summary>J27: in the new story's hangar the start dialogue ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption; an Aicka that appears meanwhile, with no marker then, runs without one.</summary>
 	[Fact]
 	public void IntroFollowsTheStartDialogue ()
 	{
@@ -404,6 +413,7 @@ public class StoryTests
 		}
 		Assert.Equal (1, Main_menu.p_ship);
 		Until (() => Main_menu.space_type == 5);
+		StoryScene.Enemy (new Vector3 (0f, 0f, 3000f), 30); // appears during the intro: it gets no marker
 		Assert.True (demo.Democanvas.activeSelf);
 		Assert.StartsWith ("V roku 2287", demo.napis.text);
 		Assert.Equal (GameObject.Find ("Demo_spawn1").transform.position, GameObject.Find ("FakeShip").transform.position);
@@ -440,8 +450,12 @@ public class StoryTests
 		point.energylamp = true;
 		point.shopopen = button.gameObject;
 		point.vysuvac = door;
+		Apoint plain = new GameObject ("PlainDock").AddComponent<Apoint> (); // a shop, but no part to slide out
+		plain.transform.position = dock.transform.position + new Vector3 (0f, 0f, 2000f);
+		plain.shopopen = new GameObject ("PlainShopButton");
 		Engine.Tick ();
 		Assert.False (button.gameObject.activeSelf);
+		Assert.False (plain.shopopen.activeSelf);
 
 		Until (() => Main_menu.PD.Inventory [1, 107] == 1500);
 		Assert.Equal (money - 30, Main_menu.zalmoney);

@@ -118,6 +118,21 @@ public class TextDatabaseTests
 		Assert.Equal (75, Main_menu.money);
 		Assert.Equal (1, pd.Quest (800));
 		Assert.False (pd.Choose (0));
+
+		// A reply whose settings fail keeps its error, whether a child (2032 -> 2033) or its gotoID (2034 -> 2031) would follow.
+		pd.DL [2031].settings = "";
+		foreach (int reply in new[] { 2032, 2034 }) {
+			pd.DL [reply].settings = "MONEY=MONEY-100";
+			pd.LoadDialogue ("NPC");
+			pd.ExecuteDialogue ();
+			pd.Choose (0);
+			if (reply == 2034) pd.Choose (0);
+			Assert.Equal ("OUT OF MONEY!", pd.loadedDialogueText);
+			Assert.Equal (new[] { "OK..." }, pd.choicesText.Take (pd.choicesCount));
+			Assert.Equal (75, Main_menu.money);
+			Assert.False (pd.Choose (0));
+			pd.DL [reply].settings = "";
+		}
 	}
 
 	[Fact]
