@@ -238,9 +238,9 @@ public class Aicka : MonoBehaviour
 					else
 					{
 						newid = AAA.drop[i].item_id;
-						// Random.Range with ints excludes the upper bound: value 5 gives 1 to 4,
-						// and value 1 always gives 1.
-						newval = Random.Range (1,AAA.drop[i].value);
+						// Random.Range with ints excludes the upper bound, hence the +1: value 5
+						// gives 1 to 5, and value 1 always gives 1.
+						newval = Random.Range (1,AAA.drop[i].value+1);
 						
 						bool newx=false;
 						// Stackable items already in Loot merge their amounts; otherwise a new

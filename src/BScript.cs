@@ -92,8 +92,8 @@ IEnumerator StartProgress(){
 							//prida do loot 1 item / 2 snizka / 3 ratio
 							iddrop = ap.drop[i].item_id;
 							
-							// The amount is 1..value-1 because the upper bound is exclusive.
-							valuedrop = Random.Range(1,ap.drop[i].value);
+							// The amount is 1..value: the upper bound is exclusive, hence the +1.
+							valuedrop = Random.Range(1,ap.drop[i].value+1);
 							if(!ap.isActive){
 								valuedrop = 1;
 							}
@@ -308,6 +308,8 @@ public void Progress(){
 //nic
 	}else{
 		
+	// A bar still running is replaced, as a second one would share i and im.
+	if(atacheditem){ StopCoroutine("StartProgress"); Destroy(atacheditem); }
 	Main.ActionSlot = ActionSlotButton;
 	atacheditem = (GameObject) Instantiate(ProgressAction, new Vector3(0, 0, 0), Quaternion.identity);
 	

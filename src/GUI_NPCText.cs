@@ -25,11 +25,9 @@ public class GUI_NPCText : MonoBehaviour
         }
         if (target == 99)
         {
-            // Speaker text refreshes only when the dialogue text changes, so a new speaker with
-            // identical dialogue text is not shown.
-            if (te != Main_menu.PD.loadedDialogueText)
+            if (te != Main_menu.PD.loadedSpeakerText)
             {
-                te = Main_menu.PD.loadedDialogueText;
+                te = Main_menu.PD.loadedSpeakerText;
                 GetComponent<Text>().text = string.Empty + Main_menu.PD.loadedSpeakerText;
             }
         }

@@ -401,12 +401,13 @@ public class JaltetoDialogues
         }
 
 
+        ItemNotInInventory = false;
         SetVAR("I[" + id + "]", value);
 
         int result = ApplyI2Inventory();
-        // Any result other than 1 (2 for a missing item, 3 for a full inventory) rolls everything
-        // back.
-        if (result != 1)
+        // Any result other than 1 (2 for a missing item, 3 for a full inventory), or a value below
+        // zero, rolls everything back.
+        if (result != 1 || ItemNotInInventory)
         {
             UndoInventory();
             return false;
@@ -623,10 +624,9 @@ public class JaltetoDialogues
             if (entry.Value.parentID == loadedDialogue.ID)
             {
                 string expr = ReplaceVariablesWithValues(FormatExpression(entry.Value.condition));
-                if (expr == string.Empty || Evaluate(expr) == 1)
+                if ((expr == string.Empty || Evaluate(expr) == 1) && choicesCount < 3)
                 {
-                    // Only three choice slots exist; more than three visible children overflows
-                    // the arrays.
+                    // Only three choice slots exist; visible children past the third are left out.
                     choicesID[choicesCount] = entry.Value.ID;
                     choicesText[choicesCount] = GetTranslation(entry.Value.text);
                     if (entry.Value.settings.Contains("Q["))
@@ -827,7 +827,7 @@ public class JaltetoDialogues
                 ItemNotInInventory = true;
             }
             // The difference is written to ItemsAdded or ItemsRemoved, e.g. 2 -> 5 appends
-            // "[3x]id". A difference of 0 still appends the id to ItemsRemoved.
+            // "[3x]id"; a difference of 0 is written to neither.
             int difference = value - I[id];
             if (difference > 0)
             {
@@ -841,7 +841,7 @@ public class JaltetoDialogues
                 }
                 ItemsAdded += id;
             }
-            else
+            else if (difference < 0)
             {
                 if (ItemsRemoved != string.Empty)
                 {
@@ -858,13 +858,9 @@ public class JaltetoDialogues
 
         if (!ignoreUndoVar)
         {
-            if (UNDOVAR.ContainsKey(variable))
-            {
-                // This overwrites the stored value, so after several writes in one step the undo
-                // holds the value before the latest write, not the first one.
-                UNDOVAR[variable] = VAR[variable];
-            }
-            else
+            // Only the first write of a step is kept, so the undo restores the value from before
+            // the step.
+            if (!UNDOVAR.ContainsKey(variable))
             {
                 // A variable that is not in VAR throws here.
                 UNDOVAR.Add(variable, VAR[variable]);

@@ -48,7 +48,7 @@ public class StoryTests
 
 		Transform cam = Camera.main.transform;
 		Aicka enemy = StoryScene.Enemy (cam.position + cam.forward * 300f, 60,
-			new AAAProcessing.Drop { item_id = 100, value = 2, chance = 100 },
+			new AAAProcessing.Drop { item_id = 100, value = 1, chance = 100 },
 			new AAAProcessing.Drop { item_id = 280, value = 3, chance = 100, instant_loot = true });
 		enemy.transform.LookAt (StoryScene.ship.transform.position);
 		short hull = StoryScene.ship.p_hull_min;
