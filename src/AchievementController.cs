@@ -40,10 +40,10 @@ public class AchievementController : MonoBehaviour
     {
         dailytext.text = (25 * (Main_menu.p_levelm + 1)) + " " + Main_menu.PD.GetText(246) + " &  + " + Main_menu.PD.Currency(15 * (Main_menu.p_levelm + 1));
         yield return new WaitForSeconds(1f);
-        // The reward scales with p_levelm + 1. At p_levelm 2 this adds 60 to p_expm_buffer and 36
+        // The reward scales with p_levelm + 1. At p_levelm 2 this adds 75 to p_expm_buffer and 45
         // to zalmoney, one second after the text is set.
-        Main_menu.p_expm_buffer += 20 * (Main_menu.p_levelm + 1);
-        Main_menu.zalmoney += 12 * (Main_menu.p_levelm + 1);
+        Main_menu.p_expm_buffer += 25 * (Main_menu.p_levelm + 1);
+        Main_menu.zalmoney += 15 * (Main_menu.p_levelm + 1);
         // Stores newStringDate only after the reward has been added.
         Main_menu.SaveString("PlayDateNew", Main_menu.newStringDate, true);
     }

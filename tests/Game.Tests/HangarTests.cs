@@ -265,7 +265,7 @@ public class HangarTests
 	{
 		string prefs = Host.NewRun ();
 		HangarScene.Enter (prefs);
-		Assert.Equal (12, Main_menu.moneym);
+		Assert.Equal (15, Main_menu.moneym); // the bonus the panel announces
 		Assert.Equal (Main_menu.newStringDate, PlayerPrefs.GetString ("PlayDateNew"));
 		Assert.StartsWith ("25 ", GameObject.Find ("Canvas").transform.Find ("DailyExp/Text").GetComponent<Text> ().text);
 
