@@ -285,6 +285,9 @@ public class MenuScript : MonoBehaviour,IPointerDownHandler, IPointerEnterHandle
 				Main_menu.MultakInv[Main_menu.p_shipm+1,3,b] = Main_menu.PD.Inventory[3,100+b];
 			}
 			Main_menu.multakfade = true;
+			Main_menu.private_room     = false;
+			Main_menu.TeamBattle       = false;
+			Main_menu.training         = false;
 			GameObject.Find ("_Manager").GetComponent<NetworkManagerScript> ().StartConnectRoom ();
 		}
 

@@ -76,6 +76,17 @@ public class MatchTests
 		Assert.Equal (Main_menu.p_namem, GameObject.Find ("PlayersContainerTB").transform.GetChild (0).Find ("Name").GetComponent<Text> ().text);
 		Leave ();
 
+		// the hangar's quick button (10) then joins a plain public match, not another team one
+		MenuScript quick = new GameObject ("QuickBattle").AddComponent<MenuScript> ();
+		quick.menu_button_num = 10;
+		quick.OnPointerDown (new UnityEngine.EventSystems.PointerEventData (UnityEngine.EventSystems.EventSystem.current));
+		Host.Until (() => Object.FindObjectsOfType<Ship> ().Length > 0);
+		Engine.Run (0.1f);
+		Assert.Equal (1, PhotonNetwork.room.customProperties ["C0"]);
+		Assert.Equal ((byte)0, PhotonNetwork.player.customProperties ["Team"]);
+		Assert.False (GameObject.Find ("PlayersContainerTB"));
+		Leave ();
+
 		MatchScene.Click ("PrivateBattle");
 		Engine.Tick ();
 		string name = GameObject.Find ("PrivateRoomName").GetComponent<InputField> ().text;
