@@ -78,7 +78,7 @@ public class RegToServer : MonoBehaviour
 
 	void Update()
 	{
-		// Every field runs this Update, so only the focused field acts on Tab or Down.
+		// Every field runs this Update, so only the focused field acts on Tab, Down or Up.
 		if (Input.GetKeyDown(KeyCode.Tab) || Input.GetKeyDown(KeyCode.DownArrow))
 		{
 			bool derp = false;
@@ -110,7 +110,7 @@ public class RegToServer : MonoBehaviour
 		}
 
 
-		if (Input.GetKeyDown(KeyCode.UpArrow))
+		if (Input.GetKeyDown(KeyCode.UpArrow) && GetComponent<InputField>() != null && GetComponent<InputField>().isFocused)
 		{
 			
 			Selectable next = system.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnUp();

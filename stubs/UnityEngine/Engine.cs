@@ -58,6 +58,7 @@ namespace UnityEngine
 			SceneManager.sceneLoaded = null;
 			Physics.touching.Clear ();
 			EventSystems.EventSystem.current = null;
+			UI.Selectable.all.Clear ();
 		}
 
 		internal static IEnumerable<GameObject> SceneObjects () { return objects.Where (g => g.inScene).ToList (); }

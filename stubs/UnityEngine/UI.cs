@@ -140,7 +140,7 @@ namespace UnityEngine.UI
 
 		protected virtual void Awake () { }
 
-		static readonly List<Selectable> all = new List<Selectable> ();
+		internal static readonly List<Selectable> all = new List<Selectable> ();
 
 		public Image image { get { return targetGraphic as Image ?? GetComponent<Image> (); } set { targetGraphic = value; } }
 

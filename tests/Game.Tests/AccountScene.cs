@@ -32,6 +32,10 @@ public class AccountScene
 		s.Email = Field (panel, "Email", r => r.its_email = true, r => r.ChangeEmail ());
 		s.Pass1 = Field (panel, "Password", r => r.its_pass1 = true, r => r.ChangePass1 ());
 		s.Pass2 = Field (panel, "Password2", r => { }, r => r.ChangePass2 ());
+		// The fields stand one under another, as the panel lays them out.
+		s.Email.transform.localPosition = new Vector3 (0f, -30f, 0f);
+		s.Pass1.transform.localPosition = new Vector3 (0f, -60f, 0f);
+		s.Pass2.transform.localPosition = new Vector3 (0f, -90f, 0f);
 
 		s.ErrWin = MenuScene.Child (panel, "ErrWin");
 		s.ErrText = MenuScene.Child (s.ErrWin, "ErrText").AddComponent<Text> ();

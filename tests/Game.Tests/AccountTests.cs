@@ -62,10 +62,23 @@ public class AccountTests : IClassFixture<WebServerFixture>
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
+	static void Up ()
+	{
+		Input.Set (KeyCode.UpArrow, true);
+		Engine.Tick ();
+		Input.Set (KeyCode.UpArrow, false);
+		Engine.Tick ();
+	}
+
 	[Fact]
 	public void WrongPasswordsSendNothingAndUnknownAccountShowsError ()
 	{
 		AccountScene a = Menu ();
+		// Up with no field selected does nothing; from the second password it goes to the field just above.
+		Up ();
+		a.Pass2.OnPointerClick (new UnityEngine.EventSystems.PointerEventData (UnityEngine.EventSystems.EventSystem.current));
+		Up ();
+		Assert.Same (a.Pass1.gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
 		AccountScene.Type (a.Email, "nova@example.org");
 		AccountScene.Type (a.Pass1, "secret123");
 		AccountScene.Type (a.Pass2, "secret321");
