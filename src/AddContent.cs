@@ -1078,7 +1078,7 @@ public class AddContent : MonoBehaviour {
 		}
 		tablepanelscore.transform.Find("ScoreB").GetComponent<Text>().text = BScore.ToString();
 		tablepanelscore.transform.Find("ScoreR").GetComponent<Text>().text = RScore.ToString();
-		if (Main_menu.game_state == 7) {
+		if (Main_menu.game_state == 7 && BScore != RScore) {
 			if (BScore > RScore) {
 				tablepanelscore.transform.Find("RedWin").GetComponent<Text>().text = "";
 				tablepanelscore.transform.Find("BlueWin").GetComponent<Text>().text = Main_menu.PD.GetText(420);
