@@ -560,7 +560,7 @@ public class AddContent : MonoBehaviour {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(302)+":";
 							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "+"+(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min * Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank) + " " + Main_menu.PD.GetText(307);
 						}
-						if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 5) {
+						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 5) {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(304)+":";
 							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "" + (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min * Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank) + " KWh";
 						}

@@ -28,7 +28,7 @@ t = 1;
 void Update () {
 
 t -= 3*Time.deltaTime;
-if(t > 0){
+if(t + 3*Time.deltaTime > 0){
 	rec.sizeDelta = Vector2.Lerp(he, he2, 1 - t);
 }
 

@@ -84,7 +84,7 @@ public class MoveScrollRect : ScrollRect, IPointerClickHandler, ISelectHandler, 
 
 			// Example: scrollDistance 400 and nv 100 give 1 - 100/400 = 0.75, a quarter of the way
 			// down.
-			float value = 1.0f - ratio * nv;
+			float value = nv == 0 ? 1.0f : 1.0f - ratio * nv;
 
 			// apply
 			value = Mathf.Clamp (value, 0, 1);

@@ -161,6 +161,7 @@ public class Slot:MonoBehaviour , IDropHandler
 								dohl.pocet = Main_menu.PD.Inventory [2, SlotNum];
 								direl.inSlot = 0;
 								DestroyObject (DragHandler.ItemBeginDragged);
+								Main_menu.SaveAllLocall ();
 								return;
 						} else { 
                     // pokial to bol duplicate, len previazes
