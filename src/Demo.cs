@@ -280,9 +280,9 @@ public class Demo : MonoBehaviour {
 				FlashBlack.GetComponent<RawImage>().color = new Color(FlashBlack.GetComponent<RawImage>().color.r, FlashBlack.GetComponent<RawImage>().color.g, FlashBlack.GetComponent<RawImage>().color.b, Mathf.Lerp(end, start, i));
 				if (i >= 1f) {
 					i = 0f;
-					// 1000 ends the intro: no step matches it, so the screen stays as it is after
-					// this fade-in.
-					StartCoroutine(Fadetext(10f, 1000));
+					// 1000 matches no step, so the screen stays as it is after this fade-in; 10
+					// seconds later 0 ends the intro.
+					StartCoroutine(Fadetext(10f, 0));
 					Demo_start = 1000;
 				}
 			}

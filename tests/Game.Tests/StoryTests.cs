@@ -400,7 +400,7 @@ public class StoryTests
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
-	/// <summary>J27: in the new story's hangar the start dialogue ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption; an Aicka that appears meanwhile, with no marker then, runs without one.</summary>
+	/// <summary>J27: in the new story's hangar the start dialogue ends and the scripted intro (Demo) begins: it fades to black, jumps to its first view and shows its caption; an Aicka that appears meanwhile, with no marker then, runs without one; one that appears after the intro has its marker.</summary>
 	[Fact]
 	public void IntroFollowsTheStartDialogue ()
 	{
@@ -418,6 +418,12 @@ public class StoryTests
 		Assert.StartsWith ("V roku 2287", demo.napis.text);
 		Assert.Equal (GameObject.Find ("Demo_spawn1").transform.position, GameObject.Find ("FakeShip").transform.position);
 		Until (() => demo.FlashBlack.GetComponent<RawImage> ().color.a == 0f);
+
+		// Once the intro has ended, an Aicka that appears gets its marker.
+		Until (() => GameObject.Find ("Demo_spawn7").transform.position == GameObject.Find ("FakeShip").transform.position, 120f);
+		Engine.Run (15f);
+		Aicka after = StoryScene.Enemy (new Vector3 (0f, 0f, 3000f), 30);
+		Assert.Contains (Object.FindObjectsOfType<GUI_ShipNames> (), m => m.go == after.gameObject);
 		Assert.Empty (UnityEngine.Debug.Exceptions);
 	}
 
