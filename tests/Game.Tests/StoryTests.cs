@@ -126,6 +126,7 @@ public class StoryTests
 		Main_menu.PD.SetInventory (3, 101, 1);
 		Main_menu.aicka [1].level = 250;
 		StoryScene.Launch ();
+		StoryScene.JumpFarOff (Main_menu.space_type);
 		Until (() => !Main_menu.spawn_immnunity);
 		Transform cam = Camera.main.transform;
 		Aicka enemy = StoryScene.Enemy (cam.position + cam.forward * 300f, 30000);
