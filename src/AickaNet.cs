@@ -670,6 +670,7 @@ public class AickaNet : Photon.MonoBehaviour {
         if (state == 2) {
             if (points.Length - 1 > point_num) {
                 point_num = point_num + 1;
+                state = 1;
             } else if (Loop_points) {
                 point_num = 0;
                 state = 1;

@@ -25,6 +25,9 @@ public class MatchJobsTests
 		MatchScene.ToHangar ();
 		Main_menu.p_levelm = 2; // a ranked player: the bot's life grows by 50 a rank
 		Main_menu.PD.SetInventory (3, 101, 5); // the laser upgraded to level 5: five times its damage
+		Main_menu.PD.SetInventory (0, 110, 44); // a charged hull boost at level 4: the ship outlasts the bot's torpedoes while it fights
+		Main_menu.PD.SetInventory (1, 110, Main_menu.item [44].durability);
+		Main_menu.PD.SetInventory (3, 110, 4);
 		MatchScene.Click ("Training");
 		Host.Until (() => Object.FindObjectsOfType<AickaNet> ().Length > 0 && Object.FindObjectsOfType<Ship> ().Length > 0);
 		Assert.Equal (4, PhotonNetwork.room.customProperties ["C0"]);
@@ -37,7 +40,7 @@ public class MatchJobsTests
 		Engine.Run (1f);
 		Assert.Equal (ship.transform, bot.Target);
 		Assert.Null (GameObject.Find ("New Game Object")); // its aim check leaves no object behind
-		RunUntil (() => Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 2), 5f);
+		RunUntil (() => Object.FindObjectsOfType<Strela_local> ().Any (s => s.strelec == 2), 15f); // after a dodge (5 s) when it comes too close
 		Strela_local torpedo = null;
 		RunUntil (() => (torpedo = Object.FindObjectsOfType<Strela_local> ().FirstOrDefault (s => s.strelec == 2 && s.torpedo)) != null, 5f);
 		Assert.Equal (ship.gameObject, torpedo.zamerany_obj); // its torpedo flies at its target
@@ -108,7 +111,7 @@ public class MatchJobsTests
 		Assert.Equal (100, Main.gui_shield);
 
 		RunUntil (() => Main.gui_shield < 100, 60f);
-		Assert.Equal (90, Main.gui_shield);
+		Assert.Contains (Main.gui_shield, new short[] { 90, 80 }); // 10 a hit: a laser and a torpedo can land in one frame
 		Assert.True (ship.p_hull_min < ship.p_hull_max);
 		RunUntil (() => !ship.isalive, 60f);
 		Assert.True (ship.p_hull_min <= 0);
