@@ -29,12 +29,11 @@ public class AddAIInv : MonoBehaviour {
 		
 				go = GameObject.Find("AIContainer");
 				for(int i = go.transform.childCount - 1; i >= 0; i--){
-					GameObject _child = go.transform.GetChild(i).gameObject;
-					DestroyObject(_child);
+					DestroyObject(go.transform.GetChild(i).gameObject);
 				}
 				
 				GameObject gofirst = null;
-				int yu = 0;
+				int panels = 0;
 				// aicka is read from 1 to aicka_size, and index 0 is skipped. skillobjekt needs at
 				// least aicka_size sprites, because panel h uses sprite h-1.
 				for (int h = 1; h < Main_menu.aicka_size+1; h++)
@@ -50,8 +49,8 @@ public class AddAIInv : MonoBehaviour {
 						
 						if (atacheditem)
 						{
-							yu++;
-							if (yu == 1) { gofirst = atacheditem; }
+							panels++;
+							if (panels == 1) { gofirst = atacheditem; }
 							atacheditem.GetComponent<AllFunctionButton>().ainum = h;
 							// Panels hide the upgrade button when no AILevelPoint is left.
 							if(Main.AILevelPoint == 0){atacheditem.transform.Find("UpgradeButton").gameObject.SetActive(false);}
@@ -64,9 +63,9 @@ public class AddAIInv : MonoBehaviour {
 							atacheditem.transform.Find("lvlname2").GetComponent<Text>().text = Main_menu.PD.GetText(143);
 							atacheditem.transform.Find("NextValue").GetComponent<Text>().text = "+" + Main_menu.FormatPDFloat(Main_menu.aicka[h].basic_value + (Main_menu.aicka[h].level + 1) * Main_menu.aicka[h].add_value_per_level, 2, true);
 							// Fill is exp / need_exp_to_next_level; 30 of 120 gives 0.25.
-							float aw = Main_menu.aicka[h].exp * (1.0f / Main_menu.aicka[h].need_exp_to_next_level);
+							float fill = Main_menu.aicka[h].exp * (1.0f / Main_menu.aicka[h].need_exp_to_next_level);
 							atacheditem.transform.Find("lvlname3").GetComponent<Text>().text = Main_menu.aicka[h].exp + "/" + Main_menu.aicka[h].need_exp_to_next_level;
-							atacheditem.transform.Find("Progress").GetComponent<Image>().fillAmount = aw;
+							atacheditem.transform.Find("Progress").GetComponent<Image>().fillAmount = fill;
 							atacheditem.transform.Find("Ikonka").GetComponent<Image>().sprite = skillobjekt[h-1];
 							
 						}

@@ -228,7 +228,7 @@ public class Aicka : MonoBehaviour
 							if(numero<numerox)
 							{
 								numero += AAA.drop[i].value;
-								Main.addtext_proggress = Main_menu.DSC.GetText((int)Main_menu.item[itemid].name)+": "+numero+" / "+numerox;
+								Main.addtext_proggress = Main_menu.DSC.GetText(Main_menu.item[itemid].name)+": "+numero+" / "+numerox;
 								Main_menu.PD.Item(itemid,Main_menu.PD.Item(itemid) + AAA.drop[i].value);
 								
 								if(numero>=numerox)	Main_menu.PD.Quest(questid,2);

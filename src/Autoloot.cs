@@ -10,9 +10,9 @@ public class Autoloot : MonoBehaviour {
 AudioSource audioDrop;
 
 	void Start () {
-		Component[] audio = GetComponents<AudioSource>(); 
+		AudioSource[] audio = GetComponents<AudioSource>(); 
         // The first AudioSource on the object plays the pickup sound.
-        audioDrop = (AudioSource)audio[0];
+        audioDrop = audio[0];
 	}
 	
 	void OnEnable(){
@@ -63,8 +63,7 @@ AudioSource audioDrop;
 			GameObject go = GameObject.Find("LootContainer").transform.Find("Slot" + (Main_menu.Loot_size)).gameObject;
 				for (int i = (go.transform.childCount -1); i >= 0; i--)
 				{
-						GameObject obj = go.transform.GetChild(i).gameObject;
-						Destroy(obj);
+						Destroy(go.transform.GetChild(i).gameObject);
 				}
 			Main_menu.Loot[0, (Main_menu.Loot_size - 1)] = 0;
 			Main_menu.Loot_size--;

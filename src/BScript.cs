@@ -51,7 +51,7 @@ IEnumerator StartProgress(){
 		// A failed attempt adds half of Chance. Example with Chance 40: the buffer goes 40, 60,
 		// 80, 100, so the fourth try is certain.
 		if(chancebuffer >= Chance){
-			chancebuffer += (int)(Chance/2);
+			chancebuffer += Chance/2;
 		}else{
 			chancebuffer += Chance;
 		}
@@ -86,7 +86,7 @@ IEnumerator StartProgress(){
 						if(!ap.isActive){
 							// An asteroid that has not been scanned gives half the chance and only
 							// 1 of each drop.
-							chance = (int)(chance/2);
+							chance = chance/2;
 						}
 						if(rand < chance){
 							//prida do loot 1 item / 2 snizka / 3 ratio
@@ -155,13 +155,13 @@ IEnumerator StartProgress(){
 			
 			// A scanner in slot 105 with a quest item adds one of that quest's item to Loot while
 			// the quest is unfinished.
-			int que = Main_menu.item[Main_menu.PD.Inventory[0, 105]].get_quest_item;
-			if(que != 0){
-				int zapt = Main_menu.QuestFromItem(que);
-				if(zapt != 0){
+			int qit = Main_menu.item[Main_menu.PD.Inventory[0, 105]].get_quest_item;
+			if(qit != 0){
+				int que = Main_menu.QuestFromItem(qit);
+				if(que != 0){
 					int cur = 0;
 					int req = 0;
-					int iid = Main_menu.QuestRequirement(zapt, out cur, out req);
+					int iid = Main_menu.QuestRequirement(que, out cur, out req);
 					if(cur < req){
 						Main_menu.Loot[0, Main_menu.Loot_size] = iid;
 						Main_menu.Loot[1, Main_menu.Loot_size] = Main_menu.item[iid].durability;
@@ -186,8 +186,8 @@ IEnumerator StartProgress(){
 			Main_menu.STAT_EnemyHacked++;
 			achivcontroll.Achievements();
 			Main.hacking = false;
-			int idd = Main.zamerany_obj.GetComponent<PhotonView>().owner.ID;
-			Main.zamerany_obj.GetComponent<PhotonView>().RPC("hack", PhotonTargets.All, PhotonNetwork.player.ID, idd);
+			int ownerid = Main.zamerany_obj.GetComponent<PhotonView>().owner.ID;
+			Main.zamerany_obj.GetComponent<PhotonView>().RPC("hack", PhotonTargets.All, PhotonNetwork.player.ID, ownerid);
 		}
 		
 		if(typ_progress == 8){
