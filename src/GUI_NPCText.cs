@@ -7,7 +7,7 @@ public class GUI_NPCText : MonoBehaviour
     /// 100 shows the dialogue body, 99 the speaker, and 1–4 the choice in that slot.
     /// </summary>
     public int target;
-    private string te;
+    private string shownText;
     void Start()
     {
 
@@ -17,17 +17,17 @@ public class GUI_NPCText : MonoBehaviour
         //основной текст
         if (target == 100)
         {
-            if (te != Main_menu.PD.loadedDialogueText)
+            if (shownText != Main_menu.PD.loadedDialogueText)
             {
-                te = Main_menu.PD.loadedDialogueText;
+                shownText = Main_menu.PD.loadedDialogueText;
                 GetComponent<Text>().text = string.Empty + Main_menu.PD.loadedDialogueText;
             }
         }
         if (target == 99)
         {
-            if (te != Main_menu.PD.loadedSpeakerText)
+            if (shownText != Main_menu.PD.loadedSpeakerText)
             {
-                te = Main_menu.PD.loadedSpeakerText;
+                shownText = Main_menu.PD.loadedSpeakerText;
                 GetComponent<Text>().text = string.Empty + Main_menu.PD.loadedSpeakerText;
             }
         }

@@ -168,8 +168,7 @@ public class Helps : MonoBehaviour {
                 // Cube_kolider comes within 10 units. They reveal the next target in new_visible
                 // and then destroy themselves.
                 if (poradie == 6){
-                    Vector3 posplayq = GameObject.Find("Cube_kolider").transform.position;
-                    float fdistance = Vector3.Distance(this.gameObject.transform.position,posplayq);
+                    float fdistance = Vector3.Distance(this.gameObject.transform.position,GameObject.Find("Cube_kolider").transform.position);
                     if (fdistance < 10.0f){
                         if (new_visible != null){
                             new_visible.transform.GetComponent<Renderer>().enabled = true;

@@ -187,7 +187,7 @@ public class JaltetoDialogues
         public DLItem(int _ID, int _parentID, int _gotoID, string _objectID, string _condition, string _settings, string _text)
         {
             this.ID = _ID;
-             if(MAXID<Convert.ToInt32(this.ID))MAXID=Convert.ToInt32(this.ID);
+             if(MAXID<this.ID)MAXID=this.ID;
             this.parentID = _parentID;
             this.gotoID = _gotoID;
             this.objectID = _objectID;
