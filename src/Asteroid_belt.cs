@@ -20,18 +20,18 @@ public class Asteroid_belt : MonoBehaviour {
             Vector3 pos = new Vector3(UnityEngine.Random.insideUnitCircle.x, 0, UnityEngine.Random.insideUnitCircle.y) * 1.5f * (minDistance + (maxDistance - minDistance) * UnityEngine.Random.value);
             pos = pos + transform.position;
 
-            GameObject DIO;
-            DIO = (GameObject)UnityEngine.Object.Instantiate(asteroid, pos, Quaternion.identity);
-            if (DIO != null)
+            GameObject clone;
+            clone = (GameObject)UnityEngine.Object.Instantiate(asteroid, pos, Quaternion.identity);
+            if (clone != null)
                 {
                 // Random.Range with ints excludes the upper bound, so scale is a whole number from
                 // 3 to 9 and rotation speed 15 to 39.
-                float zzx = UnityEngine.Random.Range(3, 10);
-                DIO.transform.localScale = new Vector3(zzx, zzx, zzx);
-                DIO.GetComponent<NewRotateScript>().RotateSpeed = UnityEngine.Random.Range(15, 40);
-                DIO.transform.parent = transform;
+                float scale = UnityEngine.Random.Range(3, 10);
+                clone.transform.localScale = new Vector3(scale, scale, scale);
+                clone.GetComponent<NewRotateScript>().RotateSpeed = UnityEngine.Random.Range(15, 40);
+                clone.transform.parent = transform;
                 // Lifted by a random 0 to 1000 to spread the belt vertically.
-                DIO.transform.position = new Vector3(pos.x, pos.y + 1000 * UnityEngine.Random.value, pos.z);
+                clone.transform.position = new Vector3(pos.x, pos.y + 1000 * UnityEngine.Random.value, pos.z);
             }
         }
         belt.transform.rotation = new Quaternion(belt.transform.rotation.x, belt.transform.rotation.y, 0.3f, belt.transform.rotation.w);

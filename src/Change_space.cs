@@ -143,8 +143,7 @@ public class Change_space : MonoBehaviour {
                 // follow camera does not sweep across the jump.
                 Main.main_ship.position = camjump.transform.position;
                 Main.main_ship.rotation = camjump.transform.rotation;
-                var nextpos = Main.main_ship.TransformPoint(0f, 14f, -35f);
-				Camera.main.transform.position = nextpos;
+				Camera.main.transform.position = Main.main_ship.TransformPoint(0f, 14f, -35f);
 			}
 			
 			

@@ -74,8 +74,7 @@ public class GoToOrbit : MonoBehaviour {
 
         // Puts the camera behind and above the ship at once, so there is no long follow after the
         // teleport.
-        Vector3 wantedPosition = Main.main_ship.TransformPoint(0f, 14f, -35f);
-        Camera.main.transform.position = wantedPosition;
+        Camera.main.transform.position = Main.main_ship.TransformPoint(0f, 14f, -35f);
     }
 
     IEnumerator FlashWhenHit()

@@ -9,8 +9,7 @@ public class GoToOrbitSelect : MonoBehaviour, IPointerClickHandler {
     {
         // Hides the selection panel four levels up this object's parent chain before starting the
         // jump.
-        GameObject machine = transform.parent.parent.parent.parent.gameObject;
-        machine.SetActive(false);
+        transform.parent.parent.parent.parent.gameObject.SetActive(false);
         //spustím navigáciu
 
         Main.jump_object = jumpobj;

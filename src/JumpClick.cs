@@ -10,8 +10,7 @@ public class JumpClick : MonoBehaviour {
     public GameObject jumpspawn;
 
 	public void JumpTo(int select_num){
-        GameObject jumpto = GameObject.Find("button_long_jump");
-		Change_space cs = jumpto.GetComponent<Change_space>();
+		Change_space cs = GameObject.Find("button_long_jump").GetComponent<Change_space>();
 		cs._type = select_num;
         cs.Change = 2;
         // When jumpspawn is unset, the Change_space target keeps its current spawn.

@@ -13,7 +13,6 @@ public class Portal : MonoBehaviour
         // Looks at the camera from behind so the object's forward axis points away from it, using
         // transform.up as the up direction.
         transform.rotation = new Quaternion(0f, 0.0f, 0f, 0.0f);
-        Quaternion rotation = Quaternion.LookRotation(transform.position - Camera.main.transform.position, transform.up);
-        transform.rotation = rotation;
+        transform.rotation = Quaternion.LookRotation(transform.position - Camera.main.transform.position, transform.up);
     }
 }

@@ -23,15 +23,15 @@ public class Ship_in_dock : MonoBehaviour
 				// Dragging and idle spin only run in this dock state, which Start sets, and only
 				// while none of the first 31 menu windows is open.
 				if (dock_stav == 3) {
-						bool ni = true;
+						bool noWindowOpen = true;
 						for (int i = 0; i < 31; i++) {
 								if (Main_menu.WinOpen [i] == true) {
-										ni = false;
+										noWindowOpen = false;
 										break;
 								}
 						}
 
-						if (Input.GetMouseButtonDown (0) && ni) {
+						if (Input.GetMouseButtonDown (0) && noWindowOpen) {
 								Vector3 pos = Input.mousePosition;
 								// Maps the mouse x to degrees, for example x = 0 on a 1920 px
 								// screen gives 1920 and x = 960 gives 1740; the drag turns the
@@ -39,7 +39,7 @@ public class Ship_in_dock : MonoBehaviour
 								pos.x = Screen.width - (360f / Screen.width) * pos.x;
 								zalrot = zalrot * Quaternion.Euler (0f, -pos.x, 0f);
 						}
-						if (Input.GetMouseButton (0) && ni) {
+						if (Input.GetMouseButton (0) && noWindowOpen) {
 								Vector3 pos = Input.mousePosition;
 								transform.rotation = zalrot;
 								pos.x = Screen.width - (360f / Screen.width) * pos.x;

@@ -16,8 +16,8 @@ public class Suns : MonoBehaviour
 	
 	void Start () 
 	{  
-		Component[] recs = GetComponents<Light>();
-		svetlo = recs[0] as Light;
+		Light[] lights = GetComponents<Light>();
+		svetlo = lights[0];
 	}
 	
 
