@@ -20,16 +20,16 @@ public class Window_move : MonoBehaviour
         //paper
         if (this.win_num == 6)
         {
-            Camera component = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
             Vector3 position;
             // Edge positions come from projecting screen x = 0 or Screen.width through the "3DG"
             // camera at depth 15.3, or zet, then offsetting by world units.
             position = new Vector3(0f, 0f, 15.3f);
-            Vector3 vector2 = component.ScreenToWorldPoint(position);
-            position = base.transform.position;
-            position.x = vector2.x + 0.8f;
-            base.transform.position = position;
-            this.win_end_pos = base.transform.position;
+            Vector3 edge = cam.ScreenToWorldPoint(position);
+            position = transform.position;
+            position.x = edge.x + 0.8f;
+            transform.position = position;
+            this.win_end_pos = transform.position;
             // This panel opens by itself 5 seconds after Start.
             StartCoroutine(OpenMenu());
         }
@@ -38,32 +38,30 @@ public class Window_move : MonoBehaviour
         {
             if (this.gameview)
             {
-                Camera component2 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position2;
-                position2 = new Vector3(0f, 0f, this.zet);
-                Vector3 vector3 = component2.ScreenToWorldPoint(position2);
-                position2 = base.transform.position;
-                position2.x = vector3.x + 5f;
-                base.transform.position = position2;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(0f, 0f, this.zet);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x + 5f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             else
             {
                 //default selection z = 15.3f
-                Camera component3 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position3;
-                position3 = new Vector3(0f, 0f, 15.3f);
-                Vector3 vector4 = component3.ScreenToWorldPoint(position3);
-                position3 = base.transform.position;
-                position3.x = vector4.x + 2.8f;
-                base.transform.position = position3;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(0f, 0f, 15.3f);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x + 2.8f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             //render
-            MeshRenderer meshRenderer = base.gameObject.GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
             if (meshRenderer != null)
             {
-                base.GetComponent<Renderer>().enabled = false;
+                GetComponent<Renderer>().enabled = false;
             }
             // Meshes are hidden at start; Update shows them again when the window opens.
             this.WithForeachLoopDisable();
@@ -71,45 +69,42 @@ public class Window_move : MonoBehaviour
         //right window
         if (this.win_num == 2 || this.win_num == 4 || this.win_num == 12)
         {
-            Camera component4 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-            Vector3 position4;
-            position4 = new Vector3((float)Screen.width, 0f, 15.3f);
-            Vector3 vector5 = component4.ScreenToWorldPoint(position4);
-            position4 = base.transform.position;
-            position4.x = vector5.x - 2.8f;
-            base.transform.position = position4;
-            this.win_end_pos = base.transform.position;
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            Vector3 position = new Vector3(Screen.width, 0f, 15.3f);
+            Vector3 edge = cam.ScreenToWorldPoint(position);
+            position = transform.position;
+            position.x = edge.x - 2.8f;
+            transform.position = position;
+            this.win_end_pos = transform.position;
         }
         //smith / ai_menu
         if (this.win_num == 14)
         {
             if (this.gameview)
             {
-                Camera component5 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position5;
-                position5 = new Vector3((float)Screen.width, 0f, this.zet);
-                Vector3 vector6 = component5.ScreenToWorldPoint(position5);
-                position5 = base.transform.position;
-                position5.x = vector6.x - 7.8f;
-                base.transform.position = position5;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(Screen.width, 0f, this.zet);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x - 7.8f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             else
             {
-                Camera component5 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position5;
-                position5 = new Vector3((float)Screen.width, 0f, 15.3f);
-                Vector3 vector6 = component5.ScreenToWorldPoint(position5);
-                position5 = base.transform.position;
-                position5.x = vector6.x - 3.8f;
-                base.transform.position = position5;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(Screen.width, 0f, 15.3f);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x - 3.8f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             //render
-            MeshRenderer meshRenderer = base.gameObject.GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
             if (meshRenderer != null)
             {
-                base.GetComponent<Renderer>().enabled = false;
+                GetComponent<Renderer>().enabled = false;
             }
             this.WithForeachLoopDisable();
         }
@@ -118,31 +113,29 @@ public class Window_move : MonoBehaviour
         {
             if (this.gamestart)
             {
-                Camera component5 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position5;
-                position5 = new Vector3((float)Screen.width, 0f, this.zet);
-                Vector3 vector6 = component5.ScreenToWorldPoint(position5);
-                position5 = base.transform.position;
-                position5.x = vector6.x - 7f;
-                base.transform.position = position5;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(Screen.width, 0f, this.zet);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x - 7f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             else
             {
-                Camera component3 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position3;
-                position3 = new Vector3((float)Screen.width, 0f, 15.3f);
-                Vector3 vector4 = component3.ScreenToWorldPoint(position3);
-                position3 = base.transform.position;
-                position3.x = vector4.x - 4.8f;
-                base.transform.position = position3;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(Screen.width, 0f, 15.3f);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x - 4.8f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             //render
-            MeshRenderer meshRenderer = base.gameObject.GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
             if (meshRenderer != null)
             {
-                base.GetComponent<Renderer>().enabled = false;
+                GetComponent<Renderer>().enabled = false;
             }
             this.WithForeachLoopDisable();
         }
@@ -151,37 +144,35 @@ public class Window_move : MonoBehaviour
         {
             if (this.gameview)
             {
-                Camera component6 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position6;
-                position6 = new Vector3((float)Screen.width, 0f, this.zet);
-                Vector3 vector7 = component6.ScreenToWorldPoint(position6);
-                position6 = base.transform.position;
-                position6.x = vector7.x - 0.2f;
-                base.transform.position = position6;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(Screen.width, 0f, this.zet);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x - 0.2f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
             }
             else
             {
-                Camera component7 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-                Vector3 position7;
-                position7 = new Vector3((float)Screen.width, 0f, this.zet);
-                Vector3 vector8 = component7.ScreenToWorldPoint(position7);
-                position7 = base.transform.position;
-                position7.x = vector8.x - 1.2f;
-                base.transform.position = position7;
-                this.win_end_pos = base.transform.position;
+                Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+                Vector3 position = new Vector3(Screen.width, 0f, this.zet);
+                Vector3 edge = cam.ScreenToWorldPoint(position);
+                position = transform.position;
+                position.x = edge.x - 1.2f;
+                transform.position = position;
+                this.win_end_pos = transform.position;
                 StartCoroutine(OpenMenu());
             }
             //render
-            MeshRenderer meshRenderer = base.gameObject.GetComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
             if (meshRenderer != null)
             {
-                base.GetComponent<Renderer>().enabled = false;
+                GetComponent<Renderer>().enabled = false;
             }
             this.WithForeachLoopDisable();
         }
         // The end position is only recorded; every window begins at win_start_pos.
-        base.transform.position = this.win_start_pos;
+        transform.position = this.win_start_pos;
     }
     private IEnumerator OpenMenu()
     {
@@ -199,12 +190,12 @@ public class Window_move : MonoBehaviour
             //render
             if (Main_menu.WinOpen[this.win_num])
             {
-                MeshRenderer meshRenderer = base.gameObject.GetComponent<MeshRenderer>();
+                MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
                 if (meshRenderer != null)
                 {
-                    if (base.tag != "norender")
+                    if (tag != "norender")
                     {
-                        base.GetComponent<Renderer>().enabled = true;
+                        GetComponent<Renderer>().enabled = true;
                     }
                 }
                 this.WithForeachLoopEnable();
@@ -222,50 +213,48 @@ public class Window_move : MonoBehaviour
                 //render
                 if (!Main_menu.WinOpen[this.win_num])
                 {
-                    MeshRenderer meshRenderer2 = base.gameObject.GetComponent<MeshRenderer>();
-                    if (meshRenderer2 != null)
+                    MeshRenderer meshRenderer = gameObject.GetComponent<MeshRenderer>();
+                    if (meshRenderer != null)
                     {
-                        base.GetComponent<Renderer>().enabled = false;
+                        GetComponent<Renderer>().enabled = false;
                     }
                     this.WithForeachLoopDisable();
                 }
             }
             if (Main_menu.WinOpen[this.win_num])
             {
-                base.transform.position = Vector3.Lerp(base.transform.position, this.win_end_pos, num);
+                transform.position = Vector3.Lerp(transform.position, this.win_end_pos, num);
             }
             if (!Main_menu.WinOpen[this.win_num])
             {
-                base.transform.position = Vector3.Lerp(base.transform.position, this.win_start_pos, num);
+                transform.position = Vector3.Lerp(transform.position, this.win_start_pos, num);
             }
         }
     }
     private void WithForeachLoopDisable()
     {
-        Transform[] componentsInChildren = base.gameObject.GetComponentsInChildren<Transform>();
-        Transform[] array = componentsInChildren;
-        for (int i = 0; i < array.Length; i++)
+        Transform[] children = gameObject.GetComponentsInChildren<Transform>();
+        for (int i = 0; i < children.Length; i++)
         {
-            Transform transform = array[i];
-            if (transform.GetComponent<MeshRenderer>())
+            Transform child = children[i];
+            if (child.GetComponent<MeshRenderer>())
             {
-                transform.GetComponent<MeshRenderer>().enabled = false;
+                child.GetComponent<MeshRenderer>().enabled = false;
             }
         }
     }
     private void WithForeachLoopEnable()
     {
-        Transform[] componentsInChildren = base.gameObject.GetComponentsInChildren<Transform>();
-        Transform[] array = componentsInChildren;
-        for (int i = 0; i < array.Length; i++)
+        Transform[] children = gameObject.GetComponentsInChildren<Transform>();
+        for (int i = 0; i < children.Length; i++)
         {
-            Transform transform = array[i];
-            if (transform.GetComponent<MeshRenderer>())
+            Transform child = children[i];
+            if (child.GetComponent<MeshRenderer>())
             {
                 // Objects tagged "norender" stay hidden when the window is shown.
-                if (transform.tag != "norender")
+                if (child.tag != "norender")
                 {
-                    transform.GetComponent<MeshRenderer>().enabled = true;
+                    child.GetComponent<MeshRenderer>().enabled = true;
                 }
             }
         }
