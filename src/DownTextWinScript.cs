@@ -34,7 +34,7 @@ public class DownTextWinScript: MonoBehaviour, IPointerDownHandler {
 	public void OnPointerDown(PointerEventData data){
 		// Press toggling works only with control type 0 and enough player level; OpenWin and
 		// CloseWin check the level only.
-		if (Main_menu.typ_ovladania == 0 && Main_menu.p_levelm >= Main_menu.chat_level_available){
+		if (Main_menu.typ_ovladania == (int)Main.Typ.Dotyk && Main_menu.p_levelm >= Main_menu.chat_level_available){
 			if (bigwin == true) {
 				bigwin = false;
 				go1.SetActive(false);

@@ -45,14 +45,14 @@ public class WinManager : MonoBehaviour
     {
         if (this.PlayAudioClose || this.PlayAudioOpen)
         {
-            Component[] component = base.GetComponents(typeof(AudioSource));
+            Component[] audioSources = GetComponents(typeof(AudioSource));
             // The first AudioSource on this object is used; one must exist when either audio flag
             // is set.
-            this.audioSlide = (AudioSource)component[0];
+            this.audioSlide = (AudioSource)audioSources[0];
         }
         // Scaling about the pivot shifts the panel, so the magnets add back the lost width. With
         // WinScale 0.8 and width 500, RightMagnet moves x by 100.
-        if (Main_menu.WinScale != 0f && this.UseWinScale && Main_menu.typ_ovladania != 0)
+        if (Main_menu.WinScale != 0f && this.UseWinScale && Main_menu.typ_ovladania != (int)Main.Typ.Dotyk)
         {
             Vector2 sizeDelta = this.panelWin.GetComponent<RectTransform>().sizeDelta;
             this.panelWin.transform.localScale = new Vector3(Main_menu.WinScale, Main_menu.WinScale, 1f);
@@ -64,16 +64,16 @@ public class WinManager : MonoBehaviour
             }
             if (this.CenterMagnet)
             {
-                Vector3 localPosition2 = this.panelWin.transform.localPosition;
-                localPosition2.x += (1f - Main_menu.WinScale) * sizeDelta.x / 2f;
-                localPosition2.y -= (1f - Main_menu.WinScale) * sizeDelta.y / 2f;
+                Vector3 localPosition = this.panelWin.transform.localPosition;
+                localPosition.x += (1f - Main_menu.WinScale) * sizeDelta.x / 2f;
+                localPosition.y -= (1f - Main_menu.WinScale) * sizeDelta.y / 2f;
                 if (this.WinHeight != 0f)
                 {
                     // Shortening the height to WinHeight would lift the panel; this moves it down
                     // by half the difference.
-                    localPosition2.y -= (sizeDelta.y - this.WinHeight) / 2f;
+                    localPosition.y -= (sizeDelta.y - this.WinHeight) / 2f;
                 }
-                this.panelWin.transform.localPosition = localPosition2;
+                this.panelWin.transform.localPosition = localPosition;
             }
             if (this.WinHeight != 0f)
             {
@@ -87,7 +87,7 @@ public class WinManager : MonoBehaviour
             this.zalpos = this.rec.anchoredPosition;
             // The off-screen slide start lies one screen width plus the panel width to the left of
             // the resting position.
-            this.zalpos2 = new Vector2(this.zalpos.x - ((float)Screen.width + this.rec.sizeDelta.x), this.zalpos.y);
+            this.zalpos2 = new Vector2(this.zalpos.x - (Screen.width + this.rec.sizeDelta.x), this.zalpos.y);
         }
     }
     /// <summary>
@@ -147,7 +147,7 @@ public class WinManager : MonoBehaviour
             this.disab = 1;
             // The panel is reset off-screen before activation so it does not flash at its resting
             // spot; Update then slides it in.
-            this.rec.anchoredPosition = new Vector2(this.zalpos.x - ((float)Screen.width + this.rec.sizeDelta.x), this.zalpos.y);
+            this.rec.anchoredPosition = new Vector2(this.zalpos.x - (Screen.width + this.rec.sizeDelta.x), this.zalpos.y);
         }
         this.panelWin.SetActive(true);
         this.panelWin.transform.SetAsLastSibling();
@@ -210,7 +210,7 @@ public class WinManager : MonoBehaviour
         Main_menu.WinOpen[this.panelNum] = false;
         if (this.CursorOff == false)
         {
-            GameObject gameObject = null;
+            GameObject topWin = null;
             // The highest-numbered open panel gets focus; if none is open, select_after_close
             // does.
             for (int i = 0; i < 31; i++)
@@ -218,14 +218,14 @@ public class WinManager : MonoBehaviour
                 if (Main_menu.WinOpen[i] == true && i != this.no_close_unique)
                 {
                     Debug.Log("nasiel som otvoreny win:" + i);
-                    gameObject = GameObject.Find("WinsManager_" + i);
+                    topWin = GameObject.Find("WinsManager_" + i);
                 }
             }
-            if (gameObject != null)
+            if (topWin != null)
             {
                 if (Main_menu.isJoy)
                 {
-                    gameObject.GetComponent<WinManager>().ReSelect();
+                    topWin.GetComponent<WinManager>().ReSelect();
                 }
             }
             else
@@ -262,23 +262,23 @@ public class WinManager : MonoBehaviour
     {
         if (this.EscOpen && Input.GetButtonDown("Cancel"))
         {
-            int num = 0;
+            int topOpen = 0;
             for (int i = 0; i < 31; i++)
             {
                 if (Main_menu.WinOpen[i] == true)
                 {
-                    num = i;
+                    topOpen = i;
                 }
             }
             // Escape opens this panel only when no panel above 0 is open, or the topmost open one
             // is this panel. That toggles it closed.
-            if (num == 0 || num == this.panelNum)
+            if (topOpen == 0 || topOpen == this.panelNum)
             {
                 this.OpenWin();
             }
             else
             {
-                Debug.Log("Nemozem otvorit lebo je otvorene okno cislo:" + num);
+                Debug.Log("Nemozem otvorit lebo je otvorene okno cislo:" + topOpen);
             }
         }
         if (this.Tbuttony.Length > 1 && this.panelNum == Main_menu.inwin)
@@ -301,7 +301,7 @@ public class WinManager : MonoBehaviour
         }
         if (this.scroll_open)
         {
-            if ((int)this.disab == 1)
+            if (this.disab == 1)
             {
                 // Slides at 2 per second, so 0.5 s; it stops once e passes 1. The Lerp parameter
                 // is clamped, so values above 1 hold the end point.
@@ -315,7 +315,7 @@ public class WinManager : MonoBehaviour
                     this.disab = 2;
                 }
             }
-            if ((int)this.disab == 0)
+            if (this.disab == 0)
             {
                 this.f1 += 2f * Time.deltaTime;
                 if (this.f1 <= 2f)

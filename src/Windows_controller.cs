@@ -11,7 +11,7 @@ public class Windows_controller : MonoBehaviour
     }
     private void Update()
     {
-        bool flag = false;
+        bool anyOpen = false;
         this.akeokno = 0;
         // The current panel wins if it is open; otherwise the highest open index other than 25 is
         // used.
@@ -19,7 +19,7 @@ public class Windows_controller : MonoBehaviour
         {
             if (Main_menu.inwin != 25)
             {
-                flag = true;
+                anyOpen = true;
                 this.akeokno = Main_menu.inwin;
             }
         }
@@ -29,7 +29,7 @@ public class Windows_controller : MonoBehaviour
             {
                 if (Main_menu.WinOpen[i] && i != 25)
                 {
-                    flag = true;
+                    anyOpen = true;
                     this.akeokno = i;
                 }
             }
@@ -57,24 +57,24 @@ public class Windows_controller : MonoBehaviour
         //select win in game
         if (Input.GetButtonDown("TabButton") && Main_menu.game_state == 0)
         {
-            GameObject gameObject = null;
+            GameObject manager = null;
             for (int i = 0; i < 31; i++)
             {
                 if (Main_menu.WinOpen[i] && i != Main_menu.inwin)
                 {
                     // Find returns null if no such object exists, and then .gameObject throws
                     // before the null check.
-                    gameObject = GameObject.Find("WinsManager_" + i).gameObject;
-                    if (gameObject)
+                    manager = GameObject.Find("WinsManager_" + i).gameObject;
+                    if (manager)
                     {
-                        gameObject.GetComponent<WinManager>().ReSelect();
+                        manager.GetComponent<WinManager>().ReSelect();
                     }
                     break; // important for only 1 after press
                 }
             }
         }
         //CLOSE and OPEN
-        if (Input.GetButtonDown("Cancel") && this.akeokno != 25 && flag)
+        if (Input.GetButtonDown("Cancel") && this.akeokno != 25 && anyOpen)
         {
             // If the panel is marked open but not present, Find returns null and this throws.
             GameObject.Find("WinsManager_" + this.akeokno).GetComponent<WinManager>().CloseWin();
