@@ -79,14 +79,14 @@ public class Anim3 : MonoBehaviour
 
             float scaleX = 1.0f / colCount;
             float scaleY = 1.0f / rowCount;
-            Vector2 offset = new Vector2(scaleX, scaleY);
+            Vector2 cellSize = new Vector2(scaleX, scaleY);
 
             int uIndex = index % colCount;
             int vIndex = index / colCount;
 
-            float offsetX = (uIndex + colNumber) * offset.x;
-            float offsetY = 1.0f - offset.y - (vIndex + rowNumber) * offset.y;
-            raw.uvRect = new Rect(offsetX, offsetY, offset.x, offset.y);
+            float offsetX = (uIndex + colNumber) * cellSize.x;
+            float offsetY = 1.0f - cellSize.y - (vIndex + rowNumber) * cellSize.y;
+            raw.uvRect = new Rect(offsetX, offsetY, cellSize.x, cellSize.y);
         }
     }
 }

@@ -54,7 +54,7 @@ public class AnimBoom : MonoBehaviour
         {
             firstrun = false;
             ren = GetComponent<Renderer>();
-            tra = ((GameObject)transform.Find("Zablesk").gameObject).GetComponent<Renderer>().transform;
+            tra = transform.Find("Zablesk").gameObject.GetComponent<Renderer>().transform;
             Vector3 scale = transform.localScale;
             scale.x = UnityEngine.Random.Range(size.x, size.y);
             scale.y = scale.x;
@@ -142,18 +142,18 @@ public class AnimBoom : MonoBehaviour
             //zistíme veľkosť
             float scaleX = 1.0f / colCount;
             float scaleY = 1.0f / rowCount;
-            Vector2 offset = new Vector2(scaleX, scaleY);
+            Vector2 cellSize = new Vector2(scaleX, scaleY);
 
             int uIndex = index % colCount;
             int vIndex = index / colCount;
 
             //hľadáme správnu pozíciu
-            float offsetX = (uIndex + colNumber) * offset.x;
-            float offsetY = 1.0f - offset.y - (vIndex + rowNumber) * offset.y;
-            Vector2 offset2 = new Vector2(offsetX, offsetY);
+            float offsetX = (uIndex + colNumber) * cellSize.x;
+            float offsetY = 1.0f - cellSize.y - (vIndex + rowNumber) * cellSize.y;
+            Vector2 offset = new Vector2(offsetX, offsetY);
 
-            ren.material.SetTextureOffset("_MainTex", offset2);
-            ren.material.SetTextureScale("_MainTex", offset);
+            ren.material.SetTextureOffset("_MainTex", offset);
+            ren.material.SetTextureScale("_MainTex", cellSize);
 
         }
 
