@@ -53,7 +53,7 @@ public class FadeScript : MonoBehaviour
         {
             // Only the end-game overlay needs the sound, so other modes may omit an AudioSource;
             // this one must have at least one or indexing [0] throws.
-            fwx = (AudioSource)(GetComponents<AudioSource>())[0];
+            fwx = GetComponents<AudioSource>()[0];
         }
         col = GetComponent<Image>().color;
         // Original colour kept so states 3 and 4 can restore it after state 6 has painted the

@@ -96,8 +96,8 @@ public class GUI_ShipNames : MonoBehaviour {
 
 		// Types 3 to 19 get a label half the normal size.
 		if(shiptype>2&&shiptype<20){
-			Vector2 rr2=GetComponent<RectTransform>().sizeDelta;
-			GetComponent<RectTransform>().sizeDelta=rr2/2f;
+			Vector2 size=GetComponent<RectTransform>().sizeDelta;
+			GetComponent<RectTransform>().sizeDelta=size/2f;
 		}
 		rcPodklad=transform.Find("Podklad").GetComponent<RectTransform>();
 		imPodklad=transform.Find("Podklad").GetComponent<Image>();
@@ -122,9 +122,9 @@ public class GUI_ShipNames : MonoBehaviour {
 			imPodklad.color=im0.color;
 		}
 		te.text=namex;
-		Vector2 rr=rcPodklad.sizeDelta;
-		rr.x=te.preferredWidth+5f;
-		rcPodklad.sizeDelta=rr;
+		Vector2 podkladSize=rcPodklad.sizeDelta;
+		podkladSize.x=te.preferredWidth+5f;
+		rcPodklad.sizeDelta=podkladSize;
 
 		if(!name_view){
 			imPodklad.enabled=false;
@@ -207,7 +207,7 @@ public class GUI_ShipNames : MonoBehaviour {
 					}
 
 					hittimer+=Time.deltaTime*2f;
-					bool r = Main_menu.TargetBorder.Contains(pos);
+					bool inBorder = Main_menu.TargetBorder.Contains(pos);
 					// With deltaTime doubled, the raycast runs about twice a second, not every
 					// frame; isvisible keeps its last value in between.
 					if(hittimer>1){
@@ -235,11 +235,11 @@ public class GUI_ShipNames : MonoBehaviour {
 						}
 					}
 
-					if(r&&(shiptype==7||shiptype==2||shiptype==20||shiptype==1)&&isvisible!=0){
+					if(inBorder&&(shiptype==7||shiptype==2||shiptype==20||shiptype==1)&&isvisible!=0){
 						// Only one label may own the shared target at a time: take it when no
 						// label owns it (isTarget is not 1) or when this label already owns it.
 						if((Main.isTarget==1&&localTarget)||Main.isTarget!=1){
-							Main.PosTarget=(Vector3)new Vector2(pos.x,pos.y);
+							Main.PosTarget=new Vector2(pos.x,pos.y);
 							Main.TargetDistance=hittarget;
 							Main.isTarget=1;
 							localTarget=true;
@@ -274,12 +274,12 @@ public class GUI_ShipNames : MonoBehaviour {
 							}
 						}
 					}
-					Vector2 zz=new Vector2(pos.x,pos.y);
+					Vector2 screenPos=new Vector2(pos.x,pos.y);
 					// Position, colours, text and fill are written only when they change, to avoid
 					// rebuilding the UI every frame.
-					if(zz!=zalpos){
-						zalpos=zz;
-						rc.position=zz;
+					if(screenPos!=zalpos){
+						zalpos=screenPos;
+						rc.position=screenPos;
 					}
 
 					if(zalshiptype!=shiptype){
@@ -294,9 +294,9 @@ public class GUI_ShipNames : MonoBehaviour {
 
 					if(te.text!=namex){
 						te.text=namex;
-						Vector2 r2=rcPodklad.sizeDelta;
-						r2.x=te.preferredWidth+5f;
-						rcPodklad.sizeDelta=r2;
+						Vector2 podkladSize=rcPodklad.sizeDelta;
+						podkladSize.x=te.preferredWidth+5f;
+						rcPodklad.sizeDelta=podkladSize;
 					}
 					if(te1.text!=desc1){
 						te1.enabled=true;
@@ -428,9 +428,9 @@ public class GUI_ShipNames : MonoBehaviour {
 					// Behind the camera the projected point is mirrored, so the arrow points the
 					// right way instead of the opposite way.
 					if(pos.z<0)pos*=-1;
-					Vector2 zz=new Vector2(pos.x,pos.y);
-					if(zz!=zalpos){
-						zalpos=zz;
+					Vector2 screenPos=new Vector2(pos.x,pos.y);
+					if(screenPos!=zalpos){
+						zalpos=screenPos;
 
 						Vector3 screenCenter=(new Vector3(Screen.width,Screen.height,0))/2;
 						pos-=screenCenter;
@@ -470,8 +470,7 @@ public class GUI_ShipNames : MonoBehaviour {
 
 				// A dead ship's label is moved far off the canvas instead of being disabled, so
 				// OnDisable does not run.
-				Vector3 zz=new Vector3(10000,10000,0);
-				rc.anchoredPosition=zz;
+				rc.anchoredPosition=new Vector3(10000,10000,0);
 			}
 		}
 	}

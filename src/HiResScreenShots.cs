@@ -46,7 +46,7 @@ public class HiResScreenShots : MonoBehaviour {
 
 	    // set the aspect ratio to the target size
 	    float oldAspect = Mcamera.aspect;
-	    Mcamera.aspect = (float)rw / (float)rh;
+	    Mcamera.aspect = (float)rw / rh;
             Mcamera.Render();
 	    RenderTexture.active = rt;
             ss.ReadPixels(new Rect(0, 0, rw, rh), 0, 0);

@@ -22,8 +22,7 @@ public class HornaLista : MonoBehaviour , IPointerClickHandler, IPointerEnterHan
 		// The resting y position, used as the target for sliding back up.
 		zaly = rec.anchoredPosition.y;
 
-		RectTransform x = transform.Find("Image").GetComponent<RectTransform>();
-		he = x.sizeDelta.y;
+		he = transform.Find("Image").GetComponent<RectTransform>().sizeDelta.y;
 	}
 	
 	IEnumerator vysun(){

@@ -46,11 +46,11 @@ public class SuccesScript2 : MonoBehaviour
 		if(strelec == 1 || strelec==3)
 		{
 		 // A critical doubles the base font size (sizefont); a normal hit shows it as it is.
-		 if(critical){t.fontSize = (int)(sizefont*2);t.color = Color.yellow;} else {t.fontSize = sizefont;t.color = col;}
+		 if(critical){t.fontSize = sizefont*2;t.color = Color.yellow;} else {t.fontSize = sizefont;t.color = col;}
 		}
 		if(strelec == 2)
 		{
-		 if(critical){t.fontSize = (int)(sizefont*2);t.color = Color.red;} else {t.fontSize = sizefont;t.color = Color.red;}
+		 if(critical){t.fontSize = sizefont*2;t.color = Color.red;} else {t.fontSize = sizefont;t.color = Color.red;}
 		}
 		
 		if(miss){t.color = Color.white;}

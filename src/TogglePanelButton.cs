@@ -23,9 +23,9 @@ public class TogglePanelButton : MonoBehaviour
 		 
 		 zalcount = cnt;
 		 
-		 Component[] recs = GetComponents<AudioSource>();
+		 Component[] audioSources = GetComponents<AudioSource>();
 		// Expects at least four AudioSources on this object; indices 1 and 3 are used.
-		audioDropfork = recs[1] as AudioSource; audioDrop = recs[3] as AudioSource;
+		audioDropfork = audioSources[1] as AudioSource; audioDrop = audioSources[3] as AudioSource;
 		
 		 fade.SetActive(true);
 		 fade.transform.SetAsLastSibling();
@@ -78,8 +78,7 @@ public class TogglePanelButton : MonoBehaviour
 		 // Removes the previous reward icon before adding the new one.
 		 for(int k= imgslot.transform.childCount -1; k>=0;k--)
 		 {
-		 GameObject objectA = imgslot.transform.GetChild(k).gameObject;
-		  DestroyObject(objectA);
+		  DestroyObject(imgslot.transform.GetChild(k).gameObject);
 		 }
 		 
 		 if(typ == 1)
