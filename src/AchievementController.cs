@@ -20,10 +20,10 @@ public class AchievementController : MonoBehaviour
     {
         // Needs at least two AudioSources, or three when daily is set. Index 1 is the achievement
         // sound and index 2 the fireworks.
-        AudioSource[] aux = GetComponents<AudioSource>();
-        audioAch = aux[1];
+        AudioSource[] audios = GetComponents<AudioSource>();
+        audioAch = audios[1];
         if (daily)
-            fwx = aux[2];
+            fwx = audios[2];
         StartCoroutine(AchievControlAtStart());
     }
 
@@ -58,7 +58,7 @@ public class AchievementController : MonoBehaviour
     IEnumerator AchievBuffer(int num, float pause)
     {
         yield return new WaitForSeconds(pause);
-        Debug.Log("Achiev >" + Main_menu.PD.GetText((int)Main_menu.achievs[num, 0], false));
+        Debug.Log("Achiev >" + Main_menu.PD.GetText(Main_menu.achievs[num, 0], false));
 		
 		// Created at (0,-100,0). SetParent with false keeps that as the local position. As last
 		// sibling it draws over the other children.
@@ -67,8 +67,8 @@ public class AchievementController : MonoBehaviour
 		achivinst.transform.SetAsLastSibling();
 		
 		
-        achivinst.transform.Find("Name").GetComponent<Text>().text = Main_menu.PD.GetText((int)Main_menu.achievs[num, 0], false);
-        achivinst.transform.Find("Description").GetComponent<Text>().text = Main_menu.PD.GetText((int)Main_menu.achievs[num, 1], false);
+        achivinst.transform.Find("Name").GetComponent<Text>().text = Main_menu.PD.GetText(Main_menu.achievs[num, 0], false);
+        achivinst.transform.Find("Description").GetComponent<Text>().text = Main_menu.PD.GetText(Main_menu.achievs[num, 1], false);
         achivinst.transform.Find("Value").GetComponent<Text>().text = "" + Main_menu.achievs[num, 2];
         if (Main_menu.Setting_sounds)
             audioAch.Play();
