@@ -23,14 +23,14 @@ public class Ranks : MonoBehaviour  {
 		if (!rannk_only)
 		{
 			if (Main_menu.p_levelm < 1)
-			((Button)emblems.GetComponent<Button>()).interactable =false;
+			emblems.GetComponent<Button>().interactable =false;
 			else
-			((Button)emblems.GetComponent<Button>()).interactable =true;
+			emblems.GetComponent<Button>().interactable =true;
 
 			if (Main_menu.p_levelm < 6)
-			((Button)loot.GetComponent<Button>()).interactable =false;
+			loot.GetComponent<Button>().interactable =false;
 			else
-			((Button)loot.GetComponent<Button>()).interactable =true;
+			loot.GetComponent<Button>().interactable =true;
 
 
 		AudioSource[] as_array = GetComponents<AudioSource>();
@@ -85,14 +85,14 @@ public class Ranks : MonoBehaviour  {
 		{nexttext = Main_menu.PD.GetText(386)+" " +Main_menu.PD.GetText(191)+"."; }
 
 		if (Main_menu.p_levelm < 1)
-		((Button)emblems.GetComponent<Button>()).interactable =false;
+		emblems.GetComponent<Button>().interactable =false;
 		else
-		((Button)emblems.GetComponent<Button>()).interactable =true;
+		emblems.GetComponent<Button>().interactable =true;
 
 		if (Main_menu.p_levelm < 6)
-		((Button)loot.GetComponent<Button>()).interactable =false;
+		loot.GetComponent<Button>().interactable =false;
 		else
-		((Button)loot.GetComponent<Button>()).interactable =true;
+		loot.GetComponent<Button>().interactable =true;
 
 		rewardwin.transform.Find("Text").GetComponent<Text>().text = startext +nexttext;
 		StartCoroutine(endreward());
