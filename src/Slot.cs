@@ -42,12 +42,12 @@ public class Slot:MonoBehaviour , IDropHandler
 				DragHandler direl = DragHandler.ItemBeginDragged.GetComponent<DragHandler> ();
 				// pokial sloty2 su obsadene, vypni v shipe
 				if (Main_menu.item [direl.itemID].slot1 != 0 && Main_menu.WinOpen [3]) {
-						var aaa = GameObject.Find ("ShipContainer").transform;
-						aaa.Find ("Slot" + Main_menu.item [direl.itemID].slot1).GetComponent<Image> ().color = Color.white;
+						var container = GameObject.Find ("ShipContainer").transform;
+						container.Find ("Slot" + Main_menu.item [direl.itemID].slot1).GetComponent<Image> ().color = Color.white;
 				}
 				if (Main_menu.item [direl.itemID].slot2 != 0 && Main_menu.WinOpen [3]) {
-						var aaa = GameObject.Find ("ShipContainer").transform;
-						aaa.Find ("Slot" + Main_menu.item [direl.itemID].slot2).GetComponent<Image> ().color = Color.white;
+						var container = GameObject.Find ("ShipContainer").transform;
+						container.Find ("Slot" + Main_menu.item [direl.itemID].slot2).GetComponent<Image> ().color = Color.white;
 				}
 				// chceme do prazdneho slota a to nie do 100-neho
 				if (!item) {
@@ -95,8 +95,8 @@ public class Slot:MonoBehaviour , IDropHandler
 
 								// ak sa dal do shieldu, aktivuje sa aj shield objekt
 								if (SlotNum == 109 && Main_menu.mselect != 3) {
-										Ship asd = Main.main_ship.GetComponent<Ship> ();
-										AnimShield sh = asd.ShieldObject.GetComponent<AnimShield> ();
+										Ship ship = Main.main_ship.GetComponent<Ship> ();
+										AnimShield sh = ship.ShieldObject.GetComponent<AnimShield> ();
 										sh.aktivate = 1;
 								}
 						}
@@ -173,8 +173,7 @@ public class Slot:MonoBehaviour , IDropHandler
 				}
 			
 				if (!Main_menu.isJoy) {
-						GameObject g = this.gameObject;
-						EventSystem.current.SetSelectedGameObject (g);
+						EventSystem.current.SetSelectedGameObject (gameObject);
 				}
 	
 				// Every completed drop ends with a local save.
