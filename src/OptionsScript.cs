@@ -99,20 +99,20 @@ public class OptionsScript : MonoBehaviour {
 	/// Unknown Save_name yields false.
 	/// </summary>
 	public bool GetValues(){
-		bool lol= false;
+		bool isOn= false;
 		if(Save_name=="Music"){
-			lol=Main_menu.Setting_music;
+			isOn=Main_menu.Setting_music;
 		}
 		if(Save_name =="Sounds"){
-			lol=Main_menu.Setting_sounds;
+			isOn=Main_menu.Setting_sounds;
 		}
 		if(Save_name =="Voices"){
-			lol=Main_menu.Setting_voices;
+			isOn=Main_menu.Setting_voices;
 		}
 		if(Save_name =="BGUI"){
-			lol=Main_menu.BiggerGUI;
+			isOn=Main_menu.BiggerGUI;
 		}
-		return lol;
+		return isOn;
 	}
 
 
@@ -141,18 +141,18 @@ public class OptionsScript : MonoBehaviour {
 	/// match.
 	/// </summary>
 	public bool GetValuesNum(){
-		bool lol= false;
+		bool isOn= false;
 		if(Save_name=="Language"){
-			lol=Main_menu.Setting_language == val;
+			isOn=Main_menu.Setting_language == val;
 		}
 		if(Save_name =="Quality"){
-			lol=QualitySettings.GetQualityLevel() == val;
+			isOn=QualitySettings.GetQualityLevel() == val;
 		}
 		if(Save_name =="Server"){
-			lol=Main_menu.Setting_server == val;
+			isOn=Main_menu.Setting_server == val;
 		}
 		if(Save_name =="Server"){
-			if(val==1 && lol==true){
+			if(val==1 && isOn==true){
 				if(Main_menu.Setting_email==string.Empty){
 					panel_regbutton.SetActive(true);
 					panel_server.SetActive(false);
@@ -161,11 +161,11 @@ public class OptionsScript : MonoBehaviour {
 					panel_server.SetActive(true);
 				}
 			}
-			if(val==0 && lol==true){
+			if(val==0 && isOn==true){
 				panel_regbutton.SetActive(false);
 				panel_server.SetActive(false);
 			}
 		}
-		return lol;
+		return isOn;
 	}
 }	

@@ -81,11 +81,11 @@ public class RegToServer : MonoBehaviour
 		// Every field runs this Update, so only the focused field acts on Tab, Down or Up.
 		if (Input.GetKeyDown(KeyCode.Tab) || Input.GetKeyDown(KeyCode.DownArrow))
 		{
-			bool derp = false;
+			bool focused = false;
 			var inputfield = GetComponent<InputField>();
 			if(inputfield != null)
-	        derp = inputfield.isFocused;
-			if(derp)
+	        focused = inputfield.isFocused;
+			if(focused)
 			{
 			Selectable next = system.currentSelectedGameObject.GetComponent<Selectable>().FindSelectableOnDown();
 
