@@ -42,9 +42,7 @@ public void OnSelect(BaseEventData eventData)
     Main_menu.set_itemidinv=0;//musí se vždy nulovat
         if (aicka) //ai list, first hangar
         {
-            GameObject go = GameObject.Find("GameController");
-            AddAIInv mala = go.GetComponent<AddAIInv>();
-            mala.SetTooltip(ainum);
+            GameObject.Find("GameController").GetComponent<AddAIInv>().SetTooltip(ainum);
         }
         if (shipinv)
         {
@@ -71,16 +69,12 @@ public void OnSelect(BaseEventData eventData)
                 Main_menu.set_shoptype3 = Main_menu.item[drh.itemID].shop_type;
                 Main_menu.set_shoptype2 = 0;
                 Main_menu.set_shoptype = 0;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.SetTooltip(3, drh.itemID, drh.durab, drh.pocet, drh.lvl);
+                GameObject.Find("GameController").GetComponent<AddContent>().SetTooltip(3, drh.itemID, drh.durab, drh.pocet, drh.lvl);
             }
             else
             {
                 Main_menu.set_shoptype3 = 0;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.ClearTooltip(3);
+                GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(3);
             }
         }
 
@@ -108,17 +102,13 @@ public void OnSelect(BaseEventData eventData)
                 Main_menu.set_shoptype = Main_menu.item[drh.itemID].shop_type;
                 // Single-click handling reads this ID later, so it must be set here on select.
                 Main_menu.set_itemidinv = drh.itemID;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.SetTooltip(1, drh.itemID, drh.durab, drh.pocet, drh.lvl);
+                GameObject.Find("GameController").GetComponent<AddContent>().SetTooltip(1, drh.itemID, drh.durab, drh.pocet, drh.lvl);
             }
             else
             {
                 Main_menu.set_shoptype = 0;
                 Main_menu.set_itemidinv = 0;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.ClearTooltip(1);
+                GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(1);
             }
         }
         if (shop)
@@ -128,13 +118,13 @@ public void OnSelect(BaseEventData eventData)
             Main_menu.shop_go = null; 
             // Shop items sit under a child named "Slot", not directly under the button. Without
             // that child, .gameObject throws.
-            GameObject f = gameObject.transform.Find("Slot").gameObject;
-            for (int x = 0; x < f.transform.childCount; x++)
+            GameObject slot = gameObject.transform.Find("Slot").gameObject;
+            for (int x = 0; x < slot.transform.childCount; x++)
              {
                 
-                if (f.transform.GetChild(x).GetComponent<DragHandler>())
+                if (slot.transform.GetChild(x).GetComponent<DragHandler>())
                 {
-                    Main_menu.shop_go = f.transform.GetChild(x).gameObject;
+                    Main_menu.shop_go = slot.transform.GetChild(x).gameObject;
                 }
              }
             if (Main_menu.shop_go)
@@ -143,16 +133,12 @@ public void OnSelect(BaseEventData eventData)
                 Main_menu.set_shoptype = 0;//musí se vždy nulovat
                 Main_menu.set_shoptype3 = 0;//musí se vždy nulovat
                 Main_menu.set_shoptype2 = Main_menu.item[drh.itemID].shop_type;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.SetTooltip(2, drh.itemID, drh.durab, drh.pocet, drh.lvl);
+                GameObject.Find("GameController").GetComponent<AddContent>().SetTooltip(2, drh.itemID, drh.durab, drh.pocet, drh.lvl);
             }
             else
             {
                 Main_menu.set_shoptype2 = 0;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.ClearTooltip(2);
+                GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(2);
             }
         }
         if (upgr) //pokud jsem v listu vylepšení v first hangar
@@ -218,9 +204,7 @@ public void SpracujClick(int typ)
                     if (Main_menu.shop_cena <=Main_menu.moneym)
                         {
                            
-                            GameObject z = GameObject.Find("GameController");
-                            AddContent Couv = z.GetComponent<AddContent>();
-                            Couv.BuyItemSelected();
+                            GameObject.Find("GameController").GetComponent<AddContent>().BuyItemSelected();
                         }
                 }
                 if (inventory && Main_menu.inventory_go)
@@ -236,9 +220,9 @@ public void SpracujClick(int typ)
                         if (Main_menu.set_shoptype == 1)// zbrane
                         {
 
-                            GameObject X1 = GameObject.Find("MultakShipContainer").transform.Find("Slot102").gameObject;
+                            GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot102").gameObject;
 
-                            if (Main_menu.PD.Inventory[0, 102] == 0 && X1.transform.childCount == 0)
+                            if (Main_menu.PD.Inventory[0, 102] == 0 && shipSlot.transform.childCount == 0)
                                 {
                                     najdene = 102;
                                 }
@@ -252,14 +236,14 @@ public void SpracujClick(int typ)
                         if (Main_menu.set_shoptype == 2)// generator štíty
                         {
 
-                        GameObject X1 = GameObject.Find("MultakShipContainer").transform.Find("Slot104").gameObject;
+                        GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot104").gameObject;
 
-                        if (Main_menu.PD.Inventory[0, 104] == 0 && X1.transform.childCount == 0)
+                        if (Main_menu.PD.Inventory[0, 104] == 0 && shipSlot.transform.childCount == 0)
                             {
                                 najdene = 104;
                             }
-                        GameObject X2 = GameObject.Find("MultakShipContainer").transform.Find("Slot103").gameObject;
-                        if (Main_menu.PD.Inventory[0, 103] == 0 && X2.transform.childCount == 0)
+                        GameObject shipSlot2 = GameObject.Find("MultakShipContainer").transform.Find("Slot103").gameObject;
+                        if (Main_menu.PD.Inventory[0, 103] == 0 && shipSlot2.transform.childCount == 0)
                             {
                                 najdene = 103;
                             }
@@ -267,8 +251,8 @@ public void SpracujClick(int typ)
                         }
                         if (Main_menu.set_shoptype == 3)// drón
                         {
-                        GameObject X1 = GameObject.Find("MultakShipContainer").transform.Find("Slot109").gameObject;
-                        if (Main_menu.PD.Inventory[0, 109] == 0 && X1.transform.childCount == 0)
+                        GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot109").gameObject;
+                        if (Main_menu.PD.Inventory[0, 109] == 0 && shipSlot.transform.childCount == 0)
                             {
                                 najdene = 109;
                             }
@@ -285,8 +269,8 @@ public void SpracujClick(int typ)
                         if (Main_menu.set_shoptype == 7)// antivirus
                         {
 
-                        GameObject X1 = GameObject.Find("MultakShipContainer").transform.Find("Slot105").gameObject;
-                        if (Main_menu.PD.Inventory[0, 105] == 0 && X1.transform.childCount == 0)
+                        GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot105").gameObject;
+                        if (Main_menu.PD.Inventory[0, 105] == 0 && shipSlot.transform.childCount == 0)
                             {
                                 najdene = 105;
                             }
@@ -326,9 +310,7 @@ public void SpracujClick(int typ)
                         Main_menu.PD.SetInventory(3,slotnum, 0);
 
                         DestroyObject(Main_menu.inventory_go);
-                        GameObject z = GameObject.Find("GameController");
-                        AddContent Couv = z.GetComponent<AddContent>();
-                        Couv.ClearTooltip(1);
+                        GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(1);
                         // Reset so a later click does not reuse the moved item's type, then saved
                         // at once.
                         Main_menu.set_shoptype = 0;
@@ -403,9 +385,7 @@ public void SpracujClick(int typ)
                 }
 
                 DestroyObject(Main_menu.sinventory_go);
-                        GameObject z = GameObject.Find("GameController");
-                        AddContent Couv = z.GetComponent<AddContent>();
-                        Couv.ClearTooltip(3);
+                        GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(3);
                         Main_menu.set_shoptype3 = 0;
                         Main_menu.SaveAllLocall();
             }
@@ -435,9 +415,7 @@ public void SpracujClick(int typ)
                 GameObject.Find("WinsManager_6").GetComponent<WinManager>().select_after_close = EventSystem.current.currentSelectedGameObject;
                 GameObject.Find("WinsManager_6").GetComponent<WinManager>().OpenWin();
                 Main_menu.upgradebutton = 0;
-                GameObject z = GameObject.Find("GameController");
-                AddContent Couv = z.GetComponent<AddContent>();
-                Couv.ReadUpgradeMultak();
+                GameObject.Find("GameController").GetComponent<AddContent>().ReadUpgradeMultak();
             }
     }
 
