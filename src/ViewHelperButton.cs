@@ -34,10 +34,10 @@ public class ViewHelperButton : MonoBehaviour, IPointerClickHandler {
 
 
                 if (GameObject.Find("MultakShipContainer")) {
-                    GameObject obj1 = GameObject.Find("MultakShipContainer").transform.Find("Slot" + Main_menu.sinventory_slotnum).gameObject;
+                    GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot" + Main_menu.sinventory_slotnum).gameObject;
 
-                    for (int i = 0; i < obj1.transform.childCount; i++) {
-                        Object.DestroyObject(obj1.transform.GetChild(i).gameObject);
+                    for (int i = 0; i < shipSlot.transform.childCount; i++) {
+                        Object.DestroyObject(shipSlot.transform.GetChild(i).gameObject);
                     }
                 }
 
@@ -49,20 +49,20 @@ public class ViewHelperButton : MonoBehaviour, IPointerClickHandler {
                 Main_menu.PD.SetInventory(3, Main_menu.sinventory_slotnum, 0);
 
                 if (GameObject.Find("MultakInventoryContainer")) {
-                    GameObject obj2 = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + renewslot).gameObject;
+                    GameObject invSlot = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + renewslot).gameObject;
 
                     CreateItem cr = GameObject.Find("GameController").GetComponent<CreateItem>();
-                    cr.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0, renewslot]].item_type, Main_menu.PD.Inventory[0, renewslot], false, obj2.transform, renewslot, false, false);
+                    cr.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0, renewslot]].item_type, Main_menu.PD.Inventory[0, renewslot], false, invSlot.transform, renewslot, false, false);
 
 
-                    if (!Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(obj2);
+                    if (!Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(invSlot);
                 }
 
 
 
                 if (GameObject.Find("MultakShipContainer")) {
-                    GameObject obj1 = GameObject.Find("MultakShipContainer").transform.Find("Slot" + Main_menu.sinventory_slotnum).gameObject;
-                    if (Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(obj1);
+                    GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot" + Main_menu.sinventory_slotnum).gameObject;
+                    if (Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(shipSlot);
                 }
 
 
@@ -93,8 +93,8 @@ public class ViewHelperButton : MonoBehaviour, IPointerClickHandler {
             Object.DestroyObject(Main_menu.inventory_go);
 
             if (GameObject.Find("MultakInventoryContainer")) {
-                GameObject obj2 = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + Main_menu.inventory_slotnum).gameObject;
-                UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(obj2);
+                GameObject invSlot = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + Main_menu.inventory_slotnum).gameObject;
+                UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(invSlot);
             }
 
             GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(1);
@@ -121,9 +121,9 @@ public class ViewHelperButton : MonoBehaviour, IPointerClickHandler {
             Main_menu.PD.SetInventory(2, tmpslot, 0);
             Main_menu.PD.SetInventory(3, tmpslot, 0);
 
-            bool itmpslot = true;
+            bool toSlotEmpty = true;
             if (Main_menu.PD.Inventory[0, ToSlot] != 0) {
-                itmpslot = false;
+                toSlotEmpty = false;
 
                 Main_menu.PD.SetInventory(0, Main_menu.inventory_slotnum, Main_menu.PD.Inventory[0, ToSlot]);
                 Main_menu.PD.SetInventory(1, Main_menu.inventory_slotnum, Main_menu.PD.Inventory[1, ToSlot]);
@@ -131,19 +131,19 @@ public class ViewHelperButton : MonoBehaviour, IPointerClickHandler {
                 Main_menu.PD.SetInventory(3, Main_menu.inventory_slotnum, Main_menu.PD.Inventory[3, ToSlot]);
 
                 if (GameObject.Find("MultakShipContainer")) {
-                    GameObject obj1 = GameObject.Find("MultakShipContainer").transform.Find("Slot" + ToSlot).gameObject;
+                    GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot" + ToSlot).gameObject;
 
-                    for (int i = 0; i < obj1.transform.childCount; i++) {
-                        Object.DestroyObject(obj1.transform.GetChild(i).gameObject);
+                    for (int i = 0; i < shipSlot.transform.childCount; i++) {
+                        Object.DestroyObject(shipSlot.transform.GetChild(i).gameObject);
                     }
                 }
 
 
                 if (GameObject.Find("MultakInventoryContainer")) {
-                    GameObject obj2 = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + Main_menu.inventory_slotnum).gameObject;
+                    GameObject invSlot = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + Main_menu.inventory_slotnum).gameObject;
 
                     CreateItem cr = GameObject.Find("GameController").GetComponent<CreateItem>();
-                    cr.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0, Main_menu.inventory_slotnum]].item_type, Main_menu.PD.Inventory[0, Main_menu.inventory_slotnum], false, obj2.transform, Main_menu.inventory_slotnum, false, false);
+                    cr.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0, Main_menu.inventory_slotnum]].item_type, Main_menu.PD.Inventory[0, Main_menu.inventory_slotnum], false, invSlot.transform, Main_menu.inventory_slotnum, false, false);
                 }
             }
 
@@ -154,20 +154,20 @@ public class ViewHelperButton : MonoBehaviour, IPointerClickHandler {
 
 
             if (GameObject.Find("MultakShipContainer")) {
-                GameObject obj1 = GameObject.Find("MultakShipContainer").transform.Find("Slot" + ToSlot).gameObject;
+                GameObject shipSlot = GameObject.Find("MultakShipContainer").transform.Find("Slot" + ToSlot).gameObject;
 
                 CreateItem cr = GameObject.Find("GameController").GetComponent<CreateItem>();
-                cr.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0, ToSlot]].item_type, Main_menu.PD.Inventory[0, ToSlot], false, obj1.transform, ToSlot, false, false);
+                cr.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0, ToSlot]].item_type, Main_menu.PD.Inventory[0, ToSlot], false, shipSlot.transform, ToSlot, false, false);
 
-                if (!Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(obj1);
+                if (!Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(shipSlot);
             }
 
             if (GameObject.Find("MultakInventoryContainer")) {
-                GameObject obj2 = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + Main_menu.inventory_slotnum).gameObject;
-                if (Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(obj2);
+                GameObject invSlot = GameObject.Find("MultakInventoryContainer").transform.Find("Slot" + Main_menu.inventory_slotnum).gameObject;
+                if (Main_menu.isJoy) UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(invSlot);
             }
 
-            if (itmpslot) {
+            if (toSlotEmpty) {
                 GameObject.Find("GameController").GetComponent<AddContent>().ClearTooltip(1);
                 Main_menu.set_shoptype = 0;
             }
