@@ -34,11 +34,11 @@ public class AddContent : MonoBehaviour {
 		int lvl = Main_menu.PD.Inventory[3,Main_menu.upgrade_go];
 		lvl++;
 		Main_menu.PD.SetInventory(3,Main_menu.upgrade_go,lvl);
-		GameObject toplnysrc = GameObject.Find("Slot" + Main_menu.upgrade_go).gameObject;
+		GameObject slot = GameObject.Find("Slot" + Main_menu.upgrade_go).gameObject;
 		// Copies the new level onto the drag object so the visible item matches the saved data.
-		for (int i = 0; i < toplnysrc.transform.childCount; i++) {
-			if (toplnysrc.transform.GetChild(i).GetComponent<DragHandler>()) {
-				toplnysrc.transform.GetChild(i).GetComponent<DragHandler>().lvl = lvl;
+		for (int i = 0; i < slot.transform.childCount; i++) {
+			if (slot.transform.GetChild(i).GetComponent<DragHandler>()) {
+				slot.transform.GetChild(i).GetComponent<DragHandler>().lvl = lvl;
 			}
 		}
 		// Clears all four rows (id, durability, count, level) of the consumed slot before its
@@ -193,7 +193,7 @@ public class AddContent : MonoBehaviour {
 			// Price rule shared with the shop lists: avg_price adjusted by this shop's percentage
 			// in item_avrg, then rounded. Example: avg_price 200 and item_avrg 10 give 200 + 2 *
 			// 10 = 220.
-			cena = (int)Mathf.Round(Main_menu.item[itemID].avg_price+((Main_menu.item[itemID].avg_price/100f)*Main_menu.item_avrg[(int)Main_menu.cisloshopu,itemID]));
+			cena = (int)Mathf.Round(Main_menu.item[itemID].avg_price+((Main_menu.item[itemID].avg_price/100f)*Main_menu.item_avrg[Main_menu.cisloshopu,itemID]));
 			// Stackable items are priced per unit, so a stack of 5 at 220 shows 1100 before the
 			// level factor.
 			if (Main_menu.item[itemID].stockable) {
@@ -434,19 +434,19 @@ public class AddContent : MonoBehaviour {
 	}
 
 	public void ZapisContent() {
-		int qc = 0;
+		int activequests = 0;
 		for (int i = 1; i <= 899; i++) {
 			if (Main_menu.PD.Quest(i) == 1) {
-				qc++;
+				activequests++;
 			}
 		}
-		Debug.Log(qc);
-		int tmpi = 0;
-		int tmpi2 = 0;
-		int ii = Main_menu.QuestRequirement(800,out tmpi, out tmpi2);
-		Debug.Log(tmpi+"/"+tmpi2+" >"+ii);
-		int ii2 = Main_menu.item[Main_menu.PD.Inventory[0,105]].get_quest_item;
-		Debug.Log(Main_menu.QuestFromItem(ii2));
+		Debug.Log(activequests);
+		int itemcur = 0;
+		int itemmax = 0;
+		int itemnum = Main_menu.QuestRequirement(800,out itemcur, out itemmax);
+		Debug.Log(itemcur+"/"+itemmax+" >"+itemnum);
+		int questitem = Main_menu.item[Main_menu.PD.Inventory[0,105]].get_quest_item;
+		Debug.Log(Main_menu.QuestFromItem(questitem));
 	}
 
 	public void ReadContentSign() {
@@ -530,7 +530,7 @@ public class AddContent : MonoBehaviour {
 			int prio = 0;
 			// Shop entries run from 1 to item_size inclusive. An id of 0 is an empty entry.
 			for (int i=1;i<Main_menu.item_size[cisloshopu]+1;i++) {
-				if ((Main_menu.items[cisloshopu,i] != 0) && (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == Main_menu.shopbutton)) {
+				if ((Main_menu.items[cisloshopu,i] != 0) && (Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == Main_menu.shopbutton)) {
 					atacheditem = null;
 					atacheditem = (GameObject)Instantiate (shoppanelPrefab, new Vector3(0,0,0), Quaternion.identity);
 					if (atacheditem) {
@@ -538,46 +538,46 @@ public class AddContent : MonoBehaviour {
 						if(prio == 1) {
 							priotyp = atacheditem;
 						}
-						atacheditem.transform.Find("Name").GetComponent<Text>().text = Main_menu.DSC.GetTextName(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].name);
-						cena = (int)Mathf.Round(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].avg_price+((Main_menu.item[(int)Main_menu.items[cisloshopu,i]].avg_price/100f)*Main_menu.item_avrg[cisloshopu,(int)Main_menu.items[cisloshopu,i]]));
-						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].stockable) {
-							cena*=Main_menu.item[(int)Main_menu.items[cisloshopu,i]].cur_stock;
+						atacheditem.transform.Find("Name").GetComponent<Text>().text = Main_menu.DSC.GetTextName(Main_menu.item[Main_menu.items[cisloshopu,i]].name);
+						cena = (int)Mathf.Round(Main_menu.item[Main_menu.items[cisloshopu,i]].avg_price+((Main_menu.item[Main_menu.items[cisloshopu,i]].avg_price/100f)*Main_menu.item_avrg[cisloshopu,Main_menu.items[cisloshopu,i]]));
+						if (Main_menu.item[Main_menu.items[cisloshopu,i]].stockable) {
+							cena*=Main_menu.item[Main_menu.items[cisloshopu,i]].cur_stock;
 						}
 						// Listing prices use the item's rank as the level, where the tooltip uses
 						// the owned level.
-						cena *= Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank;
-						if ((Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 1)||(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 2)) {
+						cena *= Main_menu.item[Main_menu.items[cisloshopu,i]].rank;
+						if ((Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == 1)||(Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == 2)) {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(299)+":";
-							int damP = (int)(((Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min + Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_max)/2)*Main_menu.item[(int)Main_menu.items[cisloshopu,i]].speed);
-							damP *= Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank;
+							int damP = (int)(((Main_menu.item[Main_menu.items[cisloshopu,i]].damage_min + Main_menu.item[Main_menu.items[cisloshopu,i]].damage_max)/2)*Main_menu.item[Main_menu.items[cisloshopu,i]].speed);
+							damP *= Main_menu.item[Main_menu.items[cisloshopu,i]].rank;
 							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = damP + " " + Main_menu.PD.GetText(300);
 						}
-						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 3) {
+						if (Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == 3) {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(301)+":";
-							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min+Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank+"%";
+							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = Main_menu.item[Main_menu.items[cisloshopu,i]].damage_min+Main_menu.item[Main_menu.items[cisloshopu,i]].rank+"%";
 						}
-						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 4) {
+						if (Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == 4) {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(302)+":";
-							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "+"+(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min * Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank) + " " + Main_menu.PD.GetText(307);
+							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "+"+(Main_menu.item[Main_menu.items[cisloshopu,i]].damage_min * Main_menu.item[Main_menu.items[cisloshopu,i]].rank) + " " + Main_menu.PD.GetText(307);
 						}
-						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 5) {
+						if (Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == 5) {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(304)+":";
-							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "" + (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min * Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank) + " KWh";
+							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "" + (Main_menu.item[Main_menu.items[cisloshopu,i]].damage_min * Main_menu.item[Main_menu.items[cisloshopu,i]].rank) + " KWh";
 						}
-						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type == 6) {
+						if (Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type == 6) {
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(305)+":";
-							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = (((Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_min + Main_menu.item[(int)Main_menu.items[cisloshopu,i]].damage_max)/2)) + " Km/h";
+							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = (((Main_menu.item[Main_menu.items[cisloshopu,i]].damage_min + Main_menu.item[Main_menu.items[cisloshopu,i]].damage_max)/2)) + " Km/h";
 						}
-						if (Main_menu.item[(int)Main_menu.items[cisloshopu,i]].shop_type != 7) {
+						if (Main_menu.item[Main_menu.items[cisloshopu,i]].shop_type != 7) {
 							atacheditem.transform.Find("Basic2").GetComponent<Text>().text = Main_menu.PD.GetText(394)+":";
-							atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = ""+Main_menu.item[(int)Main_menu.items[cisloshopu,i]].rank;
+							atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = ""+Main_menu.item[Main_menu.items[cisloshopu,i]].rank;
 						}
 						else {
 							atacheditem.transform.Find("Basic2").GetComponent<Text>().text = "";
 							atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = "";
 							atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "";
 							atacheditem.transform.Find("Basic1").GetComponent<Text>().text = "";
-							string itmtxtdesc = Main_menu.DSC.GetTextDesc(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].name);
+							string itmtxtdesc = Main_menu.DSC.GetTextDesc(Main_menu.item[Main_menu.items[cisloshopu,i]].name);
 							if (itmtxtdesc != "") {
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = "" + itmtxtdesc;
 								// A smaller font leaves room for the longer description text.
@@ -589,7 +589,7 @@ public class AddContent : MonoBehaviour {
 						// The numeric price is kept next to the formatted text for later use.
 						atacheditem.transform.Find("Kbasic3").GetComponent<CenaScript>().cena = cena;
 						CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-						objdrag.CreateObject(Main_menu.item[(int)Main_menu.items[cisloshopu,i]].item_type,Main_menu.items[cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
+						objdrag.CreateObject(Main_menu.item[Main_menu.items[cisloshopu,i]].item_type,Main_menu.items[cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
 					}
 				}
 			}
@@ -611,49 +611,49 @@ public class AddContent : MonoBehaviour {
 					GameObject child = go.transform.GetChild(i).gameObject;
 					DestroyObject(child);
 				}
-				for (int i=1;i<Main_menu.item_size[(int)Main_menu.cisloshopu]+1;i++) {
-					if ((Main_menu.items[cisloshopu,i] != 0) && (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == Main_menu.shopbutton)) {
+				for (int i=1;i<Main_menu.item_size[Main_menu.cisloshopu]+1;i++) {
+					if ((Main_menu.items[cisloshopu,i] != 0) && (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == Main_menu.shopbutton)) {
 						atacheditem = null;
 						atacheditem = (GameObject)Instantiate (PanelPrefab, new Vector3(0,0,0), Quaternion.identity);
 						if (atacheditem) {
-							atacheditem.transform.Find("Name").GetComponent<Text>().text = Main_menu.DSC.GetTextName(Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].name);
-							cena = (int)Mathf.Round(Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].avg_price+((Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].avg_price/100f)*Main_menu.item_avrg[(int)Main_menu.cisloshopu,(int)Main_menu.items[(int)Main_menu.cisloshopu,i]]));
-							if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].stockable) {
-								cena*=Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].cur_stock;
+							atacheditem.transform.Find("Name").GetComponent<Text>().text = Main_menu.DSC.GetTextName(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].name);
+							cena = (int)Mathf.Round(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].avg_price+((Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].avg_price/100f)*Main_menu.item_avrg[Main_menu.cisloshopu,Main_menu.items[Main_menu.cisloshopu,i]]));
+							if (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].stockable) {
+								cena*=Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].cur_stock;
 							}
-							cena *= Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].rank;
-							if ((Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 1)||(Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 2)) {
+							cena *= Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].rank;
+							if ((Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == 1)||(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == 2)) {
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(199)+":";
-								int damP = (int)(((Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_min + Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_max)/2)*Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].speed);
-								damP *= Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].rank;
+								int damP = (int)(((Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_min + Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_max)/2)*Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].speed);
+								damP *= Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].rank;
 								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = damP + " " + Main_menu.PD.GetText(300);
 							}
-							if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 3) {
+							if (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == 3) {
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(301)+":";
-								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_min+Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].rank+"%";
+								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_min+Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].rank+"%";
 							}
-							if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 4) {
+							if (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == 4) {
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(302)+":";
-								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_min * Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].rank) + " " + Main_menu.PD.GetText(303);
+								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_min * Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].rank) + " " + Main_menu.PD.GetText(303);
 							}
-							if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 5) {
+							if (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == 5) {
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(304)+":";
-								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "" + (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_min * Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].rank) + " KWh";
+								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "" + (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_min * Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].rank) + " KWh";
 							}
-							if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type == 6) {
+							if (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type == 6) {
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = Main_menu.PD.GetText(305)+":";
-								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = (((Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_min + Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].damage_max)/2)) + " Km/h";
+								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = (((Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_min + Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].damage_max)/2)) + " Km/h";
 							}
-							if (Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].shop_type != 7) {
+							if (Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].shop_type != 7) {
 								atacheditem.transform.Find("Basic2").GetComponent<Text>().text = Main_menu.PD.GetText(394)+":";
-								atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = ""+Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].rank;
+								atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = ""+Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].rank;
 							}
 							else {
 								atacheditem.transform.Find("Basic2").GetComponent<Text>().text = "";
 								atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = "";
 								atacheditem.transform.Find("Kbasic1").GetComponent<Text>().text = "";
 								atacheditem.transform.Find("Basic1").GetComponent<Text>().text = "";
-								string itmtxtdesc = Main_menu.DSC.GetTextDesc(Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].name);
+								string itmtxtdesc = Main_menu.DSC.GetTextDesc(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].name);
 								if (itmtxtdesc != "") {
 									atacheditem.transform.Find("Basic1").GetComponent<Text>().text = "" + itmtxtdesc;
 									atacheditem.transform.Find("Basic1").GetComponent<Text>().fontSize = 23; 
@@ -671,7 +671,7 @@ public class AddContent : MonoBehaviour {
 								atacheditem.transform.Find("NoBuy").GetComponent<Image>().enabled = false;
 							}
 							CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-							objdrag.CreateObject(Main_menu.item[(int)Main_menu.items[(int)Main_menu.cisloshopu,i]].item_type,Main_menu.items[(int)Main_menu.cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
+							objdrag.CreateObject(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].item_type,Main_menu.items[Main_menu.cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
 						}
 					}
 				}
@@ -699,7 +699,7 @@ public class AddContent : MonoBehaviour {
 						// Repair cost is the missing durability share of avg_price, times level,
 						// divided by 3. Example: price 300 at durability 40 of 100 gives 180; at
 						// level 2 that is 360, and 360 / 3 = 120.
-						float dif = 1.0f-((float)Main_menu.PD.Inventory[1,i]/(float)Main_menu.item[Main_menu.PD.Inventory[0,i]].durability);
+						float dif = 1.0f-((float)Main_menu.PD.Inventory[1,i]/Main_menu.item[Main_menu.PD.Inventory[0,i]].durability);
 						cena = (int)Mathf.Round(Main_menu.item[Main_menu.PD.Inventory[0,i]].avg_price*dif);
 						cena *= Main_menu.PD.Inventory[3,i];
 						cena /= 3;
@@ -851,9 +851,8 @@ public class AddContent : MonoBehaviour {
 							atacheditem.GetComponent<Image>().color = Color.red; 
 						}
 						atacheditem.transform.Find("Name").GetComponent<Text>().text = Main_menu.PD.loadedDialogueText;
-						string chm = Main_menu.PD.choicesText[j-1];
 						// A choice containing "...." is shown greyed out without a button.
-						if (chm.Contains("....")) {
+						if (Main_menu.PD.choicesText[j-1].Contains("....")) {
 							atacheditem.transform.Find("Button").gameObject.SetActive(false);
 							atacheditem.GetComponent<Image>().color = Color.gray; 
 						}
@@ -886,7 +885,7 @@ public class AddContent : MonoBehaviour {
 							int itemcur = 0;
 							int itemmax = 0;
 							int itemnum = Main_menu.QuestRequirement(i,out itemcur,out itemmax);
-							atacheditem.transform.Find("Need").GetComponent<Text>().text = Main_menu.DSC.GetText((int)Main_menu.item[itemnum].name) + ": " + itemcur + " / " + itemmax;
+							atacheditem.transform.Find("Need").GetComponent<Text>().text = Main_menu.DSC.GetText(Main_menu.item[itemnum].name) + ": " + itemcur + " / " + itemmax;
 						}
 						if (Main_menu.PD.Quest(i) == 2) {
 							atacheditem.transform.Find("Need").GetComponent<Text>().text = Main_menu.PD.GetText(313);
@@ -983,12 +982,12 @@ public class AddContent : MonoBehaviour {
 		int[] bestguy = new int[] {-1,-1};
 		// One row more than the 16 slots, because the shift below copies row 15 into row 16.
 		// Without that row the shift would run past the array.
-		int[,] toplnytoplny = new int[17,2];//table,type Kill-Death
+		int[,] ranking = new int[17,2];//table,type Kill-Death
 		for (int i = 0; i < 16; i++) {
-			toplnytoplny[i,0] = 0;
+			ranking[i,0] = 0;
 			// -100 marks an empty row, so any real score of -99 or more takes the slot ahead of
 			// it.
-			toplnytoplny[i,1] = -100;
+			ranking[i,1] = -100;
 		}
 		for (int i = 0; i < numplayers; i++) { //tri neziny
 			// Ranking score weights kills first, then assists, then deaths. Example: 3 kills, 2
@@ -1000,13 +999,13 @@ public class AddContent : MonoBehaviour {
 			for (int j = 0; j < 16; j++) {
 				// The "<=" test places a later entry with an equal score above earlier ones, so
 				// ties rank by reverse list order.
-				if (toplnytoplny[j,1] <= bestguyscore) {
+				if (ranking[j,1] <= bestguyscore) {
 					for (int k = 15; k > j - 1; k--) { //odsun nizsie dole tak aby bolo miesto
-						toplnytoplny[k+1,0] = toplnytoplny[k,0];
-						toplnytoplny[k+1,1] = toplnytoplny[k,1];
+						ranking[k+1,0] = ranking[k,0];
+						ranking[k+1,1] = ranking[k,1];
 					}
-					toplnytoplny[j,0] = i;
-					toplnytoplny[j,1] = bestguyscore;
+					ranking[j,0] = i;
+					ranking[j,1] = bestguyscore;
 					break;
 				}
 			}
@@ -1015,11 +1014,11 @@ public class AddContent : MonoBehaviour {
 		if (Main_menu.game_state == 7) {
 			// The index check keeps AI entries, which sit after all real players, from being
 			// looked up in playerList.
-			if ((toplnytoplny[0,0] < PhotonNetwork.playerList.Length)&&(PhotonNetwork.playerList[toplnytoplny[0,0]].ID == PhotonNetwork.player.ID)) {
-				int numm = (byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Kills"]*100 + (byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Asist"]*10 - (byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Death"];
+			if ((ranking[0,0] < PhotonNetwork.playerList.Length)&&(PhotonNetwork.playerList[ranking[0,0]].ID == PhotonNetwork.player.ID)) {
+				int score = (byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Kills"]*100 + (byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Asist"]*10 - (byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Death"];
 				// Best player needs a positive score and at least one kill, so a score built only
 				// from assists does not count.
-				if ((numm > 0)&&((byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Kills"] != 0)) {
+				if ((score > 0)&&((byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Kills"] != 0)) {
 					Main_menu.bestplayer = true;
 				}
 				else {
@@ -1042,7 +1041,7 @@ public class AddContent : MonoBehaviour {
 		}
 		// Rows are built in rank order; j maps the rank back to the entry in the sorted arrays.
 		for (int i = 0; i < numplayers; i++) {
-			int j = toplnytoplny[i,0];
+			int j = ranking[i,0];
 			atacheditem = null;
 			atacheditem = (GameObject)Instantiate (tablepanel, new Vector3(0,0,0), Quaternion.identity);
 				if (atacheditem) {
@@ -1105,10 +1104,10 @@ public class AddContent : MonoBehaviour {
 			DestroyObject(child);
 		}
 		int[] bestguy = new int[] {-1,-1};
-		int[,] toplnytoplny = new int[17,2];//table,type Kill-Death
+		int[,] ranking = new int[17,2];//table,type Kill-Death
 		for (int i = 0; i < 16; i++) {
-			toplnytoplny[i,0] = 0;
-			toplnytoplny[i,1] = -100;
+			ranking[i,0] = 0;
+			ranking[i,1] = -100;
 		}
 		for (int i = 0; i < PhotonNetwork.playerList.Length; i++) { //tri neziny
 			// Same scoring as the free-for-all table, but only real Photon players are ranked
@@ -1116,22 +1115,22 @@ public class AddContent : MonoBehaviour {
 			int bestguyscore = (byte)PhotonNetwork.playerList[i].customProperties["Kills"]*100 + (byte)PhotonNetwork.playerList[i].customProperties["Asist"]*10 - (byte)PhotonNetwork.playerList[i].customProperties["Death"];
 			if (bestguy[1] < (byte)PhotonNetwork.playerList[i].customProperties["Asist"]) {bestguy[1] = (byte)PhotonNetwork.playerList[i].customProperties["Asist"]; bestguy[0] = i;}
 			for (int j = 0; j < 16; j++) {
-				if (toplnytoplny[j,1] <= bestguyscore) {
+				if (ranking[j,1] <= bestguyscore) {
 					for (int k = 15; k > j - 1; k--) { //odsun nizsie dole tak aby bolo miesto
-						toplnytoplny[k+1,0] = toplnytoplny[k,0];
-						toplnytoplny[k+1,1] = toplnytoplny[k,1];
+						ranking[k+1,0] = ranking[k,0];
+						ranking[k+1,1] = ranking[k,1];
 					}
-					toplnytoplny[j,0] = i;
-					toplnytoplny[j,1] = bestguyscore;
+					ranking[j,0] = i;
+					ranking[j,1] = bestguyscore;
 					break;
 				}
 			}
 		}
 		//achiev best guy
 		if (Main_menu.game_state == 7) {
-			if (PhotonNetwork.playerList[toplnytoplny[0,0]].ID == PhotonNetwork.player.ID) {
-				int numm = (byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Kills"]*100 + (byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Asist"]*10 - (byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Death"];
-				if ((numm > 0)&&((byte)PhotonNetwork.playerList[toplnytoplny[0,0]].customProperties["Kills"] != 0)) {
+			if (PhotonNetwork.playerList[ranking[0,0]].ID == PhotonNetwork.player.ID) {
+				int score = (byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Kills"]*100 + (byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Asist"]*10 - (byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Death"];
+				if ((score > 0)&&((byte)PhotonNetwork.playerList[ranking[0,0]].customProperties["Kills"] != 0)) {
 					Main_menu.bestplayer = true;
 				}
 				else {
@@ -1152,7 +1151,7 @@ public class AddContent : MonoBehaviour {
 			Main_menu.bestasist = false;
 		}
 		for (int i = 0; i < PhotonNetwork.playerList.Length; i++) {
-			int j = toplnytoplny[i,0];
+			int j = ranking[i,0];
 			atacheditem = null;
 			// Team 1 rows use the blue prefab and team 2 the red one. Any other team value
 			// produces no row.
