@@ -10,7 +10,7 @@ public class Detail_setting : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		if (Main_menu.typ_ovladania == 0 || Main_menu.Setting_quality == 0) {
+		if (Main_menu.typ_ovladania == (int)Main.Typ.Dotyk || Main_menu.Setting_quality == 0) {
 		
 			// Renderer.materials gives instances, so this only affects this object.
 			foreach (Material mat in GetComponent<Renderer>().materials){
