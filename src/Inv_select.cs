@@ -26,9 +26,9 @@ public class Inv_select : MonoBehaviour {
     {   
         // A scene object named "Popis" + num must exist, since the description window moves to its
         // position.
-        Vector3 posx = GameObject.Find("Popis"+cislo).transform.position;
+        Vector3 pos = GameObject.Find("Popis"+cislo).transform.position;
         GameObject.Find("GUI_okno2_popis").transform.GetComponent<Renderer>().enabled = true;
-        GameObject.Find("GUI_okno2_popis").transform.position = posx;
+        GameObject.Find("GUI_okno2_popis").transform.position = pos;
         
     }
 

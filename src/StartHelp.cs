@@ -7,7 +7,7 @@ public class StartHelp : MonoBehaviour
 {
     public GameObject[] sipka;
     public GameObject[] okno;
-    int zalzal;
+    int savedState;
     /// <summary>
     /// 100 is never a real state, so the first Update always draws the hints.
     /// </summary>
@@ -37,9 +37,9 @@ public class StartHelp : MonoBehaviour
                 okno [i].SetActive (false);       
             }
             // Only a higher tutorial state is saved, so progress never goes back.
-            if (Main_menu.FirstState != zalzal && Main_menu.FirstState > zalzal ) {
-                zalzal = Main_menu.FirstState;
-                Main_menu.SaveInt ("eft", zalzal, true);
+            if (Main_menu.FirstState != savedState && Main_menu.FirstState > savedState ) {
+                savedState = Main_menu.FirstState;
+                Main_menu.SaveInt ("eft", savedState, true);
             }
             // States 0 to 3 have a hint window and arrow, and the arrays must hold at least 4
             // entries.
