@@ -114,8 +114,8 @@ public class AddContent : MonoBehaviour {
 							atacheditem.transform.Find("Kbasic2").GetComponent<Text>().text = "" + Main_menu.PD.Inventory[3,i];
 							atacheditem.transform.Find("Basic3").GetComponent<Text>().text = Main_menu.PD.GetText(394)+":";
 							atacheditem.transform.Find("Kbasic3").GetComponent<Text>().text = ""+(Main_menu.PD.Inventory[3,i]+1);
-							CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-							objdrag.CreateObject(Main_menu.item[itemid].item_type,itemid,true,atacheditem.transform.Find("Slot").transform,0);
+							CreateItem createItem = gameObject.GetComponent<CreateItem>();
+							createItem.CreateObject(Main_menu.item[itemid].item_type,itemid,true,atacheditem.transform.Find("Slot").transform,0);
 						}
 					}
 				}
@@ -404,8 +404,8 @@ public class AddContent : MonoBehaviour {
 		Main_menu.PD.SetInventory(3,inv_hole,itemtochange.lvl);
 		if (GameObject.Find("MultakInventoryContainer")) {
 			GameObject go = GameObject.Find("MultakInventoryContainer").transform.Find("Slot"+inv_hole).gameObject;
-			CreateItem objdrag = GameObject.Find ("GameController").GetComponent<CreateItem>();
-			objdrag.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,inv_hole]].item_type,Main_menu.PD.Inventory[0,inv_hole],false,go.transform,inv_hole);
+			CreateItem createItem = GameObject.Find ("GameController").GetComponent<CreateItem>();
+			createItem.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,inv_hole]].item_type,Main_menu.PD.Inventory[0,inv_hole],false,go.transform,inv_hole);
 			// With a mouse the new slot is selected directly; with a controller the window manager
 			// reselects instead.
 			if (!Main_menu.isJoy) {
@@ -588,8 +588,8 @@ public class AddContent : MonoBehaviour {
 						atacheditem.transform.Find("Kbasic3").GetComponent<Text>().text = Main_menu.PD.Currency(cena);
 						// The numeric price is kept next to the formatted text for later use.
 						atacheditem.transform.Find("Kbasic3").GetComponent<CenaScript>().cena = cena;
-						CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-						objdrag.CreateObject(Main_menu.item[Main_menu.items[cisloshopu,i]].item_type,Main_menu.items[cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
+						CreateItem createItem = gameObject.GetComponent<CreateItem>();
+						createItem.CreateObject(Main_menu.item[Main_menu.items[cisloshopu,i]].item_type,Main_menu.items[cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
 					}
 				}
 			}
@@ -670,8 +670,8 @@ public class AddContent : MonoBehaviour {
 							else {
 								atacheditem.transform.Find("NoBuy").GetComponent<Image>().enabled = false;
 							}
-							CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-							objdrag.CreateObject(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].item_type,Main_menu.items[Main_menu.cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
+							CreateItem createItem = gameObject.GetComponent<CreateItem>();
+							createItem.CreateObject(Main_menu.item[Main_menu.items[Main_menu.cisloshopu,i]].item_type,Main_menu.items[Main_menu.cisloshopu,i],true,atacheditem.transform.Find("Slot").transform,0);
 						}
 					}
 				}
@@ -722,8 +722,8 @@ public class AddContent : MonoBehaviour {
 							atacheditem.transform.Find("Button").gameObject.SetActive(false);
 							atacheditem.transform.Find("Kbasic3").GetComponent<Text>().color = Color.red;
 						}
-						CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-						objdrag.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,i]].item_type,Main_menu.PD.Inventory[0,i],false,atacheditem.transform.Find("Slot").transform,i,true);
+						CreateItem createItem = gameObject.GetComponent<CreateItem>();
+						createItem.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,i]].item_type,Main_menu.PD.Inventory[0,i],false,atacheditem.transform.Find("Slot").transform,i,true);
 					}
 				}
 			}
@@ -768,8 +768,8 @@ public class AddContent : MonoBehaviour {
 								atacheditem.transform.Find("Button").gameObject.SetActive(false);
 								atacheditem.transform.Find("Kbasic3").GetComponent<Text>().color = Color.red;
 							}
-							CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-							objdrag.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,i]].item_type,Main_menu.PD.Inventory[0,i],false,atacheditem.transform.Find("Slot").transform,i,true);
+							CreateItem createItem = gameObject.GetComponent<CreateItem>();
+							createItem.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,i]].item_type,Main_menu.PD.Inventory[0,i],false,atacheditem.transform.Find("Slot").transform,i,true);
 						}
 					}
 				}
@@ -811,8 +811,8 @@ public class AddContent : MonoBehaviour {
 							atacheditem.transform.Find("Button").gameObject.SetActive(false);
 							atacheditem.transform.Find("Kbasic3").GetComponent<Text>().color = Color.red;
 						}
-						CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-						objdrag.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,i]].item_type,Main_menu.PD.Inventory[0,i],false,atacheditem.transform.Find("Slot").transform,i,true);
+						CreateItem createItem = gameObject.GetComponent<CreateItem>();
+						createItem.CreateObject(Main_menu.item[Main_menu.PD.Inventory[0,i]].item_type,Main_menu.PD.Inventory[0,i],false,atacheditem.transform.Find("Slot").transform,i,true);
 					}
 				}
 			}
@@ -905,8 +905,8 @@ public class AddContent : MonoBehaviour {
 		for (int i=0;i<4;i++) {
 			if (Main_menu.Loot[0,i] != 0) {
 				atacheditem = go.transform.Find("Slot"+(i+1)).gameObject;
-				CreateItem objdrag = gameObject.GetComponent<CreateItem>();
-				objdrag.CreateObject(Main_menu.item[Main_menu.Loot[0,i]].item_type,Main_menu.Loot[0,i],false,atacheditem.transform,i+1,false,true);
+				CreateItem createItem = gameObject.GetComponent<CreateItem>();
+				createItem.CreateObject(Main_menu.item[Main_menu.Loot[0,i]].item_type,Main_menu.Loot[0,i],false,atacheditem.transform,i+1,false,true);
 			}
 		}
 	}
