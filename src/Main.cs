@@ -390,53 +390,53 @@ public class Main : MonoBehaviour
             armed = true;
         }
         armed = true;
-        Component[] ac = GetComponents<AudioSource>();
-        flyMusic1 = ((AudioSource[])ac)[1];
-        audioEnemy = ((AudioSource[])ac)[2];
-        audioShip = ((AudioSource[])ac)[3];
-        audioCink = ((AudioSource[])ac)[4];
+        AudioSource[] ac = GetComponents<AudioSource>();
+        flyMusic1 = ac[1];
+        audioEnemy = ac[2];
+        audioShip = ac[3];
+        audioCink = ac[4];
 
-        audioLoot = ((AudioSource[])ac)[5];
-        audioEnergy = ((AudioSource[])ac)[6];
+        audioLoot = ac[5];
+        audioEnergy = ac[6];
 
-        audioJump = ((AudioSource[])ac)[7];
-        audioWelcome = ((AudioSource[])ac)[8];
+        audioJump = ac[7];
+        audioWelcome = ac[8];
 
-        audioShipHitNormal[0] = ((AudioSource[])ac)[9];
-        audioShipHitNormal[1] = ((AudioSource[])ac)[10];
-        audioShipHitNormal[2] = ((AudioSource[])ac)[11];
+        audioShipHitNormal[0] = ac[9];
+        audioShipHitNormal[1] = ac[10];
+        audioShipHitNormal[2] = ac[11];
 
-        audioShipHitCritical[0] = ((AudioSource[])ac)[12];
-        audioShipHitCritical[1] = ((AudioSource[])ac)[13];
-        audioShipHitCritical[2] = ((AudioSource[])ac)[14];
-        audioShipHitCritical[3] = ((AudioSource[])ac)[15];
+        audioShipHitCritical[0] = ac[12];
+        audioShipHitCritical[1] = ac[13];
+        audioShipHitCritical[2] = ac[14];
+        audioShipHitCritical[3] = ac[15];
 
 
-        audioPowerUp[0] = ((AudioSource[])ac)[16];
-        audioPowerUp[1] = ((AudioSource[])ac)[17];
+        audioPowerUp[0] = ac[16];
+        audioPowerUp[1] = ac[17];
 
-        audioShielddown = ((AudioSource[])ac)[18];
-        flyMusic2 = ((AudioSource[])ac)[19];
-        audioThunder = ((AudioSource[])ac)[20];
+        audioShielddown = ac[18];
+        flyMusic2 = ac[19];
+        audioThunder = ac[20];
 
-        audioShipAccelerate = ((AudioSource[])ac)[21];
-        audioSkillup= ((AudioSource[])ac)[22];
+        audioShipAccelerate = ac[21];
+        audioSkillup= ac[22];
 
-        audioLevelStart = ((AudioSource[])ac)[23];
-        audioLevelAmbient = ((AudioSource[])ac)[24];
-        audioSlider = ((AudioSource[])ac)[25];
+        audioLevelStart = ac[23];
+        audioLevelAmbient = ac[24];
+        audioSlider = ac[25];
 
-        audioEPB= ((AudioSource[])ac)[26];
-        audioEPR= ((AudioSource[])ac)[27];
-        audioFPS= ((AudioSource[])ac)[28];
-        audioBAS= ((AudioSource[])ac)[29];
-        audioRAS= ((AudioSource[])ac)[30];
-        audioBAD= ((AudioSource[])ac)[31];
-        audioRAD= ((AudioSource[])ac)[32];
-        audioBADR= ((AudioSource[])ac)[33];
-        audioRADR= ((AudioSource[])ac)[34];
-        audioBAR = ((AudioSource[])ac)[31];
-        audioRAR= ((AudioSource[])ac)[32];
+        audioEPB= ac[26];
+        audioEPR= ac[27];
+        audioFPS= ac[28];
+        audioBAS= ac[29];
+        audioRAS= ac[30];
+        audioBAD= ac[31];
+        audioRAD= ac[32];
+        audioBADR= ac[33];
+        audioRADR= ac[34];
+        audioBAR = ac[31];
+        audioRAR= ac[32];
 
         txt5.text = string.Empty;
         txt4.text = string.Empty;
@@ -452,7 +452,7 @@ public class Main : MonoBehaviour
         textpooler = GameObject.Find("TextPooler").GetComponent<NewObjectPoolerScript>();
         lootpooler = GameObject.Find("LootPooler").GetComponent<NewObjectPoolerScript>();
 
-        if(Main_menu.typ_ovladania == 1)
+        if(Main_menu.typ_ovladania == (int)Typ.Mys)
         {
             Weapon[1] = Weapon[11];
             Weapon[3] = Weapon[13];
@@ -823,7 +823,7 @@ public class Main : MonoBehaviour
             if (zalgamestate == 2)
             {
                 // firstrun is cleared three seconds after each entry into state 2.
-                base.StartCoroutine(OffAllStarts());
+                StartCoroutine(OffAllStarts());
                 Main_menu.in_station = 0;
                 space_name = Main_menu.PD.GetText(91);
                 pars.Stop();
@@ -1313,12 +1313,12 @@ public class Main : MonoBehaviour
             asteroid = 0;
             turret = 0;
             // Slots 3 to 6 are shown exactly when inventory entries 103 to 106 are non-zero.
-            for (int i88 = 3; i88 < 7; i88++)
+            for (int slot = 3; slot < 7; slot++)
             {
-                if (Main_menu.PD.Inventory[0, 100 + i88] == 0 && Weapon[i88].activeSelf == true)
-                    Weapon[i88].SetActive(false);
-                if (Main_menu.PD.Inventory[0, 100 + i88] != 0 && Weapon[i88].activeSelf == false)
-                    Weapon[i88].SetActive(true);
+                if (Main_menu.PD.Inventory[0, 100 + slot] == 0 && Weapon[slot].activeSelf == true)
+                    Weapon[slot].SetActive(false);
+                if (Main_menu.PD.Inventory[0, 100 + slot] != 0 && Weapon[slot].activeSelf == false)
+                    Weapon[slot].SetActive(true);
             }
 
             if (Main_menu.PD.Inventory[0, 109] == 0 && Weapon[9].activeSelf == true)
@@ -1421,7 +1421,7 @@ public class Main : MonoBehaviour
             }
             // Reset each frame so a stale hit cannot be locked later.
             zamerany_objx = null;
-            if ( Main_menu.typ_ovladania == 0)
+            if ( Main_menu.typ_ovladania == (int)Typ.Dotyk)
             {
                 if (isAlive)
                 {
@@ -1478,7 +1478,7 @@ public class Main : MonoBehaviour
                     }
                 }
             }
-            if (Main_menu.typ_ovladania == 1)
+            if (Main_menu.typ_ovladania == (int)Typ.Mys)
             {
                 Ray ray = Camera.main.ScreenPointToRay(new Vector3(itarget.position.x, itarget.position.y, 1000000f));
                 RaycastHit hit;
