@@ -180,11 +180,11 @@ public class Ship : Photon.MonoBehaviour
         GameObject expl = (GameObject)Instantiate(laser, new Vector3(0, 0f, 0f), Quaternion.identity);
         lr7 = expl.GetComponent<LineRenderer>();
 
-        Component[] au = GetComponents<AudioSource>();
-        audioImpact = (AudioSource)au[0];
-        audioFriction = (AudioSource)au[1];
-        audioLaser = (AudioSource)au[2];
-        audioHum = (AudioSource)au[3];
+        AudioSource[] au = GetComponents<AudioSource>();
+        audioImpact = au[0];
+        audioFriction = au[1];
+        audioLaser = au[2];
+        audioHum = au[3];
 
         if (!photonView.isMine)
         {
@@ -1969,7 +1969,7 @@ public class Ship : Photon.MonoBehaviour
         //Movement
         if (!Main_menu.multakfade && Main_menu.game_state == 2 && !Main_menu.stop_rotation)
         {
-            if (Main_menu.typ_ovladania == 0 || Main_menu.isJoy) //joy
+            if (Main_menu.typ_ovladania == (int)Main.Typ.Dotyk || Main_menu.isJoy) //joy
             {
                 if (!hacked)
                 {
@@ -2022,7 +2022,7 @@ public class Ship : Photon.MonoBehaviour
                 }
             }
 
-            if (Main_menu.typ_ovladania == 1 && !hacked && isalive)
+            if (Main_menu.typ_ovladania == (int)Main.Typ.Mys && !hacked && isalive)
             {
                 if (!Main_menu.isJoy)
                 {

@@ -34,8 +34,8 @@ public class Strela : Photon.MonoBehaviour
 	/// </summary>
 	void Awake ()
 	{
-		Component[] sounds = GetComponents<AudioSource> ();
-		audioshot = (AudioSource)sounds [0];
+		AudioSource[] sounds = GetComponents<AudioSource> ();
+		audioshot = sounds [0];
 	}
 
 	/// <summary>
@@ -104,11 +104,11 @@ public class Strela : Photon.MonoBehaviour
 			if (speed_metersec < 150)
 				speed_metersec += 1;
 			if (Main.zamerany_obj != null) {
-				Quaternion rotation3 = Quaternion.LookRotation (Main.zamerany_obj.transform.position - transform.position);
+				Quaternion lookRotation = Quaternion.LookRotation (Main.zamerany_obj.transform.position - transform.position);
 				torp += Time.deltaTime*0.1f;
 				if (torp > 1f)
 					torp = 1;
-				transform.rotation =  Quaternion.Lerp (transform.rotation, rotation3, torp);
+				transform.rotation =  Quaternion.Lerp (transform.rotation, lookRotation, torp);
 			}
 		}
 		float maxDeltatime = interval;
@@ -287,8 +287,8 @@ public class Strela : Photon.MonoBehaviour
 						CmdCreateBlast (hit.point);
 				}
 				if (hit.collider.gameObject.tag == "Turets") {
-						TurretAI neppp = hit.collider.gameObject.GetComponent<TurretAI> ();
-						neppp.life -= damage;
+						TurretAI turret = hit.collider.gameObject.GetComponent<TurretAI> ();
+						turret.life -= damage;
 						CmdCreateBlast (hit.point);
 				}
 		}

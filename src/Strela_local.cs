@@ -31,8 +31,8 @@ public class Strela_local : MonoBehaviour
 	
 	void Start(){
 		
-		Component[] recs = GetComponents<AudioSource>();
-		audioshot = (AudioSource)recs[0]; 
+		AudioSource[] sounds = GetComponents<AudioSource>();
+		audioshot = sounds[0]; 
 		if(Main_menu.Setting_sounds){audioshot.Play();}
 		}
 	
