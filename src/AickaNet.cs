@@ -210,12 +210,12 @@ public class AickaNet : Photon.MonoBehaviour {
                     if ((byte)PhotonNetwork.player.customProperties["Team"]==1) {
                         byte old1 = (byte)totex["ScoreB"];
                         old1++;
-                        totex["ScoreB"] = (byte)old1;
+                        totex["ScoreB"] = old1;
                     }
                     if ((byte)PhotonNetwork.player.customProperties["Team"]==2) {
                         byte old2 = (byte)totex["ScoreR"];
                         old2++;
-                        totex["ScoreR"] = (byte)old2;
+                        totex["ScoreR"] = old2;
                     }
                     PhotonNetwork.room.SetCustomProperties(totex);
                 }
@@ -259,8 +259,7 @@ public class AickaNet : Photon.MonoBehaviour {
     private void HealthUpdate(short newhealth){
         zallife = newhealth;
         if (this.zallife <= 0) {
-            GameObject tempExplode1 = null;
-            tempExplode1 = Main.endBlast.GetPooledObject();
+            GameObject tempExplode1 = Main.endBlast.GetPooledObject();
             tempExplode1.transform.position = transform.position;
             tempExplode1.SetActive(true);
 
@@ -308,7 +307,7 @@ public class AickaNet : Photon.MonoBehaviour {
                     Vector3 direction=_L.TransformDirection(Vector3.forward); 
                     atachedstrela.transform.LookAt(direction*1000000);
 
-                    int selectship = (int)0;
+                    int selectship = 0;
                     byte combo = Combine224(0, lock1, farba);
                     GetComponent<PhotonView>().RPC ("shot_bot", PhotonTargets.Others, combo,atachedstrela.transform.position,atachedstrela.transform.rotation,selectship);
                 }
@@ -519,15 +518,15 @@ public class AickaNet : Photon.MonoBehaviour {
         Main_menu.NeedEye = false;
     }
     private void AttackMove(Vector3 destination){
-        Vector3 vector2 = destination - transform.position;
+        Vector3 toDestination = destination - transform.position;
 
-        if (TargetType==2 && vector2.magnitude< 30){
+        if (TargetType==2 && toDestination.magnitude< 30){
             Debug.Log("Bot bere bonus");
             SelectedTarget = false;
             Target.gameObject.GetComponent<PhotonView>().RPC("destroyit", PhotonTargets.MasterClient);
         }
 
-        if (TargetType==1 && vector2.magnitude< 40.5){    
+        if (TargetType==1 && toDestination.magnitude< 40.5){    
             Vector3 AvoidedTarget = Random.insideUnitSphere * 1.5f*200f;
             new_point = new Vector3 (transform.position.x + AvoidedTarget.x, transform.position.y + AvoidedTarget.y, transform.position.z + AvoidedTarget.z);
             manever = true;
@@ -569,7 +568,7 @@ public class AickaNet : Photon.MonoBehaviour {
         }
         Destroy (checkF);
        
-        if (vector2.magnitude>500){
+        if (toDestination.magnitude>500){
             speed = 2;         
         }else{
             speed = 1; 
@@ -580,7 +579,6 @@ public class AickaNet : Photon.MonoBehaviour {
         Quaternion newrot = Quaternion.LookRotation (new_point - transform.position);
         transform.rotation = Quaternion.Slerp (transform.rotation, newrot, Time.deltaTime * dampinglong *(3-speed)); 
         float distance1 = Vector3.Distance(new_point,transform.position);
-        Vector3 vector2 = new_point - transform.position;       
         if (distance1>200){
             speed = 2;         
         }
@@ -656,9 +654,9 @@ public class AickaNet : Photon.MonoBehaviour {
     private int hlada = 0;
     private bool noshot = false;
     private void MoveToDestination1() {
-        Vector3 vector2 = points [point_num].position - transform.position;
-        vector2.y = 0;
-        if (vector2.magnitude < 0.5f) {
+        Vector3 toPoint = points [point_num].position - transform.position;
+        toPoint.y = 0;
+        if (toPoint.magnitude < 0.5f) {
             state = 2;
             return;
         }
@@ -683,37 +681,37 @@ public class AickaNet : Photon.MonoBehaviour {
     }
     private void DetermineTargets(){
         Aiming=false;
-        int zz = 0;
+        int newType = 0;
         if (ship_type == 2 && Targets.Length > 0) {
             for (int i = 0; i < Targets.Length; i++) {
-                bool readyz = false;
+                bool found = false;
                 if (Targets[i].tag == "MainShip" && Targets [i].name != gameObject.name) {
-                    bool isal1 = false;
+                    bool alive = false;
                     if (Targets [i].transform.GetComponent<Ship> ()) {
                         Ship testscript = Targets [i].transform.GetComponent<Ship> ();
-                        isal1 = testscript.isalive;
+                        alive = testscript.isalive;
                     }
 
-                    if (isal1) {
-                        readyz=true;
-                        zz = 1;
+                    if (alive) {
+                        found=true;
+                        newType = 1;
                     }
                 }
                 if(Targets[i].gameObject.layer==22 && SelectedTarget==false){
-                    zz = 2;
-                    readyz=true;
+                    newType = 2;
+                    found=true;
                 }
 
-                if (readyz){
+                if (found){
                     SelectedTarget=true;
                     Aiming = true;
                     if (Target == transform) {
                         Target = Targets [i].transform;
-                        TargetType = zz;
+                        TargetType = newType;
                     } else if (Vector3.Distance (Targets [i].transform.position, transform.position) <= Vector3.Distance (Target.position, transform.position) 
-                        || (zz == 1 && TargetType == 2) ) {
+                        || (newType == 1 && TargetType == 2) ) {
                         Target = Targets [i].transform;
-                        TargetType = zz;
+                        TargetType = newType;
                     }
                 }
             }

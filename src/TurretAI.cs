@@ -173,12 +173,12 @@ public class TurretAI : Photon.MonoBehaviour {
 		freefire = true;
 	}
 	
-	IEnumerator SendInfo(int znp)
+	IEnumerator SendInfo(int playerId)
 	{
 		yield return new WaitForSeconds (3f);
 
-		GetComponent<PhotonView>().RPC("HealthUpdateTuret", PhotonPlayer.Find(znp), life);
-		GetComponent<PhotonView>().RPC("turrethackupdate", PhotonPlayer.Find(znp), viewID, ownerID, dontshot);
+		GetComponent<PhotonView>().RPC("HealthUpdateTuret", PhotonPlayer.Find(playerId), life);
+		GetComponent<PhotonView>().RPC("turrethackupdate", PhotonPlayer.Find(playerId), viewID, ownerID, dontshot);
 	}
 	
 	AchievementController achivcontroll;
@@ -299,7 +299,7 @@ public class TurretAI : Photon.MonoBehaviour {
 
 			if (ownerID == 0) {
 				if (PhotonNetwork.player.ID == id) {
-					dmg = dmg = (Main_menu.p_levelm+1) * zaldmg;
+					dmg = (Main_menu.p_levelm+1) * zaldmg;
 					if (Main_menu.TeamBattle) {dontshot = Main_menu.myTeam;}
 					Main.addtext += Main_menu.PD.GetText(327)+" <color=#FFFFFFFF> "+Main_menu.PD.GetText(328)+" </color>";
 				} else {
