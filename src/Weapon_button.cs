@@ -25,7 +25,7 @@ public class Weapon_button : MonoBehaviour
     {
         if (this.UpDown)
         {
-            this.lscale = base.transform.localScale;
+            this.lscale = transform.localScale;
         }
         if (this.setbutton)
         {
@@ -36,76 +36,76 @@ public class Weapon_button : MonoBehaviour
         // camera at depth 10, then offsetting in world units.
         if (this.button_num == 8)
         {
-            Camera component = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-            this.vpos = new Vector3((float)Screen.width, 0f, 10f);
-            Vector3 vector = component.ScreenToWorldPoint(this.vpos);
-            this.vpos = base.transform.position;
-            this.vpos.x = vector.x - 2f;
-            base.transform.position = this.vpos;
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            this.vpos = new Vector3(Screen.width, 0f, 10f);
+            Vector3 edge = cam.ScreenToWorldPoint(this.vpos);
+            this.vpos = transform.position;
+            this.vpos.x = edge.x - 2f;
+            transform.position = this.vpos;
         }
         if (this.button_num == 10)
         {
-            Camera component2 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-            this.vpos = new Vector3((float)Screen.width, 0f, 10f);
-            Vector3 vector2 = component2.ScreenToWorldPoint(this.vpos);
-            this.vpos = base.transform.position;
-            this.vpos.x = vector2.x;
-            base.transform.position = this.vpos;
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            this.vpos = new Vector3(Screen.width, 0f, 10f);
+            Vector3 edge = cam.ScreenToWorldPoint(this.vpos);
+            this.vpos = transform.position;
+            this.vpos.x = edge.x;
+            transform.position = this.vpos;
         }
         if (this.button_num == 7)
         {
             this.vpos = new Vector3(0f, 0f, 10f);
             // The projected point is overwritten at once, so this button only ends up at world x =
             // 0.
-            this.vpos = base.transform.position;
+            this.vpos = transform.position;
             this.vpos.x = 0f;
-            base.transform.position = this.vpos;
+            transform.position = this.vpos;
         }
         if (this.button_num == 6)
         {
-            Camera component3 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
-            this.vpos = new Vector3((float)Screen.width, 0f, 10f);
-            Vector3 vector3 = component3.ScreenToWorldPoint(this.vpos);
-            this.vpos = base.transform.position;
-            this.vpos.x = vector3.x - 5f;
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            this.vpos = new Vector3(Screen.width, 0f, 10f);
+            Vector3 edge = cam.ScreenToWorldPoint(this.vpos);
+            this.vpos = transform.position;
+            this.vpos.x = edge.x - 5f;
             // vpos2 keeps a second x position 8 units right of vpos; it is stored but not read
             // again in this class.
             this.vpos2 = this.vpos;
-            this.vpos2.x = vector3.x + 3f;
-            base.transform.position = this.vpos;
+            this.vpos2.x = edge.x + 3f;
+            transform.position = this.vpos;
         }
         if (this.button_num == 5)
         {
-            Camera component4 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
             this.vpos = new Vector3(0f, 0f, 10f);
-            Vector3 vector4 = component4.ScreenToWorldPoint(this.vpos);
-            this.vpos = base.transform.position;
-            this.vpos.x = vector4.x + 1f;
+            Vector3 edge = cam.ScreenToWorldPoint(this.vpos);
+            this.vpos = transform.position;
+            this.vpos.x = edge.x + 1f;
             this.vpos2 = this.vpos;
-            this.vpos2.x = vector4.x - 3f;
-            base.transform.position = this.vpos;
+            this.vpos2.x = edge.x - 3f;
+            transform.position = this.vpos;
         }
         // Buttons 1 to 4 use depth 9.8 instead of 10 and start at the vpos2 position, 3.8 units
         // left of vpos.
         if (this.button_num == 3 || this.button_num == 4 || this.button_num == 1 || this.button_num == 2)
         {
-            Camera component5 = GameObject.FindWithTag("3DG").GetComponent<Camera>();
+            Camera cam = GameObject.FindWithTag("3DG").GetComponent<Camera>();
             this.vpos = new Vector3(0f, 0f, 9.8f);
-            Vector3 vector5 = component5.ScreenToWorldPoint(this.vpos);
-            this.vpos = base.transform.position;
-            this.vpos.x = vector5.x + 0.8f;
+            Vector3 edge = cam.ScreenToWorldPoint(this.vpos);
+            this.vpos = transform.position;
+            this.vpos.x = edge.x + 0.8f;
             this.vpos2 = this.vpos;
-            this.vpos2.x = vector5.x - 3f;
-            base.transform.position = this.vpos2;
+            this.vpos2.x = edge.x - 3f;
+            transform.position = this.vpos2;
         }
         //ship button
         if (this.button_num == 80 && Main_menu.p_ship == 0)
         {
-            base.transform.GetComponent<Collider>().enabled = false; base.transform.GetComponent<Renderer>().enabled = false;
+            transform.GetComponent<Collider>().enabled = false; transform.GetComponent<Renderer>().enabled = false;
         }
         if (this.button_num == 81 && Main_menu.p_ship == 0)
         {
-            base.transform.GetComponent<Collider>().enabled = false; base.transform.GetComponent<Renderer>().enabled = false;
+            transform.GetComponent<Collider>().enabled = false; transform.GetComponent<Renderer>().enabled = false;
         }
 
     }
@@ -116,16 +116,16 @@ public class Weapon_button : MonoBehaviour
         this.atacheditem = (GameObject)UnityEngine.Object.Instantiate(this.itemPrefab, pos, Quaternion.identity);
         if (this.atacheditem != null)
         {
-            Inv_item component = this.atacheditem.GetComponent<Inv_item>();
-            component.item_type = col;
-            component.vInv = base.gameObject;
-            component.move = true;
+            Inv_item invItem = this.atacheditem.GetComponent<Inv_item>();
+            invItem.item_type = col;
+            invItem.vInv = gameObject;
+            invItem.move = true;
             // The progress bar is looked up by name, so a "progres<i>l" object must exist or this
             // throws.
-            Anim component2 = GameObject.Find("progres" + i + "l").GetComponent<Anim>();
+            Anim progressAnim = GameObject.Find("progres" + i + "l").GetComponent<Anim>();
             // Inventory slot i maps to column i + 12; for example i = 2 reads column 14 and names
             // the item "GUI_weapon14".
-            component2._speed = Main_menu.item[(int)Main_menu.PD.Inventory[0, i + 12]].speed;
+            progressAnim._speed = Main_menu.item[Main_menu.PD.Inventory[0, i + 12]].speed;
             this.atacheditem.name = "GUI_weapon" + (i + 12);
         }
     }
@@ -137,32 +137,32 @@ public class Weapon_button : MonoBehaviour
         {
             if (Main_menu.p_ship == 1)
             {
-                base.transform.GetComponent<Collider>().enabled = false; base.transform.GetComponent<Renderer>().enabled = false;
+                transform.GetComponent<Collider>().enabled = false; transform.GetComponent<Renderer>().enabled = false;
             }
             else
             {
-                base.transform.GetComponent<Collider>().enabled = true; base.transform.GetComponent<Renderer>().enabled = true;
+                transform.GetComponent<Collider>().enabled = true; transform.GetComponent<Renderer>().enabled = true;
             }
         }
         else if (button_num == 80 && Main_menu.game_state != 0)
         {
-            base.transform.GetComponent<Collider>().enabled = false; base.transform.GetComponent<Renderer>().enabled = false;
+            transform.GetComponent<Collider>().enabled = false; transform.GetComponent<Renderer>().enabled = false;
         }
 
         if (button_num == 81 && Main_menu.p_ship != 0 && Main_menu.game_state == 0)
         {
             if (Main_menu.p_ship == 3)
             {
-                base.transform.GetComponent<Collider>().enabled = false; base.transform.GetComponent<Renderer>().enabled = false;
+                transform.GetComponent<Collider>().enabled = false; transform.GetComponent<Renderer>().enabled = false;
             }
             else
             {
-                base.transform.GetComponent<Collider>().enabled = true; base.transform.GetComponent<Renderer>().enabled = true;
+                transform.GetComponent<Collider>().enabled = true; transform.GetComponent<Renderer>().enabled = true;
             }
         }
         else if (button_num == 81 && Main_menu.game_state != 0)
         {
-            base.transform.GetComponent<Collider>().enabled = false; base.transform.GetComponent<Renderer>().enabled = false;
+            transform.GetComponent<Collider>().enabled = false; transform.GetComponent<Renderer>().enabled = false;
         }
 
     }
@@ -172,24 +172,24 @@ public class Weapon_button : MonoBehaviour
     /// </summary>
     private void SetButton(int index)
     {
-        int x = 2;
-        int y =  1;
+        int columns = 2;
+        int rows =  1;
         int arrayJump = 0;
         int addition = 0;
-        int i = 2;
-        index %= i;
-        float num = 1f / (float)x;
-        float num2 = 1f / (float)y;
-        Vector2 vector = new Vector2(num, num2);
-        int num3 = index % x;
-        int num4 = index / x;
-        float x2 = (float)(num3 + addition) * vector.x;
+        int frames = 2;
+        index %= frames;
+        float cellWidth = 1f / columns;
+        float cellHeight = 1f / rows;
+        Vector2 cellSize = new Vector2(cellWidth, cellHeight);
+        int column = index % columns;
+        int row = index / columns;
+        float offsetX = (column + addition) * cellSize.x;
         // Rows are counted from the top, because texture v grows upward; with one row this is
         // always 0.
-        float y2 = 1f - vector.y - (float)(num4 + arrayJump) * vector.y;
-        Vector2 offset = new Vector2(x2, y2);
-        base.GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
-        base.GetComponent<Renderer>().material.SetTextureScale("_MainTex", vector);
+        float offsetY = 1f - cellSize.y - (row + arrayJump) * cellSize.y;
+        Vector2 offset = new Vector2(offsetX, offsetY);
+        GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
+        GetComponent<Renderer>().material.SetTextureScale("_MainTex", cellSize);
     }
     /// <summary>
     /// Restores the scale saved in Start 0.1 s after the press squash.
@@ -197,19 +197,19 @@ public class Weapon_button : MonoBehaviour
     private IEnumerator getup()
     {
         yield return new WaitForSeconds(0.1f);
-        base.transform.localScale = lscale;
+        transform.localScale = lscale;
     }
     private void OnMouseDown()
     {
         if (this.UpDown)
         {
-            Vector3 localScale = base.transform.localScale;
+            Vector3 localScale = transform.localScale;
             // Shrinks each axis by 0.5 world units; a scale at or below 0.5 would collapse or flip
             // the button.
             localScale.x -= 0.5f;
             localScale.y -= 0.5f;
             localScale.z -= 0.5f;
-            base.transform.localScale = localScale;
+            transform.localScale = localScale;
             StartCoroutine(getup());
         }
         //ship button
