@@ -38,15 +38,15 @@ public class MobileOffScript : MonoBehaviour {
 		if (Main_menu.ver == "17" && WebglOff == true)
 		{   gameObject.SetActive(false); }
 
-		 if (Main_menu.typ_ovladania == 0 && MobileOff == true)
+		 if (Main_menu.typ_ovladania == (int)Main.Typ.Dotyk && MobileOff == true)
 		   {   gameObject.SetActive(false); }
-		   if (Main_menu.typ_ovladania == 1 && DesktopOff == true)
+		   if (Main_menu.typ_ovladania == (int)Main.Typ.Mys && DesktopOff == true)
 		   {   gameObject.SetActive(false); }
 		
-		if (Main_menu.typ_ovladania == 1) {
+		if (Main_menu.typ_ovladania == (int)Main.Typ.Mys) {
 			for (int i = 0; i < ON_desktop.Length; i++) { ON_desktop [i].SetActive (true); } 
 		}
-		if (Main_menu.typ_ovladania == 0) {
+		if (Main_menu.typ_ovladania == (int)Main.Typ.Dotyk) {
 			for (int i = 0; i < ON_mobile.Length; i++) { ON_mobile [i].SetActive (true); } } 
 
 	}

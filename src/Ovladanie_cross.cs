@@ -24,7 +24,7 @@ public class Ovladanie_cross : MonoBehaviour {
 	private int b2;
 	// Use this for initialization
 	void Start () {
-		if(Main_menu.typ_ovladania==1) { transform.GetComponent<Renderer>().enabled =false; transform.GetComponent<Collider>().enabled =false; }
+		if(Main_menu.typ_ovladania==(int)Main.Typ.Mys) { transform.GetComponent<Renderer>().enabled =false; transform.GetComponent<Collider>().enabled =false; }
 	
 		// Placed 2 units in from the left screen edge when Right, else the right edge; the stick
 		// at depth 10, the button at 11.
@@ -75,7 +75,7 @@ public class Ovladanie_cross : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Main_menu.typ_ovladania==1) return;
+		if(Main_menu.typ_ovladania==(int)Main.Typ.Mys) return;
 		// TDown and TUp are driven by the touch state in Dotyk, with speedTouch or Main.drag
 		// keeping each transition to once.
 		if(button_num == 2 && Dotyk.B2!=-1 && speedTouch==false){
@@ -111,13 +111,13 @@ public class Ovladanie_cross : MonoBehaviour {
 				// Subtracting the grab offset xpos keeps the knob from jumping to the finger.
 				pos=pos-xpos;
 
-				float Xpos = Vector2.Distance(new Vector2(pos.x, pos.y), new Vector2(pos2.x, pos2.y));
+				float dist = Vector2.Distance(new Vector2(pos.x, pos.y), new Vector2(pos2.x, pos2.y));
 				Vector3 direction = pos-pos2;
 
 				// The knob is clamped to Distance from centre: with Distance 1 and the finger 3
 				// units right, it sits 1 unit right.
-				if(Xpos>Distance) {
-					Vector3 ret = pos2 + ((direction / Xpos) * Distance);
+				if(dist>Distance) {
+					Vector3 ret = pos2 + ((direction / dist) * Distance);
 					pos.x = ret.x;
 					pos.y = ret.y;
 					

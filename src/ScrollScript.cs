@@ -27,7 +27,7 @@ public class ScrollScript : MonoBehaviour {
 	
 	void Start () 
 	{
-		if (dontuseOnMobile && Main_menu.typ_ovladania == 0)
+		if (dontuseOnMobile && Main_menu.typ_ovladania == (int)Main.Typ.Dotyk)
 		{
 			return;
 		}
@@ -126,7 +126,7 @@ public class ScrollScript : MonoBehaviour {
 
 	void Update () 
 	{
-		if (dontuseOnMobile && Main_menu.typ_ovladania == 0)
+		if (dontuseOnMobile && Main_menu.typ_ovladania == (int)Main.Typ.Dotyk)
 		{
 			return;
 		}
