@@ -7,20 +7,20 @@ using UnityEngine.UI;
 public class BestplayerScript : MonoBehaviour {
 
 RectTransform rec;
-Vector2 he;
-Vector2 he2;
+Vector2 baseSize;
+Vector2 wideSize;
 public float newwidth = 200;
 float t = 1;
 
 void Awake(){
 rec = GetComponent<RectTransform>();
 // The base size is captured once, so every enable restarts from it.
-he = rec.sizeDelta;
+baseSize = rec.sizeDelta;
 }
 
 void OnEnable(){
-rec.sizeDelta = he;
-he2 = new Vector2(he.x + newwidth, he.y);
+rec.sizeDelta = baseSize;
+wideSize = new Vector2(baseSize.x + newwidth, baseSize.y);
 t = 1;
 }
 
@@ -29,7 +29,7 @@ void Update () {
 
 t -= 3*Time.deltaTime;
 if(t + 3*Time.deltaTime > 0){
-	rec.sizeDelta = Vector2.Lerp(he, he2, 1 - t);
+	rec.sizeDelta = Vector2.Lerp(baseSize, wideSize, 1 - t);
 }
 
 }

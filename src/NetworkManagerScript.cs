@@ -89,7 +89,7 @@ public class NetworkManagerScript : MonoBehaviour
         roomOptions.CustomRoomProperties["ScoreR"] = (byte)0;
         roomOptions.CustomRoomProperties["FlagB"] = 0;
         roomOptions.CustomRoomProperties["FlagR"] = 0;
-        roomOptions.CustomRoomProperties["SpaceType"] = (byte)cspace;
+        roomOptions.CustomRoomProperties["SpaceType"] = cspace;
         int c32;
         c32 = 0;
         // Sets bit 0 in the Group1 mask; Group2 starts with no bits set.

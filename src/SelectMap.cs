@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public class SelectMap : MonoBehaviour {
-	float f;
+	float timer;
 public Text[] mapstext;
 	void Start () {
 	
@@ -32,10 +32,10 @@ public Text[] mapstext;
 		// 6 are ignored, and only the first three counts are shown.
 		if (Main_menu.game_state == 7)
 		{
-			f += 1*Time.deltaTime;
-			if (f>0.3f)
+			timer += 1*Time.deltaTime;
+			if (timer>0.3f)
 			{
-				f = 0;
+				timer = 0;
 				byte[] numofclients = new byte [6];
 				for (int j=0; j<PhotonNetwork.playerList.Length; ++j)
 				{

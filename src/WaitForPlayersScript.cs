@@ -128,12 +128,11 @@ public class WaitForPlayersScript : MonoBehaviour {
             group1 = 0;
 
             for (byte i = 0; i < PhotonNetwork.playerList.Length; i++) {
-                byte tmp = i;
-                group1 = Main_menu.Set32Bool(group1, true, tmp);
+                group1 = Main_menu.Set32Bool(group1, true, i);
                 Debug.Log("Priradeny spawn:" + i);
 
                 ExitGames.Client.Photon.Hashtable hashposs = PhotonNetwork.playerList[i].customProperties;
-                hashposs["SpawnNum"] = tmp;
+                hashposs["SpawnNum"] = i;
                 PhotonNetwork.playerList[i].SetCustomProperties(hashposs, null, false);
             }
 
@@ -329,12 +328,11 @@ public class WaitForPlayersScript : MonoBehaviour {
             group1 = 0;
 
             for (byte i = 0; i < PhotonNetwork.playerList.Length; i++) {
-                byte tmp = i;
-                group1 = Main_menu.Set32Bool(group1, true, tmp);
+                group1 = Main_menu.Set32Bool(group1, true, i);
                 Debug.Log("Priradeny spawn:" + i);
 
                 ExitGames.Client.Photon.Hashtable hashposs = PhotonNetwork.playerList[i].customProperties;
-                hashposs["SpawnNum"] = tmp;
+                hashposs["SpawnNum"] = i;
                 PhotonNetwork.playerList[i].SetCustomProperties(hashposs, null, false);
             }
 
