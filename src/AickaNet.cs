@@ -45,9 +45,9 @@ public class AickaNet : Photon.MonoBehaviour {
     void Start () {
         if (useEyes){
             for (int i = 1; i < numEyes + 1; i++) {
-                GameObject pssobject = GameObject.Find("Eye" + i).gameObject;
-                eyes[i - 1] = pssobject;
-                Eyepos[i - 1] = (BotEye)pssobject.GetComponent("BotEye");
+                GameObject eye = GameObject.Find("Eye" + i).gameObject;
+                eyes[i - 1] = eye;
+                Eyepos[i - 1] = (BotEye)eye.GetComponent("BotEye");
             }
         }
 

@@ -1239,10 +1239,10 @@ public class Main : MonoBehaviour
             // is cleared so it shows only once.
             if (success != string.Empty)
             {
-                GameObject gourl = (GameObject)Instantiate(Vyskakovaci_text, new Vector3(0f, 0f, 0f), Quaternion.identity);
+                GameObject popup = (GameObject)Instantiate(Vyskakovaci_text, new Vector3(0f, 0f, 0f), Quaternion.identity);
 
-                gourl.GetComponent<Text>().text = success;
-                gourl.GetComponent<Text>().color = succes_color;
+                popup.GetComponent<Text>().text = success;
+                popup.GetComponent<Text>().color = succes_color;
                 success = string.Empty;
             }
             if (volny_vybuch > 0f)
@@ -1534,13 +1534,13 @@ public class Main : MonoBehaviour
             {
                 int pocet = 0;
                 string[] vystr = addtext.Split('|');
-                foreach (string hh in vystr)
+                foreach (string line in vystr)
                 {
                     txt5.text = txt4.text;
                     txt4.text = txt3.text;
                     txt3.text = txt2.text;
                     txt2.text = txt1.text;
-                    txt1.text = hh;
+                    txt1.text = line;
                     pocet++;
                 }
                 if (pocet == 0 && addtext != string.Empty)

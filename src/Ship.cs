@@ -177,8 +177,8 @@ public class Ship : Photon.MonoBehaviour
     {
         moveSpeedx = 0;
         moveSpeedy = 0;
-        GameObject expl = (GameObject)Instantiate(laser, new Vector3(0, 0f, 0f), Quaternion.identity);
-        lr7 = expl.GetComponent<LineRenderer>();
+        GameObject laserObject = (GameObject)Instantiate(laser, new Vector3(0, 0f, 0f), Quaternion.identity);
+        lr7 = laserObject.GetComponent<LineRenderer>();
 
         AudioSource[] au = GetComponents<AudioSource>();
         audioImpact = au[0];
@@ -1166,9 +1166,9 @@ public class Ship : Photon.MonoBehaviour
 
                         StartCoroutine(FindSpawn());
 
-                        int qt = (int)Main.AIValue(15);
-                        int qtx = Random.Range(1, 100);
-                        if (qt > qtx)
+                        int quickChance = (int)Main.AIValue(15);
+                        int roll = Random.Range(1, 100);
+                        if (quickChance > roll)
                         {
                             respawntimer = 2f;
                             respawnfull = 2f;
@@ -2192,11 +2192,11 @@ public class Ship : Photon.MonoBehaviour
             damagex = (short)(damagex * Main_menu.PD.Inventory[3, num + 100]);
             damagex = (short)(damagex + bonusdmg);
             damagex = (short)(damagex / 100f * Main.AIValue(16));
-            int x2 = Random.Range(1, 100);
+            int roll = Random.Range(1, 100);
             bool idemdmg2 = false;
             int ai1Value = (int)Main.AIValue(1);
 
-            if (x2 < ai1Value)
+            if (roll < ai1Value)
             {
                 idemdmg2 = true;
             }
