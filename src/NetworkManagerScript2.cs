@@ -271,8 +271,7 @@ public class NetworkManagerScript2 : Photon.MonoBehaviour
 
 				for (byte i = 0; i < 8; i++)
 				{
-					bool b = Main_menu.Get32Bool(zalg1, i);
-					if (!b)
+					if (!Main_menu.Get32Bool(zalg1, i))
 					{
 						spawnpos = i; Debug.Log("Najdeny spawn pre bota:" + i);
 						zalg1 = Main_menu.Set32Bool(zalg1, true, spawnpos);
@@ -492,8 +491,7 @@ public class NetworkManagerScript2 : Photon.MonoBehaviour
 
 			for (byte i = 0; i < 8; i++)
 			{
-				bool b = Main_menu.Get32Bool(zalg1, i);
-				if (!b)
+				if (!Main_menu.Get32Bool(zalg1, i))
 				{
 					byte spawnpos = i; Debug.Log("Najdeny spawn:" + i);
 					zalg1 = Main_menu.Set32Bool(zalg1, true, spawnpos);
