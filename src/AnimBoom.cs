@@ -63,8 +63,8 @@ public class AnimBoom : MonoBehaviour
             lightx = this.GetComponent<Light>();
             i = lightx.intensity;
             zali = i;
-            Component[] audioSources = GetComponents<AudioSource>();
-            audioBlast = (AudioSource)audioSources[0];
+            AudioSource[] audioSources = GetComponents<AudioSource>();
+            audioBlast = audioSources[0];
             audioBlast.pitch = UnityEngine.Random.Range(100f, 150f) / 100f;
         }
 

@@ -6,8 +6,8 @@ public class PlayOnEnable : MonoBehaviour {
 	void OnEnable()
 	{
 		// Plays the first AudioSource each time the object is enabled; one must exist.
-		Component[] audioSources = gameObject.GetComponents<AudioSource>();
-		audioshot = (AudioSource)audioSources[0];
+		AudioSource[] audioSources = gameObject.GetComponents<AudioSource>();
+		audioshot = audioSources[0];
 		audioshot.Play();
 	}
 }

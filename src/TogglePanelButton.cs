@@ -23,9 +23,9 @@ public class TogglePanelButton : MonoBehaviour
 		 
 		 zalcount = cnt;
 		 
-		 Component[] audioSources = GetComponents<AudioSource>();
+		 AudioSource[] audioSources = GetComponents<AudioSource>();
 		// Expects at least four AudioSources on this object; indices 1 and 3 are used.
-		audioDropfork = audioSources[1] as AudioSource; audioDrop = audioSources[3] as AudioSource;
+		audioDropfork = audioSources[1]; audioDrop = audioSources[3];
 		
 		 fade.SetActive(true);
 		 fade.transform.SetAsLastSibling();

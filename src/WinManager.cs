@@ -45,10 +45,10 @@ public class WinManager : MonoBehaviour
     {
         if (this.PlayAudioClose || this.PlayAudioOpen)
         {
-            Component[] audioSources = GetComponents(typeof(AudioSource));
+            AudioSource[] audioSources = GetComponents<AudioSource>();
             // The first AudioSource on this object is used; one must exist when either audio flag
             // is set.
-            this.audioSlide = (AudioSource)audioSources[0];
+            this.audioSlide = audioSources[0];
         }
         // Scaling about the pivot shifts the panel, so the magnets add back the lost width. With
         // WinScale 0.8 and width 500, RightMagnet moves x by 100.

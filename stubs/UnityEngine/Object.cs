@@ -199,8 +199,6 @@ namespace UnityEngine
 
 		public T[] GetComponents<T> () { return owner.GetComponents<T> (); }
 
-		public Component[] GetComponents (Type type) { return owner.components.Where (type.IsInstanceOfType).ToArray (); }
-
 		public T GetComponentInChildren<T> (bool includeInactive = false) { return owner.GetComponentInChildren<T> (includeInactive); }
 
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return owner.GetComponentsInChildren<T> (includeInactive); }
