@@ -34,7 +34,9 @@ int chancebuffer;
 	
 IEnumerator StartProgress(){
 	yield return new WaitForSeconds (0.01f);
-	if(i < 1){
+	// A scan, mining or hack (types 4, 5, 7 and 9) whose lock is gone ends at once as a failed try.
+	bool lockGone = typ_progress > 3 && typ_progress != 8 && !Main.zamerany_obj;
+	if(i < 1 && !lockGone){
 	// ProgressTime is a rate, not a duration: a value of 2 fills the bar faster than 0.5.
 	i += Time.deltaTime*ProgressTime;
 	im.fillAmount = i;
@@ -56,7 +58,7 @@ IEnumerator StartProgress(){
 			chancebuffer += Chance;
 		}
 		
-		if(ran <= chancebuffer){ //uspesny
+		if(ran <= chancebuffer && !lockGone){ //uspesny
 			chancebuffer = 0;
 		if(typ_progress == 1){
 		// Row 0 of Inventory holds the item id. This sets row 1 of the slot to that item's

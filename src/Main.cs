@@ -1137,7 +1137,7 @@ public class Main : MonoBehaviour
                 }
                 isloot = false;
             }
-            if (scanning == true)
+            if (scanning == true && zamerany_obj)
             {
 
                 // The scan size is measured once when scanning starts. It is reset to 0 when
@@ -1203,7 +1203,7 @@ public class Main : MonoBehaviour
                 lr5.enabled = false;
                 lr6.enabled = false;
             }
-            if (minning == true)
+            if (minning == true && zamerany_obj)
             {
                 midleweapon = main_ship.transform.Find("Laser_stred").transform;
                 pars.transform.position = midleweapon.position;

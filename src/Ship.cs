@@ -1930,7 +1930,7 @@ public class Ship : Photon.MonoBehaviour
         }
 
         //Animacia Hack Pri hackovani
-        if (Main.hacking)
+        if (Main.hacking && Main.zamerany_obj)
         {
             if (turet_size == 0)
             {

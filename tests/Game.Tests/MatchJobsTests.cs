@@ -268,4 +268,34 @@ public class MatchJobsTests
 		RunUntil (() => bar.lives < 1f, 10f);
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
+
+	/// <summary>J17 (hacking): a hack whose lock is gone before its bar ends fails: no laser to nothing, no hack counted or sent, the bar removed.</summary>
+	[Fact]
+	public void HackWhoseLockGoesFails ()
+	{
+		Host.NewRun ();
+		MatchScene.ToHangar ();
+		Main_menu.PD.SetInventory (0, 105, 103); // a turret hacker
+		Main_menu.PD.SetInventory (1, 105, Main_menu.item [103].durability);
+		Main_menu.aicka [Main_menu.item [103].consumable].level = 250; // with its lock kept, this try would succeed
+		MatchScene.Click ("Training");
+		RunUntil (() => Main_menu.game_state == 2, 30f);
+		TurretAI turret = Object.FindObjectsOfType<TurretAI> ().Single ();
+		BScript hacker = GameObject.Find ("Weapon5").GetComponent<BScript> ();
+		Engine.Tick ();
+		Transform cam = Camera.main.transform;
+		turret.transform.position = cam.position + cam.forward * 300f;
+		RunUntil (() => Main.zamerany_obj == turret.gameObject, 10f);
+		RunUntil (() => { hacker.OnPointerClick (null); return Main.hacking; }, 60f);
+
+		int hacked = Main_menu.STAT_TurretsHacked;
+		turret.transform.position = cam.position - cam.forward * 300f; // out of sight: the reticle does not lock it again
+		Main.destroylock = true; // as TurretAI drops the lock
+		Engine.Run (3f);
+		Assert.False (Main.hacking);
+		Assert.Null (GameObject.Find ("ProgressBar(Clone)"));
+		Assert.Equal (hacked, Main_menu.STAT_TurretsHacked);
+		Assert.DoesNotContain (PhotonNetwork.player.name, Object.FindObjectsOfType<GUI_ShipNames> ().Single (g => g.go == turret.gameObject).namex);
+		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
+	}
 }
