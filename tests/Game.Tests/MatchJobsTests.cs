@@ -234,9 +234,8 @@ public class MatchJobsTests
 		Assert.True (string.IsNullOrEmpty (Errors ()), Errors ());
 	}
 
-	/// <summary>J17 (hacking): the turret hacker in action slot 5 (BScript 7) hacks the map's locked turret, which then aims past its owner at the bot and wears it down.</summary>
-	[Fact]
-	public void HackedTurretFiresAtTheBot ()
+	/// <summary>Training with a skilled turret hacker (item 103) in action slot 5; the map's turret, set ahead of the player, locked by the reticle once it has sat on its label two seconds.</summary>
+	static TurretAI TrainingWithTurretLocked ()
 	{
 		Host.NewRun ();
 		MatchScene.ToHangar ();
@@ -245,16 +244,22 @@ public class MatchJobsTests
 		Main_menu.aicka [Main_menu.item [103].consumable].level = 250; // a skilled hacking AI: the first try succeeds, before the bot can wear the ship down
 		MatchScene.Click ("Training");
 		RunUntil (() => Main_menu.game_state == 2, 30f);
-		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
 		TurretAI turret = Object.FindObjectsOfType<TurretAI> ().Single ();
-		BScript hacker = GameObject.Find ("Weapon5").GetComponent<BScript> ();
 		Engine.Tick ();
-		Assert.Equal (7, hacker.typ_progress);
-
-		// The turret ahead of the player: it locks once the reticle has sat on its label two seconds.
 		Transform cam = Camera.main.transform;
 		turret.transform.position = cam.position + cam.forward * 300f;
 		RunUntil (() => Main.zamerany_obj == turret.gameObject, 10f);
+		return turret;
+	}
+
+	/// <summary>J17 (hacking): the turret hacker in action slot 5 (BScript 7) hacks the map's locked turret, which then aims past its owner at the bot and wears it down.</summary>
+	[Fact]
+	public void HackedTurretFiresAtTheBot ()
+	{
+		TurretAI turret = TrainingWithTurretLocked ();
+		AickaNet bot = Object.FindObjectsOfType<AickaNet> ().Single ();
+		BScript hacker = GameObject.Find ("Weapon5").GetComponent<BScript> ();
+		Assert.Equal (7, hacker.typ_progress);
 		RunUntil (() => {
 			if (!Main.hacking) hacker.OnPointerClick (null);
 			return Main_menu.STAT_TurretsHacked > 0;
@@ -273,22 +278,12 @@ public class MatchJobsTests
 	[Fact]
 	public void HackWhoseLockGoesFails ()
 	{
-		Host.NewRun ();
-		MatchScene.ToHangar ();
-		Main_menu.PD.SetInventory (0, 105, 103); // a turret hacker
-		Main_menu.PD.SetInventory (1, 105, Main_menu.item [103].durability);
-		Main_menu.aicka [Main_menu.item [103].consumable].level = 250; // with its lock kept, this try would succeed
-		MatchScene.Click ("Training");
-		RunUntil (() => Main_menu.game_state == 2, 30f);
-		TurretAI turret = Object.FindObjectsOfType<TurretAI> ().Single ();
+		TurretAI turret = TrainingWithTurretLocked (); // with its lock kept, the try would succeed
 		BScript hacker = GameObject.Find ("Weapon5").GetComponent<BScript> ();
-		Engine.Tick ();
-		Transform cam = Camera.main.transform;
-		turret.transform.position = cam.position + cam.forward * 300f;
-		RunUntil (() => Main.zamerany_obj == turret.gameObject, 10f);
 		RunUntil (() => { hacker.OnPointerClick (null); return Main.hacking; }, 60f);
 
 		int hacked = Main_menu.STAT_TurretsHacked;
+		Transform cam = Camera.main.transform;
 		turret.transform.position = cam.position - cam.forward * 300f; // out of sight: the reticle does not lock it again
 		Main.destroylock = true; // as TurretAI drops the lock
 		Engine.Run (3f);
